@@ -1,0 +1,52 @@
+namespace MelleLin.DBService
+{
+    using System;
+    using System.Data;
+    using System.Data.SqlClient;
+
+    internal static class T
+    {
+        public static int ClearTable(string tableName)
+        {
+            using (SqlCommand command = DBCon.Con.CreateCommand())
+            {
+                command.CommandText = "TRUNCATE TABLE " + tableName;
+                return command.ExecuteNonQuery();
+            }
+        }
+
+        public static SqlDataReader GetDbTableData(string sqlstring)
+        {
+            SqlCommand command = new SqlCommand {
+                Connection = DBCon.Con,
+                CommandText = sqlstring
+            };
+            return command.ExecuteReader();
+        }
+
+        private static SqlTransaction l_Sqltrans = null;
+
+        public static bool SetDbTableData(string sqlstring, ref string newid)
+        {
+            SqlCommand command = new SqlCommand();
+            SqlCommand command2 = new SqlCommand();
+            command.Connection = DBCon.Con;
+            command2.Connection = DBCon.Con;
+            command.CommandText = sqlstring;
+            command2.CommandText = "select @@identity ";
+            l_Sqltrans = DBCon.Con.BeginTransaction(IsolationLevel.ReadCommitted);
+            command.Transaction = l_Sqltrans;
+            command2.Transaction = l_Sqltrans;
+            command.ExecuteNonQuery();
+            SqlDataReader reader = command2.ExecuteReader();
+            if (reader.HasRows)
+            {
+                reader.Read();
+                newid = Convert.ToString(reader[0]);
+            }
+            reader.Close();
+            l_Sqltrans.Commit();
+            return true;
+        }
+    }
+}

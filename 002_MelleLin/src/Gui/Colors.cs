@@ -1,0 +1,72 @@
+using System.Drawing;
+using System.Windows.Forms;
+using MelleLin.Misc;
+namespace MelleLin.Gui
+{
+    public static class Colors
+    {
+        public delegate void ColorSettingChangedEventHandler(Color seed);
+        public static event ColorSettingChangedEventHandler OnColorSettingChanged;
+
+
+
+
+
+        public static Color ChatSpeekerNameTextColor = Color.FromArgb(84, 94, 204);
+        public static Color Ctl_ContactList_BackColor = Color.FromArgb(255, 246, 246);
+        public static Color OnlineUserTextColor = Color.FromArgb(188, 226, 252);
+        public static Color OfflineUserTextColor = Color.WhiteSmoke;
+        public static Color MyUserTextColor = Color.Green;
+
+        public static Color MyHeaderBorderHover = Color.FromArgb(253, 254, 105);
+        public static Color MyHeaderBorderNormal = Color.FromArgb(13, 225, 11);
+        public static Color ControlBorder = Color.LightBlue;
+
+        public static Color FormBorder_Focused = Color.FromArgb(177, 72, 216);
+        public static Color FormBorder_Focused_Shadow = Color.FromArgb(17, 32, 116);
+        public static Color FormBorder_UnFocused = Color.FromArgb(17, 32, 116);
+        public static Color FormBorder_UnFocused_Shadow = Color.FromArgb(17, 32, 116);
+        public static Color FormClientBG_Top = Color.FromArgb(245, 250, 255);
+        public static Color FormClientBG_Bottom = Color.FromArgb(225, 248, 255);
+
+        public static Color FormCaptionBG_Focused_Top = Color.FromArgb(177, 72, 216);
+        public static Color FormCaptionBG_Focused_Bottom = Color.FromArgb(26, 4, 100);
+        public static Color FormCaptionBG_UnFocused_Top = Color.FromArgb(200, 177, 72, 216);
+        public static Color FormCaptionBG_UnFocused_Bottom = Color.FromArgb(200, 46, 24, 125);
+        public static Color FormCaptionTextBG_Focused_Top = Color.FromArgb(241, 176, 58);
+        public static Color FormCaptionTextBG_Focused_Bottom = Color.FromArgb(204, 109, 20);
+        public static Color FormCaptionTextBG_UnFocused_Top = Color.FromArgb(128, 128, 128);
+        public static Color FormCaptionTextBG_UnFocused_Bottom = Color.FromArgb(100, 100, 100);
+
+
+
+        static Colors()
+        {
+        }
+
+        public static void AffectColorsBySeed(Color seed)
+        {
+        }
+
+        private static Color ChangeColorRadomly(ref Color seed, int lightnessChangement)
+        {
+            int value = 10;
+            int r = seed.R + value > 255 ? seed.R - value : seed.R + value;
+            int g = seed.G + value > 255 ? seed.G - value : seed.G + value;
+            int b = seed.B + value > 255 ? seed.B - value : seed.B + value;
+
+            seed = Color.FromArgb(r, g, b);
+            if (lightnessChangement > 0)
+            {
+                for (int i = 0; i < lightnessChangement; i++)
+                    seed = ControlPaint.Light(seed);
+            }
+            else if(lightnessChangement < 0)
+            {
+                for (int i = 0; i > lightnessChangement; i--)
+                    seed = ControlPaint.Dark(seed);
+            }
+            return seed;
+        }
+    }
+}

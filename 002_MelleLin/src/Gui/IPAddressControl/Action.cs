@@ -1,0 +1,15 @@
+using System;
+using System.Drawing.Design;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+
+namespace MelleLin.Gui.IPAddressControl
+{
+	enum Action
+	{
+		None,
+		Trim,
+		Home,
+		End
+	}
+}

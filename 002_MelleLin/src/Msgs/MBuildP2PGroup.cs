@@ -1,0 +1,72 @@
+namespace MelleLin.Msgs
+{
+    using MelleLin.Data;
+    using System.Collections.Generic;
+    using System.Net;
+
+    public class MBuildP2PGroupCS : Msg
+    {
+        public readonly List<long> P2PGroupMembers;
+
+        public MBuildP2PGroupCS(List<long> p2pGroupMembers, IPEndPoint to) : base(MsgName.Network_BuildP2PGroupCS, to)
+        {
+            this.P2PGroupMembers = p2pGroupMembers;
+        }
+
+        public MBuildP2PGroupCS(NetworkPackage package) : base(package)
+        {
+            this.P2PGroupMembers = package.ReadLongList();
+        }
+
+        public override NetworkPackage ToNetworkPackage()
+        {
+            NetworkPackage package = base.ToNetworkPackage();
+            package.WriteLongList(this.P2PGroupMembers);
+            return package;
+        }
+
+        public override string ToString()
+        {
+            string str = base.ToString();
+            string str2 = "   ";
+            foreach (long num in this.P2PGroupMembers)
+            {
+                str2 = str2 + num.ToString() + " ";
+            }
+            return (str + "\r\n   消息" + "内容" + str2);
+        }
+    }
+
+    public class MBuildP2PGroupSC : Msg
+    {
+        public readonly List<IPEndPoint> P2PGroupMembers;
+
+        public MBuildP2PGroupSC(List<IPEndPoint> p2pGroupMembers, IPEndPoint to) : base(MsgName.Network_BuildP2PGroupSC, to)
+        {
+            this.P2PGroupMembers = p2pGroupMembers;
+        }
+
+        public MBuildP2PGroupSC(NetworkPackage package) : base(package)
+        {
+            this.P2PGroupMembers = package.ReadIPEndPointList();
+        }
+
+        public override NetworkPackage ToNetworkPackage()
+        {
+            NetworkPackage package = base.ToNetworkPackage();
+            package.WriteIPEndPointList(this.P2PGroupMembers);
+            return package;
+        }
+
+        public override string ToString()
+        {
+            string str = base.ToString();
+            string str2 = "";
+            foreach (IPEndPoint point in this.P2PGroupMembers)
+            {
+                str2 = str2 + "   IPEndPoint:" + point;
+            }
+            return (str + "\r\n   消息" + "内容" + str2);
+        }
+    }
+}
