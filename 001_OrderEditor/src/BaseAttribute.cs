@@ -7,6 +7,14 @@ using System.Drawing.Drawing2D;
 
 namespace OrderEditor
 {
+	public enum AttributeType
+	{
+		None,
+		Text,
+		Number,
+		Image
+	}
+
 	/// <summary>
 	/// 属性基类
 	/// </summary>

@@ -2,6 +2,12 @@ using System;
 using System.Collections.Generic;
 
 namespace OrderEditor {
+    public enum PigeonIDType {
+        IDTYPE_0_9,
+        IDTYPE_A_Z,
+        IDTYPE_0_9_A_Z
+    }
+
     class PigeonIDHelper {
         private static List<char> _0_9;
         private static List<char> s_0_9 {
@@ -62,7 +68,7 @@ namespace OrderEditor {
         }
 
         public static string IncreaseOne(string pigeonIDNum, PigeonIDType idType) {
-            if (PigeonIDType.IDTYPE_NUMBER == idType) {
+            if (PigeonIDType.IDTYPE_0_9 == idType) {
                 int max = int.Parse(pigeonIDNum) + 1;
                 return max.ToString("d" + pigeonIDNum.Length);
             }
