@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using MelleLin.Users;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MelleLin.DBService;
 using MelleLin.Misc;
 using MelleLin.Data;
 

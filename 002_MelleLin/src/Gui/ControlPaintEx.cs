@@ -24,7 +24,7 @@ namespace MelleLin.Gui
         /// </summary>
         /// <param name="g"></param>
         /// <param name="clientRectangle"></param>
-        public static void DrawControlBorder(Graphics g, Rectangle clientRectangle, int? borderWidth)
+        public static void DrawControlBorder(Graphics g, Rectangle clientRectangle, int? borderWidth = null)
         {
             // Without a width the pen is 2 pixels; GDI+ centres the pen on the rectangle edge, so
             // half of the stroke falls outside clientRectangle.

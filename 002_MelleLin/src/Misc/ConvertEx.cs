@@ -22,7 +22,7 @@ namespace MelleLin.Misc
     /// <summary>
     /// 用于处理类型转换
     /// </summary>
-    public class ConvertEx
+    public static class ConvertEx
     {
         /// <summary>
         /// 是否以数字开始
@@ -345,7 +345,7 @@ namespace MelleLin.Misc
             catch { return defaultReturnValue; }
         }
 
-        public static long ToLong(object s)
+        public static long ToLong(this object s)
         {
             return ToLong(s, 0);
         }
@@ -363,7 +363,7 @@ namespace MelleLin.Misc
         /// </summary>
         /// <param name="s"></param>
         /// <returns></returns>
-        public static List<long> ToLongList(string s)
+        public static List<long> ToLongList(this string s)
         {
             // Entries that do not parse as long are skipped, so "1;x;3;" gives [1, 3]; null or
             // empty text gives an empty list.
@@ -424,7 +424,7 @@ namespace MelleLin.Misc
         /// </summary>
         /// <param name="s"></param>
         /// <returns></returns>
-        public static Dictionary<long, int> ToLong2Int(string s)
+        public static Dictionary<long, int> ToLong2Int(this string s)
         {
             var retVal = new Dictionary<long, int>();
             if (String.IsNullOrEmpty(s)) return retVal;

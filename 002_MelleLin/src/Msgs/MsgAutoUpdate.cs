@@ -104,3 +104,80 @@ namespace MelleLin.Msgs
         }
     }
 }
+
+namespace MelleLin.Msgs
+{
+    using System;
+
+    /// <summary>
+    /// 客户端查询最新版本
+    /// </summary>
+    public class MAutoUpdate_GetNewVersionInfo : Msg
+    {
+        public readonly string ClientRunningVersionNum;
+
+        public MAutoUpdate_GetNewVersionInfo(string clientRunningVersionNum, IPEndPoint to)
+            : base(MsgName.AutoUpdate_GetNewVersionInfo, to)
+        {
+            this.ClientRunningVersionNum = clientRunningVersionNum;
+        }
+        public MAutoUpdate_GetNewVersionInfo(NetworkPackage package)
+            : base(package)
+        {
+            this.ClientRunningVersionNum = package.ReadString();
+        }
+
+        public override NetworkPackage ToNetworkPackage()
+        {
+            NetworkPackage package = base.ToNetworkPackage();
+            package.WriteString(this.ClientRunningVersionNum);
+            return package;
+        }
+    }
+
+    /// <summary>
+    /// 通知客户端有新版本了：新版本号，要下载的文件（URL和修改时间）
+    /// </summary>
+    public class MAutoUpdate_NewVersionNotification : Msg
+    {
+        public readonly string NewVersionNum;
+        public readonly Dictionary<string, DateTime> UpdateFileList;
+        public readonly bool ForceUpdate;
+
+        public MAutoUpdate_NewVersionNotification(string newVersionNum, Dictionary<string, DateTime> updateFileList, bool forceUpdate, IPEndPoint to)
+            : base(MsgName.AutoUpdate_NewVersionNotification, to)
+        {
+            this.NewVersionNum = newVersionNum;
+            this.UpdateFileList = updateFileList;
+            this.ForceUpdate = forceUpdate;
+        }
+        public MAutoUpdate_NewVersionNotification(NetworkPackage package)
+            : base(package)
+        {
+            this.NewVersionNum = package.ReadString();
+            int count = package.ReadInt();
+            if (count >= 0)
+            {
+                this.UpdateFileList = new Dictionary<string, DateTime>();
+                for (int i = 0; i < count; i++)
+                    this.UpdateFileList[package.ReadString()] = package.ReadDateTime();
+            }
+            this.ForceUpdate = package.ReadBool();
+        }
+
+        public override NetworkPackage ToNetworkPackage()
+        {
+            NetworkPackage package = base.ToNetworkPackage();
+            package.WriteString(this.NewVersionNum);
+            package.WriteInt(this.UpdateFileList == null ? -1 : this.UpdateFileList.Count);
+            if (this.UpdateFileList != null)
+                foreach (KeyValuePair<string, DateTime> pair in this.UpdateFileList)
+                {
+                    package.WriteString(pair.Key);
+                    package.WriteDateTime(pair.Value);
+                }
+            package.WriteBool(this.ForceUpdate);
+            return package;
+        }
+    }
+}
