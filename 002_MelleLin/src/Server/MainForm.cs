@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using MelleLin.Net;
 using MelleLin.Msgs;
-using MelleLin.Users;
 using MelleLin.Server;
 using MelleLin.Gui;
 using MelleLin.Misc;

@@ -3,7 +3,6 @@
  * receives the Network object and the Msg; each of the private handlers beside it takes a Msg.
  */
 using System.Runtime.Serialization.Formatters.Binary;
-using MelleLin.Baidu;
 using MelleLin.Data;
 using MelleLin.Msgs;
 using MelleLin.Misc;

@@ -7,7 +7,6 @@ using MelleLin.Misc;
 using MelleLin.Data;
 using MelleLin.DBService;
 using MelleLin.Msgs;
-using MelleLin.XmlDB;
 using MelleLin.DataMgr;
 
 

@@ -1,0 +1,13 @@
+using System;
+
+namespace MelleLin.Server
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            ServerObj.Run();
+        }
+    }
+}

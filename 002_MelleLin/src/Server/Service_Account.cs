@@ -1,0 +1,12 @@
+using MelleLin.Net;
+using MelleLin.Msgs;
+
+namespace MelleLin.Server
+{
+    class Service_Account : ServiceBase
+    {
+        protected override void OnNetMsg(Network net, Msg msg)
+        {
+        }
+    }
+}
