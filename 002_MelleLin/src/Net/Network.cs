@@ -74,7 +74,7 @@ namespace MelleLin.Net
                     if (tcpListener.Value.Pending())
                     {
                         TcpClient newClient = tcpListener.Value.AcceptTcpClient();
-                        _tcpClients.Add(newClient, null);
+                        lock (_tcpClients) _tcpClients.Add(newClient, null);
                     }
                 }
             }
@@ -84,6 +84,7 @@ namespace MelleLin.Net
             while (_threadListenMsg_Running)
             {
                 Thread.Sleep(1);
+                lock (_tcpClients)
                 foreach (KeyValuePair<TcpClient, string> tcpClient in _tcpClients)
                 {
                     if (tcpClient.Key != null && tcpClient.Key.Available > 0)
@@ -140,6 +141,8 @@ namespace MelleLin.Net
         public bool Connect(IPEndPoint ipport)
         {
             string ipPortStr = ipport.ToString();
+            lock (_tcpClients)
+            {
             foreach (KeyValuePair<TcpClient, string> tcpClient in new List<KeyValuePair<TcpClient, string>>(_tcpClients))
             {
                 if (!tcpClient.Key.Connected)
@@ -160,6 +163,7 @@ namespace MelleLin.Net
                     return false;
                 }
             }
+            }
             return true;
         }
 
@@ -173,6 +177,7 @@ namespace MelleLin.Net
             {
                 TcpClient tcpClient = null;
                 string ipportStr = ipport.ToString();
+                lock (_tcpClients)
                 foreach (KeyValuePair<TcpClient, string> tc in _tcpClients)
                 {
                     if (tc.Value == ipportStr)

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using MelleLin.Data;
+using MelleLin.DBService;
+using MelleLin.Msgs;
+using MelleLin.Net;
+using MelleLin.Server;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Runs the real ServerObj.Run() once for all server tests (Network is one per process and
+	/// ends with the server), on a fresh database made by the server from its schema; the
+	/// connection string is tests/App.config's. Disposing closes the window, as a user does,
+	/// which must end Run().
+	/// </summary>
+	public sealed class ServerFixture : IDisposable
+	{
+		readonly Thread _server = new Thread(ServerObj.Run);
+		Form _window;
+
+		public ServerFixture()
+		{
+			File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServerTests.db"));
+			_server.SetApartmentState(ApartmentState.STA);
+			_server.Start();
+			for (int i = 0; i < 300 && _window == null; i++)
+			{
+				Thread.Sleep(100);
+				foreach (Form f in Application.OpenForms)
+					if (f.GetType().FullName == "MelleLin.Server.MainForm" && f.IsHandleCreated)
+						_window = f;
+			}
+			if (_window == null)
+				throw new Exception("the server's window did not open");
+		}
+
+		/// <summary>
+		/// Sends request to the server (127.0.0.1:9000) through Network and returns the first
+		/// message of type T that comes back. The request is sent again when no reply comes:
+		/// Network still loses the reply to the first message of a connection (issue 5).
+		/// </summary>
+		public T Ask<T>(Msg request) where T : Msg
+		{
+			T reply = null;
+			MsgHandler h = (net, m) => { if (m is T) reply = (T)m; };
+			Network.GetSingleton().OnMsg += h;
+			try
+			{
+				for (int i = 0; i < 30 && reply == null; i++)
+				{
+					if (i % 10 == 0)
+						Network.GetSingleton().Send(request);
+					Thread.Sleep(100);
+				}
+			}
+			finally
+			{
+				Network.GetSingleton().OnMsg -= h;
+			}
+			return reply;
+		}
+
+		public void Dispose()
+		{
+			_window.Invoke(new Action(_window.Close));
+			if (!_server.Join(20000))
+				throw new Exception("ServerObj.Run() did not return when its window closed");
+		}
+	}
+
+	[CollectionDefinition("Server")]
+	public class ServerCollection : ICollectionFixture<ServerFixture> { }
+
+	[Collection("Server")]
+	public class ServerTests
+	{
+		readonly ServerFixture _server;
+		public ServerTests(ServerFixture server) { _server = server; }
+
+		[Fact]
+		public void GetClassroomAnswersFromTheDatabaseSkippingUnknownIDs()
+		{
+			Classroom room = new Classroom();
+			room.ClassroomName = "Room 1";
+			room.StartDate = new DateTime(2026, 9, 1);
+			long id = TClassroom.Create(room);
+
+			MClassroom_GetClassroomResult r = _server.Ask<MClassroom_GetClassroomResult>(
+				new MClassroom_GetClassroom(new List<long> { id, id + 100 }));
+
+			Assert.NotNull(r);
+			Assert.Single(r.Infos);
+			Assert.Equal(id, r.Infos[0].ClassroomId);
+			Assert.Equal("Room 1", r.Infos[0].ClassroomName);
+			Assert.Equal(new DateTime(2026, 9, 1), r.Infos[0].StartDate);
+		}
+	}
+}
