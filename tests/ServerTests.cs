@@ -20,12 +20,13 @@ namespace Tests
 	/// </summary>
 	public sealed class ServerFixture : IDisposable
 	{
+		static readonly string DBFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServerTests.db");
 		readonly Thread _server = new Thread(ServerObj.Run);
 		Form _window;
 
 		public ServerFixture()
 		{
-			File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ServerTests.db"));
+			File.Delete(DBFile);
 			_server.SetApartmentState(ApartmentState.STA);
 			_server.Start();
 			for (int i = 0; i < 300 && _window == null; i++)
@@ -70,6 +71,7 @@ namespace Tests
 			_window.Invoke(new Action(_window.Close));
 			if (!_server.Join(20000))
 				throw new Exception("ServerObj.Run() did not return when its window closed");
+			File.Delete(DBFile);
 		}
 	}
 
