@@ -30,7 +30,7 @@ namespace System.Data.SqlClient
 		public void Open()
 		{
 			bool fresh = !File.Exists(_file);
-			if (fresh && Path.GetDirectoryName(_file) != "")
+			if (fresh)
 				Directory.CreateDirectory(Path.GetDirectoryName(_file));
 			Inner.Open();
 			if (fresh)
