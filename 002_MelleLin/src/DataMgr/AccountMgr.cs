@@ -30,7 +30,7 @@ namespace MelleLin.DataMgr
             }
             set
             {
-                _myAccountId = 0;
+                _myAccountId = value;
             }
         }
 
@@ -93,7 +93,7 @@ namespace MelleLin.DataMgr
             lock (_items)
             {
                 foreach (var item in _items.Values)
-                    if (item.IPEndPoint.Equals(ipendpoint))
+                    if (item.IPEndPoint != null && item.IPEndPoint.Equals(ipendpoint))
                         return item;
             }
             return null;
