@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -69,6 +70,7 @@ namespace MelleLin.Net
             while (_threadListenPort_Running)
             {
                 Thread.Sleep(1);
+                lock (_tcpListeners)
                 foreach (KeyValuePair<int, TcpListener> tcpListener in _tcpListeners)
                 {
                     if (tcpListener.Value.Pending())
@@ -89,20 +91,20 @@ namespace MelleLin.Net
                 {
                     if (tcpClient.Key != null && tcpClient.Key.Available > 0)
                     {
-                        NetworkStream ns = tcpClient.Key.GetStream();
-                        Byte[] bytes = new Byte[tcpClient.Key.Available];
-                        ns.Read(bytes, 0, tcpClient.Key.Available);
-                        NetworkPackage np = new NetworkPackage(bytes);
-                        Msg msg = MsgFactory.CreateMsg(np);
-                        msg.IPPortFrom = tcpClient.Key.Client.RemoteEndPoint as IPEndPoint;
-                        foreach (Delegate del in _onMsg.GetInvocationList())
-                            ((MsgHandler)del).Invoke(this, msg);
-
                         if (tcpClient.Value == null)
                         {
                             _tcpClients[tcpClient.Key] = tcpClient.Key.Client.RemoteEndPoint.ToString();
                             break;
                         }
+                        NetworkStream ns = tcpClient.Key.GetStream();
+                        BinaryReader br = new BinaryReader(ns);
+                        Byte[] bytes = br.ReadBytes(br.ReadInt32());
+                        NetworkPackage np = new NetworkPackage(bytes);
+                        Msg msg = MsgFactory.CreateMsg(np);
+                        msg.IPPortFrom = tcpClient.Key.Client.RemoteEndPoint as IPEndPoint;
+                        if (_onMsg != null)
+                        foreach (Delegate del in _onMsg.GetInvocationList())
+                            ((MsgHandler)del).Invoke(this, msg);
                     }
                 }
             }
@@ -118,7 +120,7 @@ namespace MelleLin.Net
                     {
                         TcpListener newTcpListener = new TcpListener(port);
                         newTcpListener.Start();
-                        _tcpListeners.Add(port, newTcpListener);
+                        lock (_tcpListeners) _tcpListeners.Add(port, newTcpListener);
                     }
                     catch
                     {
@@ -187,7 +189,8 @@ namespace MelleLin.Net
                 }
                 if (tcpClient != null)
                 {
-                    NetworkPackage np = msg.ToNetworkPackage();
+                    NetworkPackage np = new NetworkPackage();
+                    np.Write(msg.ToNetworkPackage());
                     NetworkStream ns = tcpClient.GetStream();
                     ns.Write(np.Data, 0, np.Data.Length);
                     ns.Flush();
