@@ -19,9 +19,9 @@ namespace MelleLin.DBService
         //=============================private===============================
 
         /// <summary>
-        /// 发邮件容器
+        /// 发邮件容器(SMTP主机和端口见App.config的system.net/mailSettings)
         /// </summary>
-        private static SmtpClient _smtp = new SmtpClient(NetworkHelper.GetLanIP(), 25);
+        private static SmtpClient _smtp = new SmtpClient();
         /// <summary>
         /// 邮件发送容器是否空闲
         /// </summary>
@@ -648,8 +648,8 @@ namespace MelleLin.DBService
                     if (!_isSmtpBusy)
                     {
                         _isSmtpBusy = true;
-                        _smtp.Send(mailMsg);
-                        _isSmtpBusy = false;
+                        try { _smtp.Send(mailMsg); }
+                        finally { _isSmtpBusy = false; }
                         account.Password = ConvertEx.ToHashString(strNewPassword);
                         ModifyAccountInfo(account);
                     }

@@ -28,7 +28,7 @@ namespace MelleLin.Msgs
         public override NetworkPackage ToNetworkPackage()
         {
             NetworkPackage result = base.ToNetworkPackage();
-            if(Info != null) Info.WriteToNetworkPackage(result);
+            (Info ?? new User()).WriteToNetworkPackage(result);
             return result;
         }
     }
