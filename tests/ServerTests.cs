@@ -42,22 +42,19 @@ namespace Tests
 
 		/// <summary>
 		/// Sends request to the server (127.0.0.1:9000) through Network and returns the first
-		/// message of type T that comes back. The request is sent again when no reply comes:
-		/// Network still loses the reply to the first message of a connection (issue 5).
+		/// message of type T that comes back within five seconds; every message received meanwhile
+		/// is added to all when given.
 		/// </summary>
-		public T Ask<T>(Msg request) where T : Msg
+		public T Ask<T>(Msg request, List<Msg> all = null) where T : Msg
 		{
 			T reply = null;
-			MsgHandler h = (net, m) => { if (m is T) reply = (T)m; };
+			MsgHandler h = (net, m) => { if (all != null) lock (all) all.Add(m); if (m is T && reply == null) reply = (T)m; };
 			Network.GetSingleton().OnMsg += h;
 			try
 			{
-				for (int i = 0; i < 30 && reply == null; i++)
-				{
-					if (i % 10 == 0)
-						Network.GetSingleton().Send(request);
+				Network.GetSingleton().Send(request);
+				for (int i = 0; i < 50 && reply == null; i++)
 					Thread.Sleep(100);
-				}
 			}
 			finally
 			{
