@@ -275,7 +275,7 @@ namespace MelleLin.DBService
             info.SuitableTargets = Convert.ToString(r[c_SuitableTargets]);
             info.CurrentTeachers = ConvertEx.ToLongList(Convert.ToString(r[c_Teachers]));
             info.ChargesType = (ClassroomChargeType)ConvertEx.ToInt(r[c_ChargesType]);
-            info.Costs = ConvertEx.ToInt(r[c_Costs]);
+            info.Costs = r[c_Costs] is DBNull ? 0 : Convert.ToSingle(r[c_Costs]);
             info.Textbooks = Convert.ToString(r[c_Textbooks]);
             info.BookCosts = ConvertEx.ToInt(r[c_BookCosts]);
 

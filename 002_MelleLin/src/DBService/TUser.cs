@@ -423,7 +423,7 @@ namespace MelleLin.DBService
             i.VALUE_ADD(c_AccountID, info.Account);
             i.VALUE_ADD(c_Password, info.Password);
             i.VALUE_ADD(c_State, (int)info.OnlineStatus);
-            i.VALUE_ADD(c_IPEndPoint, info.IPEndPoint.ToString());
+            i.VALUE_ADD(c_IPEndPoint, info.IPEndPoint == null ? "" : info.IPEndPoint.ToString());
             i.VALUE_ADD(c_RegTime, DateTime.Now);
             i.VALUE_ADD(c_TrueName, info.Name);
             i.VALUE_ADD(c_UserName, info.NickName);

@@ -123,15 +123,14 @@ namespace MelleLin.Server
         {
             MClassroom_Search m = msg as MClassroom_Search;
 
-            if (m.Keywords.Count == 0)
+            List<Classroom> all = new List<Classroom>(TClassroom.GetAll().Values);
+            for (int i = 0; i < all.Count; i++)
             {
-                List<Classroom> all = new List<Classroom>(TClassroom.GetAll().Values);
-                for (int i = 0; i < all.Count; i++)
-                {
-                    List<Classroom> temp = new List<Classroom>();
-                    temp.Add(all[i]);
-                    Network.GetSingleton().Send(new MClassroom_SearchResult(m.Keywords, temp, m.IPPortFrom));
-                }
+                if (!all[i].MatchKeyword(m.Keywords.ToArray()))
+                    continue;
+                List<Classroom> temp = new List<Classroom>();
+                temp.Add(all[i]);
+                Network.GetSingleton().Send(new MClassroom_SearchResult(m.Keywords, temp, m.IPPortFrom));
             }
         }
 
@@ -320,7 +319,7 @@ namespace MelleLin.Server
             if (_classroomCurrentMemberPeers.ContainsKey(m.ClassroomID))
             {
                 foreach (IPEndPoint ipp in _classroomCurrentMemberPeers[m.ClassroomID])
-                    if (ipp != m.IPPortFrom)
+                    if (!ipp.Equals(m.IPPortFrom))
                         Network.GetSingleton().Send(new MClassroom_Video(m.ClassroomID, m.AccountFrom, m.VideoData, ipp));
             }
         }

@@ -21,6 +21,18 @@ namespace MelleLin.Server
         /// <param name="msg"></param>
         protected override void OnNetMsg(Network net, Msg msg)
         { 
+            switch (msg.MsgName)
+            {
+                case MsgName.Contact_SearchContact:
+                    OnMsg_SearchContact(msg);
+                    break;
+                case MsgName.Contact_Add:
+                    OnMsg_AddContact(msg);
+                    break;
+                case MsgName.Contact_Remove:
+                    OnMsg_RemoveContact(msg);
+                    break;
+            }
         }
 
         #region 查找对方报文处理

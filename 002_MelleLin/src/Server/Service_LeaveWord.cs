@@ -17,6 +17,8 @@ namespace MelleLin.Server
     {        
         protected override void OnNetMsg(Network net,Msg msg)
         {            
+            if (msg.MsgName == MsgName.Common_Chat)
+                OnMsg_LeaveWord(msg);
         }
 
         #region 留言处理

@@ -9,6 +9,8 @@ namespace MelleLin.Server
     {
         protected override void OnNetMsg(Network net, Msg msg)
         {
+            if (msg.MsgName == MsgName.Common_SystemBroadcast)
+                OnMsg_Notify(msg);
         }
 
         private void OnMsg_Notify(Msg m)
