@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using MelleLin.Data;
 using MelleLin.DBService;
@@ -61,7 +58,7 @@ namespace Tests
 	}
 
 	/// <summary>
-	/// Two users, registered in the database as a new user is, each logged in from a client.
+	/// Two users, each registered and logged in from a client of its own.
 	/// </summary>
 	public sealed class TwoClients : IDisposable
 	{
@@ -69,8 +66,10 @@ namespace Tests
 
 		public TwoClients()
 		{
-			A.User = ContactClassroomTests.NewUser("1", "男");
-			B.User = ContactClassroomTests.NewUser("2", "女");
+			A.User = ContactClassroomTests.MakeUser("1", "男");
+			B.User = ContactClassroomTests.MakeUser("2", "女");
+			A.User.Account = A.Ask<MRegisterResult>(new MRegister(A.User)).NewAccount;
+			B.User.Account = B.Ask<MRegisterResult>(new MRegister(B.User)).NewAccount;
 			ContactClassroomTests.LogIn(A);
 			ContactClassroomTests.LogIn(B);
 		}
@@ -84,30 +83,28 @@ namespace Tests
 		readonly Client A, B;
 		public ContactClassroomTests(ServerFixture server, TwoClients c) { A = c.A; B = c.B; }
 
-		public static User NewUser(string studyLevel, string sex)
+		public static User MakeUser(string studyLevel, string sex)
 		{
 			User u = new User();
 			u.NickName = "n" + studyLevel;
+			u.Email = Guid.NewGuid() + "@school.example";
 			u.Password = "pw";
 			u.StudyLevel = studyLevel;
 			u.Sex = sex;
+			return u;
+		}
+
+		/// <summary>Registers a user straight in the database, with no endpoint, as TClassroom.Create makes rooms.</summary>
+		static User NewUser(string studyLevel, string sex)
+		{
+			User u = MakeUser(studyLevel, sex);
 			TUser.AddAccount(u);
 			return u;
 		}
 
-		/// <summary>
-		/// Connects the client and logs its user in from that connection.
-		/// </summary>
 		public static void LogIn(Client c)
 		{
-			Assert.NotNull(c.Ask<MClassroom_GetClassroomResult>(new MClassroom_GetClassroom(new List<long>())));
-			TUser.SetLogin(c.Id, LocalEndPoint(c.Net));
-		}
-
-		static IPEndPoint LocalEndPoint(Network net)
-		{
-			object clients = typeof(Network).GetField("_tcpClients", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(net);
-			return (IPEndPoint)((Dictionary<TcpClient, string>)clients).Keys.First().Client.LocalEndPoint;
+			Assert.True(c.Ask<MLoginResult>(new MLogin(c.Id.ToString(), "pw", OnlineStatus.Login)).Success);
 		}
 
 		[Fact]
@@ -138,11 +135,13 @@ namespace Tests
 			Assert.Equal(new[] { B.Id }, r.ContactAccountIDs);
 			Assert.Equal(new[] { A.Id }, B.Wait<MAddContactResult>().ContactAccountIDs);
 			Assert.Equal(A.Id, B.Wait<MGetAccountInfoResult>().Info.Account);
-			Assert.Equal(new[] { B.Id }, TCoupleRelation.GetRUsers(A.Id, CoupleRelationType.Friend));
 			Assert.Equal(new[] { A.Id }, TCoupleRelation.GetRUsers(B.Id, CoupleRelationType.Friend));
+			A.Send(new MGetFriendsInfo(new List<long>()));
+			Assert.Contains(A.All<MGetFriendsInfoResult>(), f => f.FriendsDetailInfo.Select(u => u.Account).SequenceEqual(new[] { B.Id }));
 
 			Assert.NotNull(A.Ask<MRemoveContactResult>(new MRemoveContact(A.Id, new List<long> { B.Id })));
-			Assert.Empty(TCoupleRelation.GetRUsers(A.Id, CoupleRelationType.Friend));
+			A.Send(new MGetFriendsInfo(new List<long>()));
+			Assert.DoesNotContain(A.All<MGetFriendsInfoResult>(), f => f.FriendsDetailInfo.Any(u => u.Account == B.Id));
 		}
 
 		[Fact]
@@ -155,13 +154,13 @@ namespace Tests
 			Assert.Equal(A.Id, got.AccountFrom);
 			Assert.Equal("hello B", got.Data.Text);
 
-			User off = NewUser("offline", "男");
+			B.Ask<MLogoutResult>(new MLogout(B.Id, false));
 			d.Text = "while you were away";
-			A.Send(new MChat(A.Id, off.Account, d, Ipports.Server));
+			A.Send(new MChat(A.Id, B.Id, d, Ipports.Server));
 			A.Send(new MChat(A.Id, 99999, d, Ipports.Server));
-			Thread.Sleep(1000);
-			Assert.Equal(new[] { "while you were away" },
-				TLeaveWord.GetLeaveWordsForSpecialAccount(off.Account).Values.Select(w => w.Content));
+			Assert.Empty(B.All<MChat>());
+			LogIn(B);
+			Assert.Equal("while you were away", B.Wait<MChat>().Data.Text);
 			Assert.Empty(TLeaveWord.GetLeaveWordsForSpecialAccount(99999));
 			Assert.Empty(A.All<MChat>(0).Concat(B.All<MChat>(0)));
 		}
