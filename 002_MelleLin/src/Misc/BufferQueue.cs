@@ -23,7 +23,7 @@ namespace MelleLin.Misc
         /// <param name="item"></param>
         public void Add(long id, T item)
         {
-            if (id > _nextBufferOutItemId || id == long.MinValue)
+            if (id >= _nextBufferOutItemId || id == long.MinValue)
                 _buffer[id] = item;
             RaiseBufferOutEvent();
         }

@@ -536,7 +536,7 @@ namespace MelleLin.Misc
             string result = "";
             for (int i = 0; i < bytes.Length; i++)
             {
-                result += string.Format("{0:X}", bytes[i]);
+                result += string.Format("{0:X2}", bytes[i]);
             }
             return result;
         }

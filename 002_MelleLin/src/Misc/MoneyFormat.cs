@@ -153,6 +153,9 @@ namespace MelleLin.Misc
                     }
                     int lenUnit = Len(sInt) / 3;
                     string sHundred = DecodeHundred(strHundred);
+                    // An all-zero group adds no words, no group name and no And.
+                    if (sHundred == "")
+                        continue;
                     // For the last full group, when both the hundreds digit and the last two
                     // digits are non-zero, DecodeHundred already holds Hundred And and only a
                     // space is added after Hundred; otherwise And goes in front of the group, so
@@ -226,10 +229,10 @@ namespace MelleLin.Misc
                 {
                     strRetValue = sFraction;
                 }
-                // A comma follows every Million, and runs of spaces left by the joins are squeezed
+                // A comma follows every Million that is not last, and runs of spaces left by the joins are squeezed
                 // to single spaces, so 123.54 ends as One Hundred And Twenty-Three And Cents
                 // Fifty-Four.
-                strRetValue = strRetValue.Replace("Million", "Million,");
+                strRetValue = strRetValue.Replace("Million", "Million,").TrimEnd(',');
 
                 while (strRetValue.Contains("  "))
                     strRetValue = strRetValue.Replace("  ", " ");
@@ -476,6 +479,8 @@ namespace MelleLin.Misc
             strTemp = strTemp.Replace("零千", "零");
             strTemp = strTemp.Replace("零百", "零");
             strTemp = strTemp.Replace("零拾", "零");
+            while (strTemp.Contains("零零"))
+                strTemp = strTemp.Replace("零零", "零");
             // 零元 loses its 零, so a zero units digit leaves nothing before 元; for 0.5 the raw 零元伍角
             // becomes 元伍角, and with an empty integer section the result is just 伍角.
             strTemp = strTemp.Replace("零元", "元");

@@ -55,7 +55,7 @@ namespace MelleLin.Misc
 					if (nReturn == (char)NCBCONST.NRC_GOODRET)
 					{ 
 						if (i > 0) sMacAddr += ":";
-						sMacAddr = string.Format("{0,2:X}{1,2:X}{2,2:X}{3,2:X}{4,2:X}{5,2:X}",
+						sMacAddr += string.Format("{0,2:X}{1,2:X}{2,2:X}{3,2:X}{4,2:X}{5,2:X}",
 							adapter.adapt.adapter_address[0],
 							adapter.adapt.adapter_address[1],
 							adapter.adapt.adapter_address[2],
