@@ -40,6 +40,7 @@ namespace MelleLin.Misc
 			byte[] block = new byte[blockLength];
 
 			FileStream stream = _readFileStreams[serverReadFullPath];
+			stream.Position = startPosition;
 			stream.Read(block, 0, block.Length);
 
 			if (over)
@@ -86,11 +87,11 @@ namespace MelleLin.Misc
 		{
 			//获取频道
 			{
-				System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Tcp.TcpServerChannel(port), true);
+				System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Tcp.TcpServerChannel(port), false);
 
 				//设置全局对象
 				{
-					System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownServiceType(typeof(UploadDownloadFile_RemoteObj), remoteObjRegName, System.Runtime.Remoting.WellKnownObjectMode.SingleCall);
+					System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownServiceType(typeof(UploadDownloadFile_RemoteObj), remoteObjRegName, System.Runtime.Remoting.WellKnownObjectMode.Singleton);
 				}
 			}
 		}
@@ -113,7 +114,7 @@ namespace MelleLin.Misc
 
 			//获取频道
 			{
-				System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Tcp.TcpClientChannel(), true);
+				System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel(new System.Runtime.Remoting.Channels.Tcp.TcpClientChannel(), false);
 
 				//获取服务器上的功能集
 				{
