@@ -13,6 +13,11 @@ using Xunit;
 
 namespace Tests
 {
+	// Forms, a remoting channel and the registry: run alone, not beside the server's window.
+	[CollectionDefinition("Misc", DisableParallelization = true)]
+	public class MiscCollection { }
+
+	[Collection("Misc")]
 	public class MiscTests
 	{
 		[Fact]
