@@ -2,7 +2,8 @@
  * Stand-in for the Windows Script Host COM library (IWshRuntimeLibrary) that MiscFunc.CreateShortCut
  * calls; Mono has no COM. Compiled into the MelleLin library. CreateShortcut hands back a shortcut
  * whose Save writes a desktop-entry text file at the given path, holding the target, the working
- * folder and the description.
+ * folder and the description. The path is a Windows one, so its backslashes become this system's
+ * separator.
  */
 using System.IO;
 
@@ -32,7 +33,7 @@ namespace IWshRuntimeLibrary
         private class Shortcut : IWshShortcut
         {
             private readonly string _path;
-            public Shortcut(string path) { _path = path; }
+            public Shortcut(string path) { _path = path.Replace('\\', Path.DirectorySeparatorChar); }
             public string Description { get; set; }
             public string TargetPath { get; set; }
             public int WindowStyle { get; set; }

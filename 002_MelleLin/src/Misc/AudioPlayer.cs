@@ -48,8 +48,8 @@ namespace MelleLin.Misc
         {
             if (_timer4Play == null)
             {
-                _timer4Play = new Timer(_timer4Play_Elapsed, null, TimeSpan.Zero, TimeSpan.FromMilliseconds(10));
                 AudioDevice.AddPlayChannelForSpeekintAccount(1);
+                _timer4Play = new Timer(_timer4Play_Elapsed, null, TimeSpan.Zero, TimeSpan.FromMilliseconds(10));
             }
         }
         /// <summary>
