@@ -44,13 +44,17 @@ static unsigned char *load_source(int w, int h)
 	unsigned char *src, *rgb = NULL;
 	if (!path || !(f = fopen(path, "rb")))
 		return NULL;
-	if (fscanf(f, "P6 %d %d %d", &sw, &sh, &max) == 3 && max == 255 && sw > 0 && sh > 0 && fgetc(f) != EOF) {
-		src = malloc((size_t)sw * sh * 3);
-		if (fread(src, 3, (size_t)sw * sh, f) == (size_t)sw * sh) {
+	if (fscanf(f, "P6 %d %d %d", &sw, &sh, &max) == 3 && max > 0 && max < 65536 && sw > 0 && sh > 0 && fgetc(f) != EOF) {
+		int bytes = max > 255 ? 2 : 1, i;
+		src = malloc((size_t)sw * sh * 3 * bytes);
+		if (fread(src, 3 * bytes, (size_t)sw * sh, f) == (size_t)sw * sh) {
 			rgb = malloc((size_t)w * h * 3);
 			for (y = 0; y < h; y++)
 				for (x = 0; x < w; x++)
-					memcpy(rgb + (y * w + x) * 3, src + ((y * sh / h) * sw + x * sw / w) * 3, 3);
+					for (i = 0; i < 3; i++) {
+						unsigned char *v = src + (((y * sh / h) * sw + x * sw / w) * 3 + i) * bytes;
+						rgb[(y * w + x) * 3 + i] = (unsigned char)((bytes == 2 ? v[0] << 8 | v[1] : v[0]) * 255 / max);
+					}
 		}
 		free(src);
 	}

@@ -163,27 +163,6 @@ namespace Tests
         }
 
         [Fact]
-        public void SearchServiceAnswersSearchSuggestionAndCachedPage()
-        {
-            using (Stubs.SearchService endpoint = new Stubs.SearchService())
-            {
-                GoogleSearchService service = new GoogleSearchService();
-                service.Url = endpoint.Url;
-
-                GoogleSearchResult result = service.doGoogleSearch("key", "teacher every", 0, 10, false, "", false, "", "utf-8", "utf-8");
-                Assert.Equal(2, result.estimatedTotalResultsCount);
-                Assert.Equal(new[] { "http://school.local/courses.html", "http://school.local/teachers.html" }, result.resultElements.Select(e => e.URL).OrderBy(u => u).ToArray());
-                Assert.Contains("Teachers", result.resultElements.Select(e => e.title));
-                Assert.Empty(service.doGoogleSearch("key", "teacher week", 0, 10, false, "", false, "", "utf-8", "utf-8").resultElements ?? new GoogleSearchResultElement[0]);
-
-                Assert.Equal("homework timetable", service.doSpellingSuggestion("key", "homwork timetabel"));
-
-                byte[] page = service.doGetCachedPage("key", "http://school.local/timetable.html");
-                Assert.Equal(endpoint.Pages["http://school.local/timetable.html"], Encoding.UTF8.GetString(page));
-            }
-        }
-
-        [Fact]
         public void BaseFormsOpenAndClose()
         {
             using (Form_NEFormBase ne = new Form_NEFormBase())
@@ -204,6 +183,33 @@ namespace Tests
                     .Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 50, 10, 0) });
                 Assert.Equal(Screen.AllScreens[0].WorkingArea.Size, form.Size);
                 form.Close();
+            }
+        }
+    }
+
+    /// <summary>The search service stand-in is an HTTP server in this process: it runs in the
+    /// server's collection, after the school server has started, never beside it.</summary>
+    [Collection("Server")]
+    public class SearchServiceTests
+    {
+        [Fact]
+        public void SearchServiceAnswersSearchSuggestionAndCachedPage()
+        {
+            using (Stubs.SearchService endpoint = new Stubs.SearchService())
+            {
+                GoogleSearchService service = new GoogleSearchService();
+                service.Url = endpoint.Url;
+
+                GoogleSearchResult result = service.doGoogleSearch("key", "teacher every", 0, 10, false, "", false, "", "utf-8", "utf-8");
+                Assert.Equal(2, result.estimatedTotalResultsCount);
+                Assert.Equal(new[] { "http://school.local/courses.html", "http://school.local/teachers.html" }, result.resultElements.Select(e => e.URL).OrderBy(u => u).ToArray());
+                Assert.Contains("Teachers", result.resultElements.Select(e => e.title));
+                Assert.Empty(service.doGoogleSearch("key", "teacher week", 0, 10, false, "", false, "", "utf-8", "utf-8").resultElements ?? new GoogleSearchResultElement[0]);
+
+                Assert.Equal("homework timetable", service.doSpellingSuggestion("key", "homwork timetabel"));
+
+                byte[] page = service.doGetCachedPage("key", "http://school.local/timetable.html");
+                Assert.Equal(endpoint.Pages["http://school.local/timetable.html"], Encoding.UTF8.GetString(page));
             }
         }
     }
