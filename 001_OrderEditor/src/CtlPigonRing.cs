@@ -195,7 +195,6 @@ namespace OrderEditor
             foreach (BaseAttribute item in _prPaper.Objects)
             {
                 item.OpMode = BaseAttribute.OperatingMode.Normal;
-                item.Selected = false;
             }
 
             _prPaper.Invalidate();
