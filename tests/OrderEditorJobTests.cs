@@ -10,6 +10,10 @@ using System.Windows.Forms;
 using OrderEditor;
 using Xunit;
 
+// Mono's WinForms runs one X connection for all threads: these tests' modal loops, run beside the
+// server's window thread, made the server tests miss replies. The test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The order editor's jobs behind its licence check, driven on the real controls and dialogs.
 // Handlers that open modal dialogs run as the UI runs them; Dialogs answers those dialogs.
 public class OrderEditorJobTests
