@@ -123,6 +123,7 @@ public class OrderEditorJobTests
 	{
 		NumberAttribute attr = null;
 		string[] lines = null;
+		DialogResult afterReversed = DialogResult.OK;
 		using (var form = new FormNum())
 		using (var dialogs = new Dialogs(f =>
 		{
@@ -136,12 +137,14 @@ public class OrderEditorJobTests
 			Get<TextBox>(f, "_tbNumBegin").Text = end;
 			Get<TextBox>(f, "_tbNumEnd").Text = begin;
 			Click(f, "_bnOK");
+			afterReversed = f.DialogResult;
 			Click(f, "_bnCancel");
 		}))
 		{
-			Assert.Equal(DialogResult.Cancel, form.ShowDialog());
+			form.ShowDialog();
 			Assert.Equal(new[] { "FormNum", "End Number should be BIGGER than Begin Number!" }, dialogs.Seen);
 		}
+		Assert.Equal(DialogResult.None, afterReversed);
 		Assert.Equal(type, attr.IDType);
 		Assert.Equal(count, PigeonIDHelper.CalcCount(attr.NumBegin, attr.NumEnd, attr.IDType));
 		Assert.Equal(count, lines.Length);
