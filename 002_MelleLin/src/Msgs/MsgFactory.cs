@@ -71,6 +71,8 @@ namespace MelleLin.Msgs
                 case MsgName.Contact_RemoveResult: return new MRemoveContactResult(package);
                 case MsgName.AutoUpdate_GetNewVersionInfo: return new MAutoUpdate_GetNewVersionInfo(package);
                 case MsgName.AutoUpdate_NewVersionNotification: return new MAutoUpdate_NewVersionNotification(package);
+                case MsgName.Common_GetInfoFromXmlDB: return new MGetInfoFromXmlDB(package);
+                case MsgName.Common_GetInfoFromXmlDBResult: return new MGetInfoFromXmlDBResult(package);
                 case MsgName.Common_GetCatalog: return new Msgs_GetCatalog(package);
                 case MsgName.Common_GetCatalogResult: return new Msgs_GetCatalogResult(package);
                 case MsgName.Course_CreateOrModify: return new MCourse_CreateOrModify(package);

@@ -194,6 +194,8 @@ namespace MelleLin.Net
                     NetworkStream ns = tcpClient.GetStream();
                     ns.Write(np.Data, 0, np.Data.Length);
                     ns.Flush();
+                    if (_onMsgSending != null)
+                        _onMsgSending(this, msg);
                 }
             }
             return false;

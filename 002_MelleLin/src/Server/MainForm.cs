@@ -209,6 +209,7 @@ namespace MelleLin.Server
             DateTime startTime = DateTime.Now;
             _formText = this.Text;
             this.Text = this.Text + " 启动于" + startTime.ToString();
+            ListenMsg(true);
         }
 
         private void _trayIcon_MouseClick(object sender, MouseEventArgs e)
@@ -299,6 +300,7 @@ namespace MelleLin.Server
 
         private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
         {
+            ListenMsg(false);
             this._trayIcon.Dispose();
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Configuration;
 using MelleLin.Msgs;
 using MelleLin.Net;
 using MelleLin.Misc;
@@ -9,12 +10,21 @@ namespace MelleLin.Server
 {
     class Service_AutoUpdate : ServiceBase
     {
-        private const string AutoUpdateFolder = "D:\\Files\\Web\\EduClient\\AutoUpdate";
-        private const string NewVersionInfoFile = "D:\\Files\\Web\\EduClient\\AutoUpdate.ini";
-        private const string AutoUpdateBaseURL = "http://www.eduportal.example/EduClient/AutoUpdate";
+        // settings of the server's App.config (appSettings), these values where not given; relative paths are beside the exe
+        private static readonly string AutoUpdateFolder = Setting("AutoUpdateFolder", "D:\\Files\\Web\\EduClient\\AutoUpdate");
+        private static readonly string NewVersionInfoFile = Setting("NewVersionInfoFile", "D:\\Files\\Web\\EduClient\\AutoUpdate.ini");
+        private static readonly string AutoUpdateBaseURL = ConfigurationManager.AppSettings["AutoUpdateBaseURL"] ?? "http://www.eduportal.example/EduClient/AutoUpdate";
+
+        private static string Setting(string name, string value)
+        {
+            string s = ConfigurationManager.AppSettings[name];
+            return s == null ? value : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, s);
+        }
 
         protected override void OnNetMsg(Network net, Msg msg)
         {
+            if (msg.MsgName == MsgName.AutoUpdate_GetNewVersionInfo)
+                OnMsg_GetNewVersionInfo(msg);
         }
 
         private void OnMsg_GetNewVersionInfo(Msg msg)

@@ -1,5 +1,6 @@
 using MelleLin.Net;
 using MelleLin.Msgs;
+using MelleLin.DBService;
 
 namespace MelleLin.Server
 {
@@ -7,6 +8,11 @@ namespace MelleLin.Server
     {
         protected override void OnNetMsg(Network net, Msg msg)
         {
+            if (msg.MsgName == MsgName.Common_GetInfoFromXmlDB)
+            {
+                MGetInfoFromXmlDB m = msg as MGetInfoFromXmlDB;
+                net.Send(new MGetInfoFromXmlDBResult(m.XmlPath, TXml.GetChilds(m.XmlPath), m.IPPortFrom));
+            }
         }
     }
 }
