@@ -214,9 +214,11 @@ namespace MelleLin.ClientAutoUpdate
             {
                 WebClient wc = new WebClient();
                 wc.DownloadProgressChanged += wc_DownloadProgressChanged;
+                Exception downloadError = null;
+                wc.DownloadFileCompleted += (s, e) => downloadError = downloadError ?? e.Error;
 
                 // 开始下载文件
-                this.BeginInvoke(new MethodInvoker(VisibleDownloadControls));
+                this.Invoke(new MethodInvoker(VisibleDownloadControls));
 
                 foreach (KeyValuePair<string, string> pair in fileSrcToDest)
                 {
@@ -231,6 +233,8 @@ namespace MelleLin.ClientAutoUpdate
                     while (wc.IsBusy)
                         Thread.Sleep(10);
                 }
+                if (downloadError != null)
+                    throw downloadError;
 
                 string xue321ClientExeName = Path.GetFileNameWithoutExtension(xue321ClientExePath);
 
@@ -295,7 +299,7 @@ namespace MelleLin.ClientAutoUpdate
 
         private void VisibleDownloadControls()
         {
-            Height = 210;
+            Height = 240;
             label1.Text = "自动升级，进行中……";
             _lblExePath.Visible = true;
             _progressBar.Visible = true;
