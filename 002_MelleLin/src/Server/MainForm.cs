@@ -324,7 +324,8 @@ namespace MelleLin.Server
 
         private void _bnViewLogFile_Click(object sender, EventArgs e)
         {
-            Logger.OpenLogFileFolder();
+            try { Logger.OpenLogFileFolder(); }
+            catch (System.ComponentModel.Win32Exception) { MessageBox.Show("没有打开文件夹的程序（xdg-open），log文件在：" + Logger.LogFileFolder); }
         }
     }
 }
