@@ -190,7 +190,7 @@ namespace Tests
 			Assert.Equal(old, TUser.GetUserInfo(id).Password);
 
 			// the SMTP server of tests/App.config's mail settings (Debian's python3-aiosmtpd)
-			int port = new SmtpClient().Port;
+			int port = 8026; // SmtpPort of tests/App.config, which the server read when it started
 			ProcessStartInfo psi = new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port);
 			psi.UseShellExecute = false;
 			psi.RedirectStandardOutput = true;

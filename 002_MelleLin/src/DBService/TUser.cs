@@ -19,9 +19,9 @@ namespace MelleLin.DBService
         //=============================private===============================
 
         /// <summary>
-        /// 发邮件容器(SMTP主机和端口见App.config的system.net/mailSettings)
+        /// 发邮件容器(SMTP主机和端口见App.config的appSettings: SmtpHost, SmtpPort)
         /// </summary>
-        private static SmtpClient _smtp = new SmtpClient();
+        private static SmtpClient _smtp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["SmtpHost"], int.Parse(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]));
         /// <summary>
         /// 邮件发送容器是否空闲
         /// </summary>
