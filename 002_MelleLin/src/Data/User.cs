@@ -37,13 +37,13 @@ namespace MelleLin.Data
             {
                 try
                 {
-                    string filePath = Application.StartupPath + "\\Resources\\Header\\" + HeaderImageName;
+                    string filePath = Path.Combine(Application.StartupPath, "Resources", "Header") + Path.DirectorySeparatorChar + HeaderImageName;
                     if (File.Exists(filePath))
                     {
                         return Image.FromFile(filePath);
                     }
 
-                    string[] files = Directory.GetFiles(Application.StartupPath + "\\Resources\\Header", "*.jpg", SearchOption.TopDirectoryOnly);
+                    string[] files = Directory.GetFiles(Path.Combine(Application.StartupPath, "Resources", "Header"), "*.jpg", SearchOption.TopDirectoryOnly);
                     if (files.Length > 0)
                     {
                         return Image.FromFile(files[0]);

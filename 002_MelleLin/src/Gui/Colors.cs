@@ -46,6 +46,17 @@ namespace MelleLin.Gui
 
         public static void AffectColorsBySeed(Color seed)
         {
+            Color c = seed;
+            FormBorder_Focused = FormCaptionBG_Focused_Top = ChangeColorRadomly(ref c, 0);
+            c = seed;
+            FormBorder_Focused_Shadow = FormBorder_UnFocused = FormBorder_UnFocused_Shadow = FormCaptionBG_Focused_Bottom = ChangeColorRadomly(ref c, -2);
+            c = seed;
+            FormClientBG_Top = ChangeColorRadomly(ref c, 3);
+            c = seed;
+            FormClientBG_Bottom = ChangeColorRadomly(ref c, 2);
+            FormCaptionBG_UnFocused_Top = Color.FromArgb(200, FormCaptionBG_Focused_Top);
+            FormCaptionBG_UnFocused_Bottom = Color.FromArgb(200, FormCaptionBG_Focused_Bottom);
+            if (OnColorSettingChanged != null) OnColorSettingChanged(seed);
         }
 
         private static Color ChangeColorRadomly(ref Color seed, int lightnessChangement)

@@ -86,6 +86,7 @@ namespace MelleLin.Gui
             string txtBeforeEdit = Text;
             Text = edit.Text;
 
+            edit.LostFocus -= edit_LostFocus;
             edit.Dispose();
             if (OnEditEnd != null) OnEditEnd(Text, txtBeforeEdit);
             Visible = true;

@@ -256,7 +256,7 @@ namespace MelleLin.Gui
         {
             base.OnMouseClick(e);
             this.Focus();
-            Point pt = e.Location;
+            Point pt = new Point(e.X - AutoScrollPosition.X, e.Y - AutoScrollPosition.Y);
             if (e.Button == MouseButtons.Left)
             {
                 for (int i = 0; i < _fatherList.Count; i++)
@@ -266,7 +266,7 @@ namespace MelleLin.Gui
                         _fatherList[i].isOutspread = !_fatherList[i].isOutspread;
                         if (FatherClick != null)
                         {
-                            FatherClick(_fatherList[i].name,true);
+                            FatherClick(_fatherList[i].name, _fatherList[i].isOutspread);
                             break;
                         }
                     }
@@ -300,7 +300,7 @@ namespace MelleLin.Gui
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            Point pt = e.Location;
+            Point pt = new Point(e.X - AutoScrollPosition.X, e.Y - AutoScrollPosition.Y);
             Boolean isFind = false;
             for (int i = 0; i < _fatherList.Count; i++)
             {

@@ -48,7 +48,8 @@ namespace MelleLin.Gui
 
         public void RemoveFolder(string name)
         {
-            this.Controls.RemoveByKey(name);
+            this.Controls.RemoveByKey(name);    // the header button
+            this.Controls.RemoveByKey(name);    // its content, which shares the name
 
             this.PerformLayout();
         }

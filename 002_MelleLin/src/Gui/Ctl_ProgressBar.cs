@@ -98,7 +98,7 @@ namespace MelleLin.Gui
 
                 if (this.ValueImage != null)
                 {
-                    float dRate = (float)(this.Value - this.Minimum) / (this.Maximun - this.Minimum);
+                    float dRate = this.Maximun == this.Minimum ? 0 : (float)(this.Value - this.Minimum) / (this.Maximun - this.Minimum);
                     float fWidth=this.Width-this.BarMargin*2;
 
                     Point pt=new Point ((int)(this.BarMargin+fWidth*dRate-this.ValueImage.Width/2),this.Height/2-this.ValueImage.Height/2);

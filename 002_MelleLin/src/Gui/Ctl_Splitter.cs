@@ -138,7 +138,7 @@ namespace MelleLin.Gui
                     C2.Left = C2.Right;
                     C2.Width = 0;
                     this.Left = C2.Left - this.Width;
-                    int c1NewWidth = this.Right - C1.Right;
+                    int c1NewWidth = this.Left - C1.Right;
                     C1.Width += c1NewWidth;
 
                     this.Status = Ctl_SplitterStatus.Max;

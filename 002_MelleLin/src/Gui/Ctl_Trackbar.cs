@@ -113,19 +113,18 @@ namespace MelleLin.Gui
 
         #region Properties
         /// <summary>
-        /// Each value change overwrites the label with the number, so text set here lasts only
-        /// until the slider moves.
+        /// The caption before the slider; the number label beside it follows the value.
         /// </summary>
         public string ValueName
         {
             set
             {
-                _lblValue.Text = value;
+                label1.Text = value;
             }
 
             get
             {
-                return _lblValue.Text;
+                return label1.Text;
             }
         }
 

@@ -85,7 +85,7 @@ namespace MelleLin.Gui
         {
             if ((e.Button & MouseButtons.Left) == 0) return;
 
-            if (e.Location.X - _from.X > 10 || e.Location.Y - _from.Y > 10)
+            if (Math.Abs(e.Location.X - _from.X) > 10 || Math.Abs(e.Location.Y - _from.Y) > 10)
             {
                 _to = e.Location;
                 _rc = new Rectangle(_from.X < _to.X ? _from.X : _to.X

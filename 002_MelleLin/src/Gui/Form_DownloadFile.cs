@@ -58,7 +58,9 @@ namespace MelleLin.Gui
             if (_wc != null)
                 _wc.Dispose();
 
-            if (this._doneCallback != null)
+            if (e.Error != null || e.Cancelled)
+                MelleLin.Misc.Logger.Write("下载失败：" + this._lblText.Text + " " + e.Error);
+            else if (this._doneCallback != null)
                 this._doneCallback(this._localFileName);
             
             this.Close();

@@ -33,11 +33,19 @@ namespace MelleLin.Gui
 
         void ctl_MouseDown(object sender, MouseEventArgs e)
         {
-            RefreshItemsState(e);
+            RefreshItemsState(ToContent(e));
         }
         void ctl_MouseMove(object sender, MouseEventArgs e)
         {
-            RefreshItemsState(e);
+            RefreshItemsState(ToContent(e));
+        }
+
+        // Items' bounds are in content coordinates; a scrolled control paints them shifted by AutoScrollPosition
+        MouseEventArgs ToContent(MouseEventArgs e)
+        {
+            ScrollableControl sc = _control as ScrollableControl;
+            if (sc == null) return e;
+            return new MouseEventArgs(e.Button, e.Clicks, e.X - sc.AutoScrollPosition.X, e.Y - sc.AutoScrollPosition.Y, e.Delta);
         }
 
         void RefreshItemsState(MouseEventArgs e)

@@ -30,7 +30,7 @@ namespace MelleLin.ResourceManager
             get
             {
                 if (_imagePath == null)
-                    _imagePath = ApplicationStartupPath + "\\Resources\\Image\\";
+                    _imagePath = Path.Combine(ApplicationStartupPath, "Resources", "Image") + Path.DirectorySeparatorChar;
                 return _imagePath;
             }
         }
@@ -39,7 +39,7 @@ namespace MelleLin.ResourceManager
             get
             {
                 if (_musicPath == null)
-                    _musicPath = ApplicationStartupPath + "\\Resources\\Music\\";
+                    _musicPath = Path.Combine(ApplicationStartupPath, "Resources", "Music") + Path.DirectorySeparatorChar;
                 return _musicPath;
             }
         }
@@ -48,7 +48,7 @@ namespace MelleLin.ResourceManager
             get
             {
                 if (_videoPath == null)
-                    _videoPath = ApplicationStartupPath + "\\Resources\\Video\\";
+                    _videoPath = Path.Combine(ApplicationStartupPath, "Resources", "Video") + Path.DirectorySeparatorChar;
                 return _videoPath;
             }
         }
@@ -57,7 +57,7 @@ namespace MelleLin.ResourceManager
             get
             {
                 if (_cursorPath == null)
-                    _cursorPath = ApplicationStartupPath + "\\Resources\\Cursor\\";
+                    _cursorPath = Path.Combine(ApplicationStartupPath, "Resources", "Cursor") + Path.DirectorySeparatorChar;
                 return _cursorPath;
             }
         }
