@@ -48,8 +48,10 @@ namespace MelleLin.Gui
 
         public void RemoveFolder(string name)
         {
+            this.SuspendLayout();
             this.Controls.RemoveByKey(name);    // the header button
             this.Controls.RemoveByKey(name);    // its content, which shares the name
+            this.ResumeLayout(false);
 
             this.PerformLayout();
         }

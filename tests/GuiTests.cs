@@ -1,0 +1,189 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using MelleLin.Gui;
+using MelleLin.ResourceManager;
+using Xunit;
+
+// WinForms under Mono runs one message loop per thread; forms of parallel test classes trip over each other
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GuiTests
+{
+	// ResMgr looks beside the program (Application.StartupPath); under the test host that is the host's folder
+	static GuiTests()
+	{
+		foreach (string kind in new[] { "Image", "Music" })
+			typeof(ResMgr).GetField("_" + kind.ToLower() + "Path", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", kind) + Path.DirectorySeparatorChar);
+	}
+
+	static object Call(object o, Type t, string name, params object[] args)
+	{
+		return t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+	}
+	static MouseEventArgs Left(int x, int y) { return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0); }
+
+	[Fact]
+	public void Art_is_found_and_the_folder_opens_and_toggles_on_click()
+	{
+		Assert.NotNull(ResMgr.GetImage("SideBarExtent1.bmp"));
+		Assert.NotNull(ResMgr.GetMusic("msgbox.wav"));
+		var folder = new Ctl_Folder { Size = new Size(160, 40) };
+		var host = new Form();
+		host.Controls.Add(folder);
+		host.Show();
+		folder.AddFatherList(false, "语文", "第一课", "第二课", "第三课");
+		folder.AddFatherList(false, "数学", "第一课");
+		string clicked = null; bool outspread = true;
+		folder.FatherClick += (f, o) => { clicked = f; outspread = o; };
+		folder.DrawToBitmap(new Bitmap(160, 40), new Rectangle(0, 0, 160, 40));
+		Call(folder, typeof(Ctl_Folder), "OnMouseClick", Left(5, 30));
+		Assert.Equal("数学", clicked);
+		Assert.True(outspread);
+		Call(folder, typeof(Ctl_Folder), "OnMouseClick", Left(5, 30));
+		Assert.False(outspread);
+		// scrolled down by one row, screen row 2 shows content row 3: the first father's second child
+		folder.SelectChild("语文", "");
+		folder.DrawToBitmap(new Bitmap(160, 40), new Rectangle(0, 0, 160, 40));
+		folder.AutoScrollPosition = new Point(0, 24);
+		Assert.Equal(-24, folder.AutoScrollPosition.Y);
+		string child = null;
+		folder.ChildClick += (f, c) => child = c;
+		Call(folder, typeof(Ctl_Folder), "OnMouseClick", Left(5, 30));
+		Assert.Equal("第二课", child);
+		host.Dispose();
+	}
+
+	[Fact]
+	public void A_picked_seed_colour_rethemes_and_is_reported()
+	{
+		var form = new Form_NEFormBase();
+		Color reported = Color.Empty;
+		Colors.ColorSettingChangedEventHandler h = c => reported = c;
+		Colors.OnColorSettingChanged += h;
+		try
+		{
+			Call(form, typeof(Form_NEFormBase), "form_ColorSelected", Color.FromArgb(20, 120, 40));
+			Assert.Equal(Color.FromArgb(20, 120, 40), reported);
+			Assert.Equal(Color.FromArgb(30, 130, 50), Colors.FormBorder_Focused);
+			Assert.True(Colors.FormClientBG_Top.GetBrightness() > Colors.FormBorder_Focused.GetBrightness());
+		}
+		finally { Colors.OnColorSettingChanged -= h; form.Dispose(); }
+	}
+
+	[Fact]
+	public void The_colour_box_offers_a_table_to_pick_from()
+	{
+		var box = new Form_Colorbox();
+		var ctl = (Ctl_Colorbox)box.Controls[0];
+		Assert.NotNull(ctl.ImgColorTable);
+		Call(ctl, typeof(Ctl_Colorbox), "OnMouseClick", Left(5, 30));
+		Assert.True(box.SelectedColor.R > 200 && box.SelectedColor.B < 60);
+	}
+
+	[Fact]
+	public void Image_button_PerformClick_raises_Click()
+	{
+		var form = new Form();
+		var bn = new Ctl_ImageButton();
+		form.Controls.Add(bn);
+		int clicks = 0;
+		bn.Click += (s, e) => clicks++;
+		bn.PerformClick();
+		Assert.Equal(1, clicks);
+		form.Dispose();
+	}
+
+	[Fact]
+	public void Editable_label_ends_its_edit_on_Return()
+	{
+		var form = new Form();
+		var label = new Ctl_EditableLabel { Text = "旧名" };
+		form.Controls.Add(label);
+		string after = null, before = null;
+		label.OnEditEnd += (a, b) => { after = a; before = b; };
+		Call(label, typeof(Ctl_EditableLabel), "OnMouseClick", Left(1, 1));
+		var edit = (TextBox)form.Controls[1];
+		edit.Text = "新名";
+		Call(edit, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Return));
+		Assert.Equal("新名", after);
+		Assert.Equal("旧名", before);
+		Assert.True(edit.IsDisposed);
+		form.Dispose();
+	}
+
+	[Fact]
+	public void Splitter_collapses_and_restores_the_second_control()
+	{
+		var form = new Form { ClientSize = new Size(300, 100) };
+		var c1 = new Panel { Bounds = new Rectangle(0, 0, 100, 100) };
+		var c2 = new Panel { Bounds = new Rectangle(106, 0, 194, 100) };
+		var sp = new Ctl_Splitter { Bounds = new Rectangle(100, 0, 6, 100), C1 = c1, C2 = c2 };
+		sp.NeedHidenControl = c2;
+		form.Controls.AddRange(new Control[] { c1, sp, c2 });
+		form.Show();
+		Call(sp, typeof(Ctl_Splitter), "OnMouseClick", Left(2, 50));
+		Assert.Equal(new[] { 294, 294, 300, 0 }, new[] { c1.Right, sp.Left, c2.Left, c2.Width });
+		Call(sp, typeof(Ctl_Splitter), "OnMouseClick", Left(2, 50));
+		Assert.Equal(new[] { 100, 100, 106, 194 }, new[] { c1.Right, sp.Left, c2.Left, c2.Width });
+		form.Dispose();
+	}
+
+	[Fact]
+	public void Folder2_adds_and_removes_folders()
+	{
+		var f = new Ctl_Folder2 { Size = new Size(150, 200) };
+		f.AddFolder("好友", new ListBox());
+		f.AddFolder("同学", new ListBox());
+		f.RemoveFolder("好友");
+		Assert.Equal(2, f.Controls.Count);
+		Assert.Equal(2, f.Controls.Find("同学", false).Length);
+		f.PerformLayout();
+	}
+
+	[Fact]
+	public void Trackbar_keeps_its_caption_and_reports_the_value()
+	{
+		var form = new Form_Trackbar("字号：", 1, 30);
+		var tb = (Ctl_Trackbar)form.Controls[0];
+		int got = 0;
+		form.ValueSelected += v => got = v;
+		form.SelectedValue = 12;
+		Assert.Equal(12, got);
+		Assert.Equal("字号：", tb.ValueName);
+		Assert.Equal("粗细：", new Ctl_Trackbar().ValueName);
+	}
+
+	[Fact]
+	public void Progress_bar_paints_with_an_empty_range()
+	{
+		var pb = new Ctl_ProgressBar { Size = new Size(100, 20), ValueImage = new Bitmap(8, 8) };
+		pb.DrawToBitmap(new Bitmap(100, 20), new Rectangle(0, 0, 100, 20));
+	}
+
+	[Fact]
+	public void Capture_selects_an_area_dragged_up_and_left()
+	{
+		var f = new Form_CaptureScreen();
+		Call(f, typeof(Form_CaptureScreen), "Form_CaptureScreen_MouseDown", f, Left(100, 100));
+		Call(f, typeof(Form_CaptureScreen), "Form_CaptureScreen_MouseMove", f, Left(50, 40));
+		Assert.Equal(new Rectangle(50, 40, 50, 60), f.SelectedBounds);
+		f.Dispose();
+	}
+
+	[Fact]
+	public void Download_reports_only_a_finished_file()
+	{
+		string src = Path.GetTempFileName(), dst = src + ".down";
+		File.WriteAllText(src, "内容");
+		string done = null, failed = "none";
+		Form_DownloadFile.Show(new Uri(src).AbsoluteUri, dst, f => done = f);
+		Form_DownloadFile.Show(new Uri(src + ".missing").AbsoluteUri, dst + "2", f => failed = f);
+		for (int i = 0; i < 200 && (done == null || i < 40); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+		Assert.Equal(dst, done);
+		Assert.Equal("内容", File.ReadAllText(dst));
+		Assert.Equal("none", failed);
+	}
+}
