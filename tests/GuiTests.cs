@@ -179,6 +179,7 @@ public class GuiTests
 		string src = Path.GetTempFileName(), dst = src + ".down";
 		File.WriteAllText(src, "内容");
 		string done = null, failed = "none";
+		System.Threading.SynchronizationContext.SetSynchronizationContext(null);    // completion comes on a pool thread, not a form's queue
 		Form_DownloadFile.Show(new Uri(src).AbsoluteUri, dst, f => done = f);
 		Form_DownloadFile.Show(new Uri(src + ".missing").AbsoluteUri, dst + "2", f => failed = f);
 		for (int i = 0; i < 200 && (done == null || i < 40); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
