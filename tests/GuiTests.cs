@@ -8,7 +8,6 @@ using MelleLin.ResourceManager;
 using Xunit;
 
 // WinForms under Mono runs one message loop per thread; forms of parallel test classes trip over each other
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class GuiTests
 {
