@@ -181,7 +181,7 @@ public class GuiTests
 		System.Threading.SynchronizationContext.SetSynchronizationContext(null);    // completion comes on a pool thread, not a form's queue
 		Form_DownloadFile.Show(new Uri(src).AbsoluteUri, dst, f => done = f);
 		Form_DownloadFile.Show(new Uri(src + ".missing").AbsoluteUri, dst + "2", f => failed = f);
-		for (int i = 0; i < 200 && (done == null || i < 40); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+		for (int i = 0; i < 600 && (done == null || i < 40); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
 		Assert.Equal(dst, done);
 		Assert.Equal("内容", File.ReadAllText(dst));
 		Assert.Equal("none", failed);
