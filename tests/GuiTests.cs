@@ -178,10 +178,12 @@ public class GuiTests
 		string src = Path.GetTempFileName(), dst = src + ".down";
 		File.WriteAllText(src, "内容");
 		string done = null, failed = "none";
-		System.Threading.SynchronizationContext.SetSynchronizationContext(null);    // completion comes on a pool thread, not a form's queue
+		WindowsFormsSynchronizationContext.AutoInstall = false;    // completion comes on a pool thread, not a form's queue
+		System.Threading.SynchronizationContext.SetSynchronizationContext(null);
 		Form_DownloadFile.Show(new Uri(src).AbsoluteUri, dst, f => done = f);
 		Form_DownloadFile.Show(new Uri(src + ".missing").AbsoluteUri, dst + "2", f => failed = f);
 		for (int i = 0; i < 600 && (done == null || i < 40); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+		WindowsFormsSynchronizationContext.AutoInstall = true;
 		Assert.Equal(dst, done);
 		Assert.Equal("内容", File.ReadAllText(dst));
 		Assert.Equal("none", failed);
