@@ -93,8 +93,12 @@ public class OrderEditorJobTests
 				f =>
 				{
 					ComboBox name = f.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
-					name.Text = png;
-					f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+					// into the folder first: Mono's dialog may start in its virtual Desktop, where a full path is not opened
+					foreach (string text in new[] { Path.GetTempPath(), png })
+					{
+						name.Text = text;
+						f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+					}
 				}))
 			{
 				Call(ring, "_bnModal_Click", null, EventArgs.Empty);

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using MelleLin.DBService;
@@ -62,6 +64,58 @@ namespace Tests
 			Window.Invoke(new Action(() => save.Invoke(Window, new object[] { null, EventArgs.Empty })));
 			string saved = Directory.GetFiles(Logger.LogFileFolder).Where(f => File.GetLastWriteTime(f) >= before).Single();
 			Assert.Contains("marker for save", File.ReadAllText(saved));
+		}
+	}
+	/// <summary>The updater started the README's way, its files served by a local web server reached as a proxy.</summary>
+	public class UpdaterTests
+	{
+		static Process Start(string file, string args, string dir, string proxy)
+		{
+			ProcessStartInfo info = new ProcessStartInfo(file, args) { WorkingDirectory = dir, UseShellExecute = false };
+			info.EnvironmentVariables["http_proxy"] = proxy;
+			info.EnvironmentVariables["MONO_IOMAP"] = "all";
+			return Process.Start(info);
+		}
+
+		[Fact]
+		public void UpdaterFetchesMissingAndOlderFilesOnlyAndRestartsTheClient()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N")), app = Path.Combine(root, "app");
+			string web = Path.Combine(root, "web", "http:", "updates.example", "EduClient", "AutoUpdate");
+			Directory.CreateDirectory(root);
+			Start("cp", "-r \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_MelleLin/bin/ClientAutoUpdate/Debug") + "\" \"" + app + "\"", "/", "").WaitForExit();
+			Directory.CreateDirectory(Path.Combine(web, "sub"));
+			File.WriteAllText(Path.Combine(web, "a.txt"), "new a");
+			File.WriteAllText(Path.Combine(web, "sub", "b.txt"), "new b");
+			File.WriteAllText(Path.Combine(web, "c.txt"), "served c");
+			File.WriteAllText(Path.Combine(app, "a.txt"), "old a");
+			File.SetLastWriteTime(Path.Combine(app, "a.txt"), new DateTime(2020, 1, 1));
+			File.WriteAllText(Path.Combine(app, "c.txt"), "current c");
+			File.SetLastWriteTime(Path.Combine(app, "c.txt"), new DateTime(2026, 1, 1));
+			File.WriteAllText(Path.Combine(app, "client.sh"), "#!/bin/sh\ntouch \"" + app + "/started\"\n");
+			Start("chmod", "+x client.sh", app, "").WaitForExit();
+			const string url = "http://updates.example/EduClient/AutoUpdate/", time = "2025-06-01 10:00:00";
+			File.WriteAllLines(Path.Combine(app, "AutoUpdate.ini"), new[] { "1.0", "2.0", Path.Combine(app, "client.sh"), url + "a.txt", time, url + "sub/b.txt", time, url + "c.txt", time });
+
+			TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			using (Process server = Start("/usr/bin/python3", "-m http.server " + port + " --bind 127.0.0.1", Path.Combine(root, "web"), ""))
+			{
+				for (int i = 0; i < 50 && !System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(l => l.Port == port); i++)
+					System.Threading.Thread.Sleep(100);
+				Process updater = Start("mono", "ClientAutoUpdate.exe", app, "http://127.0.0.1:" + port);
+				bool closed = updater.WaitForExit(60000);
+				server.Kill();
+				Assert.True(closed);
+			}
+			Assert.Equal("new a", File.ReadAllText(Path.Combine(app, "a.txt")));
+			Assert.Equal(DateTime.Parse(time), File.GetLastWriteTime(Path.Combine(app, "sub", "b.txt")));
+			Assert.Equal("new b", File.ReadAllText(Path.Combine(app, "sub", "b.txt")));
+			Assert.Equal("current c", File.ReadAllText(Path.Combine(app, "c.txt")));
+			Assert.True(File.Exists(Path.Combine(app, "started")));
+			Directory.Delete(root, true);
 		}
 	}
 }
