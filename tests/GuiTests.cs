@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using MelleLin.Gui;
@@ -23,6 +25,15 @@ public class GuiTests
 		return t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
 	}
 	static MouseEventArgs Left(int x, int y) { return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0); }
+	static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
+	// answers the next modal dialog with act, as a user would once it shows
+	static Timer Answer(Action<Form> act)
+	{
+		var t = new Timer { Interval = 100 };
+		t.Tick += (s, e) => { Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible); if (f != null) { t.Stop(); f.BeginInvoke(act, f); } };
+		t.Start();
+		return t;
+	}
 
 	[Fact]
 	public void Art_is_found_and_the_folder_opens_and_toggles_on_click()
@@ -187,5 +198,95 @@ public class GuiTests
 		Assert.Equal(dst, done);
 		Assert.Equal("内容", File.ReadAllText(dst));
 		Assert.Equal("none", failed);
+	}
+
+	[Fact]
+	public void Font_box_reports_the_picked_font_when_it_loses_focus()
+	{
+		var f = new Form_Fontbox();
+		Font got = null;
+		f.FontSelected += x => got = x;
+		f.Show();
+		var box = (Ctl_Fontbox)f.Controls[0];
+		Assert.Equal(new Rectangle(38, 53, 86, 35), Get<PictureBox>(box, "_picFontShow").Bounds);    // layout from the resx
+		var family = Get<ComboBox>(box, "_cbbFontType");
+		family.SelectedIndex = family.Items.Count - 1;
+		Get<CheckBox>(box, "_cbBold").Checked = true;
+		Get<NumericUpDown>(box, "_nudFontSize").Value = 14;
+		Call(f, typeof(Form_Fontbox), "OnDeactivate", EventArgs.Empty);
+		Assert.Equal(new object[] { family.Text, true, 14f }, new object[] { got.FontFamily.Name, got.Bold, got.Size });
+		Assert.True(f.IsDisposed);
+	}
+
+	[Fact]
+	public void Image_folder_dialog_preselects_and_a_double_click_picks()
+	{
+		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+		foreach (string n in new[] { "a.png", "b.png", "c.png" })
+			using (var b = new Bitmap(8, 8)) b.Save(Path.Combine(dir, n), System.Drawing.Imaging.ImageFormat.Png);
+		var f = new Form_SelectImageFromFolder(dir, "b.png", "*.png");
+		string pre = null;
+		using (Answer(d =>
+		{
+			pre = f.ImageSelected;
+			var lv = Get<ListView>(f, "_lvImages");
+			lv.Items["c.png"].Selected = true;
+			Call(f, typeof(Form_SelectImageFromFolder), "_lvImages_MouseDoubleClick", lv, Left(1, 1));
+		}))
+			Assert.Equal(DialogResult.OK, f.ShowDialog());
+		Assert.Equal("b.png", pre);
+		Assert.Equal("c.png", f.ImageSelected);
+	}
+
+	[Fact]
+	public void Clicked_picture_opens_zoomed_and_closes_on_click()
+	{
+		var pb = new PictureBoxWithZoomInForm { Image = new Bitmap(60, 40) };
+		Image shown = null;
+		Form zoom = null;
+		using (Answer(z => { zoom = z; shown = Get<PictureBox>(z, "_pbImage").Image; Call(z, typeof(Form_ZoomIn), "_pbImage_Click", z, EventArgs.Empty); }))
+			Call(pb, typeof(PictureBoxWithZoomInForm), "OnMouseClick", Left(5, 5));
+		Assert.Same(pb.Image, shown);
+		Assert.False(zoom.Visible);
+	}
+
+	[Fact]
+	public void Uri_box_gives_back_the_entered_uri()
+	{
+		var f = new Form_InputUri();
+		using (Answer(d => { Get<TextBox>(f, "_tbInput").Text = "http://127.0.0.1/a.doc"; Get<Ctl_Button>(f, "_bnOK").PerformClick(); }))
+			Assert.Equal(DialogResult.OK, f.ShowDialog());
+		Assert.Equal("http://127.0.0.1/a.doc", f.InputString);
+	}
+
+	[Fact]
+	public void Message_box_answers_its_button_and_the_wait_box_cancels_on_escape()
+	{
+		using (Answer(d => Get<Ctl_Button>(d, "m_bnYesNo_No").PerformClick()))
+			Assert.Equal(DialogResult.No, Form_MessageBox.Show("要保存修改吗？", "提示", MessageBoxButtons.YesNo));
+		var w = new Form_Wait(null, "正在连接服务器……", 1);
+		// Mono raises no PreviewKeyDown, so the key goes straight to the form's handler
+		using (Answer(d => Call(d, typeof(Form_Wait), "Form_Wait_PreviewKeyDown", d, new PreviewKeyDownEventArgs(Keys.Escape))))
+			Assert.Equal(DialogResult.Cancel, w.ShowDialog());
+	}
+
+	[Fact]
+	public void Button_list_keeps_one_checked_and_tabs_share_the_width()
+	{
+		var l = new Ctl_ImageTextButtonList { Size = new Size(150, 80), ItemCheckMode = ImageTxtButtonListItemCheckMode.Single };
+		foreach (string k in new[] { "语文", "数学", "英语" })
+			l.Add(k, k + "课", null);
+		string clicked = null;
+		l.ClickRichButton += (b, e) => clicked = b.Name;
+		Call(l.Find("数学"), typeof(Ctl_ImageButton), "OnMouseClick", Left(2, 2));
+		Call(l.Find("英语"), typeof(Ctl_ImageButton), "OnMouseClick", Left(2, 2));
+		Assert.Equal("英语", clicked);
+		Assert.Equal(new[] { "英语" }, l.CheckedButtons.Select(b => b.Name));
+		Assert.Equal(46, l.Find("英语").Top);
+		var tab = new Ctl_TabCtl { Size = new Size(200, 30) };
+		tab.AddButton("a", new Bitmap(4, 4), new Bitmap(4, 4), new Bitmap(4, 4));
+		tab.AddButton("b", new Bitmap(4, 4), new Bitmap(4, 4), new Bitmap(4, 4));
+		tab.DrawToBitmap(new Bitmap(200, 30), new Rectangle(0, 0, 200, 30));
+		Assert.Equal(new Rectangle(100, 0, 100, 30), Get<List<Ctl_TabCtl.TabButton>>(tab, "_buttons")[1].Bounds);
 	}
 }
