@@ -198,11 +198,7 @@ namespace Tests
 			{
 				try
 				{
-					for (int i = 0; i < 50; i++)
-					{
-						try { new TcpClient("127.0.0.1", port).Close(); break; }
-						catch (SocketException) { Thread.Sleep(100); }
-					}
+					Loopback.WaitForListener(port);
 					MFetchPasswordResult r = _server.Ask<MFetchPasswordResult>(new MFetchPassword(id, "lost@school.example"));
 					Assert.True(r.Success, r.Error);
 					Assert.NotEqual(old, TUser.GetUserInfo(id).Password);

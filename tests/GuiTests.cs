@@ -26,14 +26,6 @@ public class GuiTests
 	}
 	static MouseEventArgs Left(int x, int y) { return new MouseEventArgs(MouseButtons.Left, 1, x, y, 0); }
 	static T Get<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
-	// answers the next modal dialog with act, as a user would once it shows
-	static Timer Answer(Action<Form> act)
-	{
-		var t = new Timer { Interval = 100 };
-		t.Tick += (s, e) => { Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible); if (f != null) { t.Stop(); f.BeginInvoke(act, f); } };
-		t.Start();
-		return t;
-	}
 
 	[Fact]
 	public void Art_is_found_and_the_folder_opens_and_toggles_on_click()
@@ -226,7 +218,7 @@ public class GuiTests
 			using (var b = new Bitmap(8, 8)) b.Save(Path.Combine(dir, n), System.Drawing.Imaging.ImageFormat.Png);
 		var f = new Form_SelectImageFromFolder(dir, "b.png", "*.png");
 		string pre = null;
-		using (Answer(d =>
+		using (new Dialogs(d =>
 		{
 			pre = f.ImageSelected;
 			var lv = Get<ListView>(f, "_lvImages");
@@ -244,7 +236,7 @@ public class GuiTests
 		var pb = new PictureBoxWithZoomInForm { Image = new Bitmap(60, 40) };
 		Image shown = null;
 		Form zoom = null;
-		using (Answer(z => { zoom = z; shown = Get<PictureBox>(z, "_pbImage").Image; Call(z, typeof(Form_ZoomIn), "_pbImage_Click", z, EventArgs.Empty); }))
+		using (new Dialogs(z => { zoom = z; shown = Get<PictureBox>(z, "_pbImage").Image; Call(z, typeof(Form_ZoomIn), "_pbImage_Click", z, EventArgs.Empty); }))
 			Call(pb, typeof(PictureBoxWithZoomInForm), "OnMouseClick", Left(5, 5));
 		Assert.Same(pb.Image, shown);
 		Assert.False(zoom.Visible);
@@ -254,7 +246,7 @@ public class GuiTests
 	public void Uri_box_gives_back_the_entered_uri()
 	{
 		var f = new Form_InputUri();
-		using (Answer(d => { Get<TextBox>(f, "_tbInput").Text = "http://127.0.0.1/a.doc"; Get<Ctl_Button>(f, "_bnOK").PerformClick(); }))
+		using (new Dialogs(d => { Get<TextBox>(f, "_tbInput").Text = "http://127.0.0.1/a.doc"; Get<Ctl_Button>(f, "_bnOK").PerformClick(); }))
 			Assert.Equal(DialogResult.OK, f.ShowDialog());
 		Assert.Equal("http://127.0.0.1/a.doc", f.InputString);
 	}
@@ -262,11 +254,11 @@ public class GuiTests
 	[Fact]
 	public void Message_box_answers_its_button_and_the_wait_box_cancels_on_escape()
 	{
-		using (Answer(d => Get<Ctl_Button>(d, "m_bnYesNo_No").PerformClick()))
+		using (new Dialogs(d => Get<Ctl_Button>(d, "m_bnYesNo_No").PerformClick()))
 			Assert.Equal(DialogResult.No, Form_MessageBox.Show("要保存修改吗？", "提示", MessageBoxButtons.YesNo));
 		var w = new Form_Wait(null, "正在连接服务器……", 1);
 		// Mono raises no PreviewKeyDown, so the key goes straight to the form's handler
-		using (Answer(d => Call(d, typeof(Form_Wait), "Form_Wait_PreviewKeyDown", d, new PreviewKeyDownEventArgs(Keys.Escape))))
+		using (new Dialogs(d => Call(d, typeof(Form_Wait), "Form_Wait_PreviewKeyDown", d, new PreviewKeyDownEventArgs(Keys.Escape))))
 			Assert.Equal(DialogResult.Cancel, w.ShowDialog());
 	}
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -91,10 +90,7 @@ namespace Tests
 		[Fact]
 		public void FileUploadedAndDownloadedWholeOverTcp()
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			int port = Loopback.FreePort();
 			AppDomain serverDomain = AppDomain.CreateDomain("TransferServer", null, AppDomain.CurrentDomain.SetupInformation);
 			serverDomain.SetData("port", port);
 			serverDomain.DoCallBack(StartTransferServer);

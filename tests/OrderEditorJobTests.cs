@@ -14,6 +14,36 @@ using Xunit;
 // server's window thread, made the server tests miss replies. The test classes run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+// Runs the queued actions on the modal dialogs as they show, in turn; closes any other one.
+// Seen holds each dialog's type name, or a message box's text. The order editor's and the client
+// library's dialog tests share it.
+sealed class Dialogs : IDisposable
+{
+	readonly Timer _timer = new Timer { Interval = 100 };
+	readonly List<Form> _met = new List<Form>();
+	readonly Queue<Action<Form>> _next = new Queue<Action<Form>>();
+	public readonly List<string> Seen = new List<string>();
+
+	public Dialogs(params Action<Form>[] next)
+	{
+		foreach (var a in next) _next.Enqueue(a);
+		_timer.Tick += (s, e) =>
+		{
+			Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible && !_met.Contains(x));
+			if (f == null) return;
+			_met.Add(f);
+			FieldInfo msg = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+			Seen.Add(msg != null ? (string)msg.GetValue(f) : f.GetType().Name);
+			Action<Form> act = _next.Count > 0 ? _next.Dequeue() : (x => x.Close());
+			// after this tick, so that a dialog the action opens is answered as well
+			f.BeginInvoke(act, f);
+		};
+		_timer.Start();
+	}
+
+	public void Dispose() { _timer.Dispose(); }
+}
+
 // The order editor's jobs behind its licence check, driven on the real controls and dialogs.
 // Handlers that open modal dialogs run as the UI runs them; Dialogs answers those dialogs.
 public class OrderEditorJobTests
@@ -29,35 +59,6 @@ public class OrderEditorJobTests
 	}
 	static Point Mid(Rectangle r) { return new Point(r.X + r.Width / 2, r.Y + r.Height / 2); }
 	static void Click(object o, string button) { Get<Button>(o, button).PerformClick(); }
-
-	// Runs the queued actions on the modal dialogs as they show, in turn; closes any other one.
-	// Seen holds each dialog's type name, or a message box's text.
-	sealed class Dialogs : IDisposable
-	{
-		readonly Timer _timer = new Timer { Interval = 100 };
-		readonly List<Form> _met = new List<Form>();
-		readonly Queue<Action<Form>> _next = new Queue<Action<Form>>();
-		public readonly List<string> Seen = new List<string>();
-
-		public Dialogs(params Action<Form>[] next)
-		{
-			foreach (var a in next) _next.Enqueue(a);
-			_timer.Tick += (s, e) =>
-			{
-				Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible && !_met.Contains(x));
-				if (f == null) return;
-				_met.Add(f);
-				FieldInfo msg = f.GetType().GetField("msgbox_text", BF);
-				Seen.Add(msg != null ? (string)msg.GetValue(f) : f.GetType().Name);
-				Action<Form> act = _next.Count > 0 ? _next.Dequeue() : (x => x.Close());
-				// after this tick, so that a dialog the action opens is answered as well
-				f.BeginInvoke(act, f);
-			};
-			_timer.Start();
-		}
-
-		public void Dispose() { _timer.Dispose(); }
-	}
 
 	static Ctl_PigonRing ShowRing(Form host, SubOrder sub)
 	{

@@ -99,4 +99,27 @@ namespace Tests
 			Assert.Equal(new DateTime(2026, 9, 1), r.Infos[0].StartDate);
 		}
 	}
+
+	/// <summary>Ports on 127.0.0.1 for the local servers that the tests start.</summary>
+	static class Loopback
+	{
+		public static int FreePort()
+		{
+			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			return port;
+		}
+
+		/// <summary>Waits up to five seconds for a server started on the port to take connections.</summary>
+		public static void WaitForListener(int port)
+		{
+			for (int i = 0; i < 50; i++)
+			{
+				try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); return; }
+				catch (System.Net.Sockets.SocketException) { Thread.Sleep(100); }
+			}
+		}
+	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using MelleLin.DBService;
@@ -97,14 +96,10 @@ namespace Tests
 			const string url = "http://updates.example/EduClient/AutoUpdate/", time = "2025-06-01 10:00:00";
 			File.WriteAllLines(Path.Combine(app, "AutoUpdate.ini"), new[] { "1.0", "2.0", Path.Combine(app, "client.sh"), url + "a.txt", time, url + "sub/b.txt", time, url + "c.txt", time });
 
-			TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);
-			free.Start();
-			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-			free.Stop();
+			int port = Loopback.FreePort();
 			using (Process server = Start("/usr/bin/python3", "-m http.server " + port + " --bind 127.0.0.1", Path.Combine(root, "web"), ""))
 			{
-				for (int i = 0; i < 50 && !System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(l => l.Port == port); i++)
-					System.Threading.Thread.Sleep(100);
+				Loopback.WaitForListener(port);
 				Process updater = Start("mono", "ClientAutoUpdate.exe", app, "http://127.0.0.1:" + port);
 				bool closed = updater.WaitForExit(60000);
 				server.Kill();
