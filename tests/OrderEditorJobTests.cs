@@ -44,6 +44,18 @@ sealed class Dialogs : IDisposable
 	public void Dispose() { _timer.Dispose(); }
 }
 
+// The X pointer, moved and pressed through xdotool as a user's mouse: Mono handles the events
+// as they come from the display, in whatever loop runs then.
+static class Pointer
+{
+	public static void Do(string args)
+	{
+		using (var p = System.Diagnostics.Process.Start("xdotool", args)) p.WaitForExit();
+	}
+	public static void To(Control c) { Point p = c.PointToScreen(new Point(c.Width / 2, c.Height / 2)); Do("mousemove " + p.X + " " + p.Y); }
+	public static void Click(Control c) { To(c); Do("click 1"); }
+}
+
 // The order editor's jobs behind its licence check, driven on the real controls and dialogs.
 // Handlers that open modal dialogs run as the UI runs them; Dialogs answers those dialogs.
 public class OrderEditorJobTests
@@ -73,7 +85,8 @@ public class OrderEditorJobTests
 	[Fact]
 	public void RingGetsModelNoteTextNumberAndImageThroughItsDialogs()
 	{
-		string png = Path.Combine(Path.GetTempPath(), "ring-image.png");
+		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ring-image")).FullName;
+		string png = Path.Combine(dir, "ring.png");
 		using (var bmp = new Bitmap(40, 30)) bmp.Save(png);
 		var sub = new SubOrder();
 		using (var host = new Form())
@@ -95,8 +108,11 @@ public class OrderEditorJobTests
 				{
 					ComboBox name = f.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
 					// into the folder first: Mono's dialog may start in its virtual Desktop, where a full path is not opened
-					foreach (string text in new[] { Path.GetTempPath(), png })
+					foreach (string text in new[] { dir, png })
 					{
+						// Mono's file view makes its thumbnails on a thread that waits on this one, and a
+						// change of folder meanwhile deadlocks: let it finish first
+						for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
 						name.Text = text;
 						f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
 					}
@@ -124,11 +140,12 @@ public class OrderEditorJobTests
 	[InlineData(0, "0098", "0321", PigeonIDType.IDTYPE_0_9, 224)]
 	[InlineData(1, "AY", "BC", PigeonIDType.IDTYPE_A_Z, 5)]
 	[InlineData(2, "0Y", "11", PigeonIDType.IDTYPE_0_9_A_Z, 4)]
-	public void FormNumCountsEachIdTypeAndRefusesAReversedRange(int style, string begin, string end, PigeonIDType type, int count)
+	public void FormNumCountsEachIdTypeAndStaysOpenOnAReversedRange(int style, string begin, string end, PigeonIDType type, int count)
 	{
 		NumberAttribute attr = null;
 		string[] lines = null;
-		DialogResult afterReversed = DialogResult.OK;
+		string kept = null;
+		DialogResult result;
 		using (var form = new FormNum())
 		using (var dialogs = new Dialogs(f =>
 		{
@@ -141,20 +158,58 @@ public class OrderEditorJobTests
 			attr = ((FormNum)f).NumberAttribute;
 			Get<TextBox>(f, "_tbNumBegin").Text = end;
 			Get<TextBox>(f, "_tbNumEnd").Text = begin;
-			Click(f, "_bnOK");
-			afterReversed = f.DialogResult;
-			Click(f, "_bnCancel");
+			Pointer.Click(Get<Button>(f, "_bnOK"));
+		}, m =>
+		{
+			m.Close();
+			// a second later, still open with what was typed: the range is put right and accepted
+			var later = new Timer { Interval = 1000, Enabled = true };
+			later.Tick += (s, e) =>
+			{
+				later.Dispose();
+				kept = Get<TextBox>(form, "_tbNumBegin").Text;
+				Get<TextBox>(form, "_tbNumBegin").Text = begin;
+				Get<TextBox>(form, "_tbNumEnd").Text = end;
+				Pointer.Click(Get<Button>(form, "_bnOK"));
+			};
 		}))
 		{
-			form.ShowDialog();
+			result = form.ShowDialog();
 			Assert.Equal(new[] { "FormNum", "End Number should be BIGGER than Begin Number!" }, dialogs.Seen);
 		}
-		Assert.Equal(DialogResult.None, afterReversed);
+		Assert.Equal(DialogResult.OK, result);
+		Assert.Equal(end, kept);
 		Assert.Equal(type, attr.IDType);
 		Assert.Equal(count, PigeonIDHelper.CalcCount(attr.NumBegin, attr.NumEnd, attr.IDType));
 		Assert.Equal(count, lines.Length);
 		Assert.Equal("N" + begin, lines[0]);
 		Assert.Equal("N" + end, lines[count - 1]);
+	}
+
+	[Fact]
+	public void FormTextIsNotAcceptedEmpty()
+	{
+		bool emptyEnabled = true;
+		DialogResult afterEmpty = DialogResult.OK, result;
+		using (var form = new FormText())
+		{
+			using (new Dialogs(f =>
+			{
+				emptyEnabled = Get<Button>(f, "_bnOK").Enabled;
+				Pointer.Click(Get<Button>(f, "_bnOK"));
+				Application.DoEvents();
+				afterEmpty = f.DialogResult;
+				Get<TextBox>(f, "_tbText").Text = "LUCKY";
+				Pointer.Click(Get<Button>(f, "_bnOK"));
+			}))
+			{
+				result = form.ShowDialog();
+			}
+			Assert.False(emptyEnabled);
+			Assert.Equal(DialogResult.None, afterEmpty);
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal("LUCKY", form.TextAttribute.Text);
+		}
 	}
 
 	[Fact]
@@ -208,12 +263,14 @@ public class OrderEditorJobTests
 		var text = new TextAttribute { Text = "LUCKY", Font = new Font(FontFamily.GenericSansSerif, 100), Color = Color.Blue, Bounds = new Rectangle(20, 0, 200, 70), RotateAngle = 90 };
 		var sub = new SubOrder(APPR, null, Color.White, new List<BaseAttribute> { text });
 		string shown = null;
+		bool enabled = false;
 		using (var host = new Form())
 		{
 			Ctl_PigonRing ring = ShowRing(host, sub);
 			using (new Dialogs(f =>
 			{
 				shown = Get<TextBox>(f, "_tbText").Text;
+				enabled = Get<Button>(f, "_bnOK").Enabled;
 				Get<CheckBox>(Get<Ctl_Fontbox>(f, "_fontBox"), "_cbBold").Checked = true;
 				Get<TextBox>(f, "_tbText").Text = "FAST";
 				Click(f, "_bnOK");
@@ -223,6 +280,7 @@ public class OrderEditorJobTests
 			}
 		}
 		Assert.Equal("LUCKY", shown);
+		Assert.True(enabled);
 		var edited = (TextAttribute)sub._objects.Single();
 		Assert.Equal("FAST", edited.Text);
 		Assert.True(edited.Font.Bold);
@@ -245,6 +303,7 @@ public class OrderEditorJobTests
 	[Theory]
 	[InlineData(APPR, 98, 224, new[] { 100, 100, 24 })]
 	[InlineData("iComRing (i-COM Band)", 1, 200, new[] { 100, 100 })]
+	[InlineData(APPR, 1, 101, new[] { 100, 1 })]
 	public void PrintPagesHoldEveryTagOfTheRange(string model, int first, int count, int[] perPage)
 	{
 		var num = new PaintedNumber { NumPrefix = "CN-", NumBegin = first.ToString("0000"), NumEnd = (first + count - 1).ToString("0000"), Font = SystemFonts.DefaultFont, Color = Color.Black, Bounds = new Rectangle(0, 0, 300, 70) };
@@ -302,7 +361,7 @@ public class OrderEditorJobTests
 	}
 
 	[Fact]
-	public void EditorNamesSubOrdersDeletesOnYesAndSaveAsStopsAtTheCheck()
+	public void EditorShowsTheNewSubOrderAloneNamesSubOrdersDeletesOnYesAndSaveAsStopsAtTheCheck()
 	{
 		// not disposed: Mono's grid, disposed after the ring, would still hand the disposed ring a selection
 		var host = new Form();
@@ -310,9 +369,14 @@ public class OrderEditorJobTests
 		host.Controls.Add(editor);
 		host.Show();
 		DataGridView grid = Get<DataGridView>(editor, "_dgvSubOrders");
+		Ctl_PigonRing ring = Get<Ctl_PigonRing>(editor, "_ctrPigeonRing");
+		Assert.False(ring.Visible);
 		Click(editor, "_bnNewSubOrder");
 		Click(editor, "_bnNewSubOrder");
 		var sub = (SubOrder)grid.Rows[1].Tag;
+		Assert.Equal(new[] { grid.Rows[1] }, grid.SelectedRows.Cast<DataGridViewRow>());
+		Assert.True(ring.Visible);
+		Assert.Same(sub, Get<SubOrder>(ring, "_data"));
 		sub._modal = APPR;
 		sub._objects.Add(new TextAttribute { Text = "LUCKY" });
 		Call(editor, "timer1_Tick", null, EventArgs.Empty);

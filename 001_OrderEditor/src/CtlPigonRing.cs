@@ -434,7 +434,8 @@ namespace OrderEditor
             {
                 using (Graphics g = Graphics.FromImage(bmp))
                 {
-                    for (int i = 1; i <= 100; i++)
+                    int i;
+                    for (i = 1; i <= 100; i++)
                     {
                         g.Clear(prData._bgColor);
                         foreach (BaseAttribute item in prData._objects)
@@ -465,7 +466,7 @@ namespace OrderEditor
                         num.NumCurrentForPaint = PigeonIDHelper.IncreaseOne(num.NumCurrentForPaint, num.IDType);
                     }
 
-                    e.HasMorePages = num.NumCurrentForPaint != num.NumEnd;
+                    e.HasMorePages = i > 100;
                 }
             }
             if (rotate)

@@ -165,6 +165,7 @@ namespace OrderEditor
 				Res.Delete,
                 Res.NewSubOrder,
 				new SubOrder());
+			this._dgvSubOrders.ClearSelection();
 			row.Selected = true;
 		}
 

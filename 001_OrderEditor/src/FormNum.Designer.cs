@@ -80,7 +80,6 @@ namespace OrderEditor {
 			this._bnOK.AccessibleName = null;
 			resources.ApplyResources(this._bnOK, "_bnOK");
 			this._bnOK.BackgroundImage = null;
-			this._bnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this._bnOK.Font = null;
 			this._bnOK.Name = "_bnOK";
 			this._bnOK.UseVisualStyleBackColor = true;

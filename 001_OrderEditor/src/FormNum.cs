@@ -146,10 +146,9 @@ namespace OrderEditor {
 		private void _bnOK_Click(object sender, EventArgs e) {
 			if (PigeonIDHelper.IsBigger(this._tbNumBegin.Text, this._tbNumEnd.Text)) {
 				MessageBox.Show(this, "End Number should be BIGGER than Begin Number!");
-				this.DialogResult = DialogResult.None;
 				return;
 			} else {
-				this.Close();
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 
