@@ -83,7 +83,8 @@ namespace Tests
 			Assert.True(r.Success, r.Error);
 			User stored = TUser.GetUserInfo(r.NewAccount);
 			Assert.Equal("Reg", stored.NickName);
-			Assert.NotNull(stored.IPEndPoint);
+			// no endpoint until it logs in
+			Assert.Null(stored.IPEndPoint);
 
 			MRegisterResult again = _server.Ask<MRegisterResult>(new MRegister(u));
 			Assert.False(again.Success);

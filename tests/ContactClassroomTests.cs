@@ -145,6 +145,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ARegisteredAccountThatNeverLoggedInIsAddedAsAnOfflineContact()
+		{
+			using (Client c = new Client(), adder = new Client())
+			{
+				User u = MakeUser("never logged in", "女");
+				u.Account = c.Ask<MRegisterResult>(new MRegister(u)).NewAccount;
+				adder.User = MakeUser("adder", "男");
+				adder.User.Account = adder.Ask<MRegisterResult>(new MRegister(adder.User)).NewAccount;
+				LogIn(adder);
+				Assert.Equal(new[] { u.Account }, adder.Ask<MAddContactResult>(new MAddContact(adder.Id, new List<long> { u.Account })).ContactAccountIDs);
+				Assert.Empty(c.All<MAddContactResult>());
+				Assert.Empty(TCoupleRelation.GetRUsers(u.Account, CoupleRelationType.Friend));
+			}
+		}
+
+		[Fact]
 		public void ChatReachesAnOnlineAccountIsStoredForAnOfflineOneAndDroppedForAnUnknownOne()
 		{
 			ChatData d = new ChatData();

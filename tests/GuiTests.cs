@@ -281,4 +281,50 @@ public class GuiTests
 		tab.DrawToBitmap(new Bitmap(200, 30), new Rectangle(0, 0, 200, 30));
 		Assert.Equal(new Rectangle(100, 0, 100, 30), Get<List<Ctl_TabCtl.TabButton>>(tab, "_buttons")[1].Bounds);
 	}
+
+	[Fact]
+	public void A_tab_is_drawn_hovered_under_the_pointer_and_pushed_while_pressed()
+	{
+		Image normal = new Bitmap(4, 4), hover = new Bitmap(4, 4), pushed = new Bitmap(4, 4);
+		var tab = new Ctl_TabCtl { Size = new Size(200, 30) };
+		tab.AddButton("a", normal, hover, pushed);
+		Ctl_TabCtl.TabButton button = Get<List<Ctl_TabCtl.TabButton>>(tab, "_buttons")[0];
+		var drawn = new List<string>();
+		tab.Paint += (s, e) => drawn.Add(new[] { "normal", "hover", "pushed" }[Array.IndexOf(new[] { normal, hover, pushed }, button.GetImageForDrawing())]);
+		using (var host = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(20, 20) })
+		{
+			host.Controls.Add(tab);
+			host.Show();
+			Pointer.Do("mousemove 0 0");
+			Pointer.Settle(300);
+			Pointer.To(tab);
+			Pointer.Settle(300);
+			Pointer.Do("mousedown 1");
+			Pointer.Settle(300);
+			Pointer.Do("mouseup 1");
+			Pointer.Settle(300);
+			Pointer.Do("mousemove 0 0");
+			Pointer.Settle(300);
+		}
+		// each change of image, in turn
+		Assert.Equal(new[] { "normal", "hover", "pushed", "hover", "normal" }, drawn.Where((image, i) => i == 0 || image != drawn[i - 1]));
+	}
+
+	[Fact]
+	public void The_colour_button_shows_its_tooltip_under_the_pointer()
+	{
+		using (var form = new Form_NEFormBase { StartPosition = FormStartPosition.Manual, Location = new Point(20, 20) })
+		{
+			Control button = Get<Control>(form, "_sysbnColorSetting");
+			button.Visible = true;
+			form.Show();
+			Pointer.Settle(300);
+			Pointer.To(button);
+			Pointer.Settle(1000);
+			var tip = (Control)typeof(ToolTip).GetField("tooltip_window", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.Tooltip);
+			Assert.True(tip.Visible);
+			Assert.Equal("修改窗口颜色", tip.Text);
+			Pointer.Do("mousemove 0 0");
+		}
+	}
 }

@@ -54,6 +54,8 @@ static class Pointer
 	}
 	public static void To(Control c) { Point p = c.PointToScreen(new Point(c.Width / 2, c.Height / 2)); Do("mousemove " + p.X + " " + p.Y); }
 	public static void Click(Control c) { To(c); Do("click 1"); }
+	// handles what comes meanwhile, from the display and from other threads
+	public static void Settle(int ms) { for (int i = 0; i < ms / 50; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); } }
 }
 
 // The order editor's jobs behind its licence check, driven on the real controls and dialogs.
@@ -112,7 +114,7 @@ public class OrderEditorJobTests
 					{
 						// Mono's file view makes its thumbnails on a thread that waits on this one, and a
 						// change of folder meanwhile deadlocks: let it finish first
-						for (int i = 0; i < 10; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+						Pointer.Settle(500);
 						name.Text = text;
 						f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
 					}

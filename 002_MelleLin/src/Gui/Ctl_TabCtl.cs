@@ -105,6 +105,11 @@ namespace MelleLin.Gui
             foreach (var b in _buttons) pe.Graphics.DrawImage(b.GetImageForDrawing(), b.Bounds);
         }
 
+        protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); Invalidate(); }
+        protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); Invalidate(); }
+        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Invalidate(); }
+        protected override void OnMouseLeave(EventArgs e) { base.OnMouseLeave(e); Invalidate(); }
+
         #region Dispose & Controls
         protected override void Dispose(bool disposing)
         {

@@ -98,7 +98,7 @@ namespace MelleLin.Gui
             // _tooltip
             // 
             _tooltip.AutomaticDelay = 0;
-            _tooltip.AutoPopDelay = 0;
+            _tooltip.AutoPopDelay = 5000;
             _tooltip.InitialDelay = 0;
             _tooltip.ReshowDelay = 0;
             _tooltip.ShowAlways = true;

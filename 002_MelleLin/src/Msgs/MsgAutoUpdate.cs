@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Net;
 using MelleLin.Data;
@@ -103,11 +104,6 @@ namespace MelleLin.Msgs
             return package;
         }
     }
-}
-
-namespace MelleLin.Msgs
-{
-    using System;
 
     /// <summary>
     /// 客户端查询最新版本

@@ -71,12 +71,17 @@ namespace MelleLin.Net
             {
                 Thread.Sleep(1);
                 lock (_tcpListeners)
-                foreach (KeyValuePair<int, TcpListener> tcpListener in _tcpListeners)
                 {
-                    if (tcpListener.Value.Pending())
+                    foreach (KeyValuePair<int, TcpListener> tcpListener in _tcpListeners)
                     {
-                        TcpClient newClient = tcpListener.Value.AcceptTcpClient();
-                        lock (_tcpClients) _tcpClients.Add(newClient, null);
+                        if (tcpListener.Value.Pending())
+                        {
+                            TcpClient newClient = tcpListener.Value.AcceptTcpClient();
+                            lock (_tcpClients)
+                            {
+                                _tcpClients.Add(newClient, null);
+                            }
+                        }
                     }
                 }
             }
@@ -87,24 +92,28 @@ namespace MelleLin.Net
             {
                 Thread.Sleep(1);
                 lock (_tcpClients)
-                foreach (KeyValuePair<TcpClient, string> tcpClient in _tcpClients)
                 {
-                    if (tcpClient.Key != null && tcpClient.Key.Available > 0)
+                    foreach (KeyValuePair<TcpClient, string> tcpClient in _tcpClients)
                     {
-                        if (tcpClient.Value == null)
+                        if (tcpClient.Key != null && tcpClient.Key.Available > 0)
                         {
-                            _tcpClients[tcpClient.Key] = tcpClient.Key.Client.RemoteEndPoint.ToString();
-                            break;
+                            if (tcpClient.Value == null)
+                            {
+                                _tcpClients[tcpClient.Key] = tcpClient.Key.Client.RemoteEndPoint.ToString();
+                                break;
+                            }
+                            NetworkStream ns = tcpClient.Key.GetStream();
+                            BinaryReader br = new BinaryReader(ns);
+                            Byte[] bytes = br.ReadBytes(br.ReadInt32());
+                            NetworkPackage np = new NetworkPackage(bytes);
+                            Msg msg = MsgFactory.CreateMsg(np);
+                            msg.IPPortFrom = tcpClient.Key.Client.RemoteEndPoint as IPEndPoint;
+                            if (_onMsg != null)
+                            {
+                                foreach (Delegate del in _onMsg.GetInvocationList())
+                                    ((MsgHandler)del).Invoke(this, msg);
+                            }
                         }
-                        NetworkStream ns = tcpClient.Key.GetStream();
-                        BinaryReader br = new BinaryReader(ns);
-                        Byte[] bytes = br.ReadBytes(br.ReadInt32());
-                        NetworkPackage np = new NetworkPackage(bytes);
-                        Msg msg = MsgFactory.CreateMsg(np);
-                        msg.IPPortFrom = tcpClient.Key.Client.RemoteEndPoint as IPEndPoint;
-                        if (_onMsg != null)
-                        foreach (Delegate del in _onMsg.GetInvocationList())
-                            ((MsgHandler)del).Invoke(this, msg);
                     }
                 }
             }
@@ -120,7 +129,10 @@ namespace MelleLin.Net
                     {
                         TcpListener newTcpListener = new TcpListener(port);
                         newTcpListener.Start();
-                        lock (_tcpListeners) _tcpListeners.Add(port, newTcpListener);
+                        lock (_tcpListeners)
+                        {
+                            _tcpListeners.Add(port, newTcpListener);
+                        }
                     }
                     catch
                     {
@@ -145,26 +157,26 @@ namespace MelleLin.Net
             string ipPortStr = ipport.ToString();
             lock (_tcpClients)
             {
-            foreach (KeyValuePair<TcpClient, string> tcpClient in new List<KeyValuePair<TcpClient, string>>(_tcpClients))
-            {
-                if (!tcpClient.Key.Connected)
+                foreach (KeyValuePair<TcpClient, string> tcpClient in new List<KeyValuePair<TcpClient, string>>(_tcpClients))
                 {
-                    _tcpClients.Remove(tcpClient.Key);
+                    if (!tcpClient.Key.Connected)
+                    {
+                        _tcpClients.Remove(tcpClient.Key);
+                    }
                 }
-            }
-            if (!_tcpClients.ContainsValue(ipPortStr))
-            {
-                try
+                if (!_tcpClients.ContainsValue(ipPortStr))
                 {
-                    TcpClient newClient = new TcpClient();
-                    newClient.Connect(ipport);
-                    _tcpClients.Add(newClient, ipPortStr);
+                    try
+                    {
+                        TcpClient newClient = new TcpClient();
+                        newClient.Connect(ipport);
+                        _tcpClients.Add(newClient, ipPortStr);
+                    }
+                    catch
+                    {
+                        return false;
+                    }
                 }
-                catch
-                {
-                    return false;
-                }
-            }
             }
             return true;
         }
@@ -180,11 +192,13 @@ namespace MelleLin.Net
                 TcpClient tcpClient = null;
                 string ipportStr = ipport.ToString();
                 lock (_tcpClients)
-                foreach (KeyValuePair<TcpClient, string> tc in _tcpClients)
                 {
-                    if (tc.Value == ipportStr)
+                    foreach (KeyValuePair<TcpClient, string> tc in _tcpClients)
                     {
-                        tcpClient = tc.Key;
+                        if (tc.Value == ipportStr)
+                        {
+                            tcpClient = tc.Key;
+                        }
                     }
                 }
                 if (tcpClient != null)

@@ -105,7 +105,6 @@ namespace MelleLin.Server
                 Network.GetSingleton().Send(new MRegisterResult(0, "该Email已经被注册", m.IPPortFrom));
                 return;
             }
-            m.RegInfo.IPEndPoint = m.IPPortFrom;
             Network.GetSingleton().Send(new MRegisterResult(TUser.AddAccount(m.RegInfo), null, m.IPPortFrom));
         }
 

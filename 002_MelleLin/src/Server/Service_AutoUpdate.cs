@@ -10,7 +10,7 @@ namespace MelleLin.Server
 {
     class Service_AutoUpdate : ServiceBase
     {
-        // settings of the server's App.config (appSettings), these values where not given; relative paths are beside the exe
+        // 取自服务器App.config的appSettings，未设置时用原值；相对路径在exe所在目录下
         private static readonly string AutoUpdateFolder = Setting("AutoUpdateFolder", "D:\\Files\\Web\\EduClient\\AutoUpdate");
         private static readonly string NewVersionInfoFile = Setting("NewVersionInfoFile", "D:\\Files\\Web\\EduClient\\AutoUpdate.ini");
         private static readonly string AutoUpdateBaseURL = ConfigurationManager.AppSettings["AutoUpdateBaseURL"] ?? "http://www.eduportal.example/EduClient/AutoUpdate";
