@@ -199,7 +199,7 @@ public class OrderEditorJobTests
 			{
 				emptyEnabled = Get<Button>(f, "_bnOK").Enabled;
 				Pointer.Click(Get<Button>(f, "_bnOK"));
-				Application.DoEvents();
+				Pointer.Settle(300);
 				afterEmpty = f.DialogResult;
 				Get<TextBox>(f, "_tbText").Text = "LUCKY";
 				Pointer.Click(Get<Button>(f, "_bnOK"));
