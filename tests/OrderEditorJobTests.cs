@@ -5,7 +5,9 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using OrderEditor;
 using Xunit;
@@ -292,6 +294,24 @@ public class OrderEditorJobTests
 		Assert.Equal(90, edited.RotateAngle);
 	}
 
+	[Fact]
+	public void FontBoxHandsOnAnAssignedFontOnceAsItIs()
+	{
+		var font = new Font(FontFamily.GenericSerif, 36, FontStyle.Bold | FontStyle.Italic);
+		using (var form = new FormText())
+		{
+			Ctl_Fontbox box = Get<Ctl_Fontbox>(form, "_fontBox");
+			var handed = new List<Font>();
+			box.OnFontChange += f => handed.Add(f);
+			form.TextAttribute = new TextAttribute { Text = "LUCKY", Font = font, Color = Color.Blue, Bounds = new Rectangle(20, 0, 200, 70) };
+			Assert.Single(handed);
+			Assert.Equal(8.25f, handed[0].Size);
+			Assert.Equal(font.Style, handed[0].Style);
+			Assert.Equal(font.FontFamily, handed[0].FontFamily);
+			Assert.Same(handed[0], box.SelectedFont);
+		}
+	}
+
 	// Records the numbers as the print pages paint them.
 	class PaintedNumber : NumberAttribute
 	{
@@ -301,19 +321,11 @@ public class OrderEditorJobTests
 
 	// Mono's PrintDocument.Print refuses to start without an installed printer (also with a
 	// PreviewPrintController), so this runs the ring's print handlers as a print controller does,
-	// each page onto an A4 image.
-	[Theory]
-	[InlineData(APPR, 98, 224, new[] { 100, 100, 24 })]
-	[InlineData("iComRing (i-COM Band)", 1, 200, new[] { 100, 100 })]
-	[InlineData(APPR, 1, 101, new[] { 100, 1 })]
-	public void PrintPagesHoldEveryTagOfTheRange(string model, int first, int count, int[] perPage)
+	// each page onto an A4 image; it gives the number of tags on each page.
+	static List<int> Print(Ctl_PigonRing ring, PaintedNumber num, PrintDocument doc)
 	{
-		var num = new PaintedNumber { NumPrefix = "CN-", NumBegin = first.ToString("0000"), NumEnd = (first + count - 1).ToString("0000"), Font = SystemFonts.DefaultFont, Color = Color.Black, Bounds = new Rectangle(0, 0, 300, 70) };
-		var sub = new SubOrder(model, null, Color.White, new List<BaseAttribute> { num });
-		var ring = new Ctl_PigonRing();
-		ring.SetData(sub);
 		var pages = new List<int>();
-		Call(ring, "doc_BeginPrint", null, new PrintEventArgs());
+		Call(ring, "doc_BeginPrint", doc, new PrintEventArgs());
 		PrintPageEventArgs e;
 		do
 		{
@@ -321,12 +333,44 @@ public class OrderEditorJobTests
 			using (Graphics g = Graphics.FromImage(page))
 			{
 				e = new PrintPageEventArgs(g, new Rectangle(50, 50, 727, 1069), new Rectangle(0, 0, 827, 1169), null);
-				Call(ring, "doc_PrintPage", null, e);
+				Call(ring, "doc_PrintPage", doc, e);
 				pages.Add(num.Painted.Count - pages.Sum());
 			}
 		} while (e.HasMorePages && pages.Count < 10);
-		Assert.Equal(perPage, pages);
+		return pages;
+	}
+
+	// endFormat "000": the end typed without its leading zero, as 321 for 0098...0321
+	[Theory]
+	[InlineData(APPR, 98, 224, new[] { 100, 100, 24 })]
+	[InlineData("iComRing (i-COM Band)", 1, 200, new[] { 100, 100 })]
+	[InlineData(APPR, 1, 101, new[] { 100, 1 })]
+	[InlineData(APPR, 98, 224, new[] { 100, 100, 24 }, "000")]
+	public void PrintPagesHoldEveryTagOfTheRange(string model, int first, int count, int[] perPage, string endFormat = "0000")
+	{
+		var num = new PaintedNumber { NumPrefix = "CN-", NumBegin = first.ToString("0000"), NumEnd = (first + count - 1).ToString(endFormat), Font = SystemFonts.DefaultFont, Color = Color.Black, Bounds = new Rectangle(0, 0, 300, 70) };
+		var sub = new SubOrder(model, null, Color.White, new List<BaseAttribute> { num });
+		var ring = new Ctl_PigonRing();
+		ring.SetData(sub);
+		var counted = Task.Run(() => PigeonIDHelper.CalcCount(num.NumBegin, num.NumEnd, num.IDType));
+		Assert.True(counted.Wait(10000));
+		Assert.Equal(count, counted.Result);
+		Assert.Equal(perPage, Print(ring, num, null));
 		Assert.Equal(Enumerable.Range(first, count).Select(i => "CN-" + i.ToString("0000")), num.Painted);
+	}
+
+	[Fact]
+	public void PrintOfChosenPagesHoldsTheirTagsAlone()
+	{
+		var num = new PaintedNumber { NumPrefix = "CN-", NumBegin = "0001", NumEnd = "0250", Font = SystemFonts.DefaultFont, Color = Color.Black, Bounds = new Rectangle(0, 0, 300, 70) };
+		var ring = new Ctl_PigonRing();
+		ring.SetData(new SubOrder(APPR, null, Color.White, new List<BaseAttribute> { num }));
+		var doc = new PrintDocument();
+		doc.PrinterSettings.PrintRange = PrintRange.SomePages;
+		doc.PrinterSettings.FromPage = 2;
+		doc.PrinterSettings.ToPage = 2;
+		Assert.Equal(new[] { 100 }, Print(ring, num, doc));
+		Assert.Equal(Enumerable.Range(101, 100).Select(i => "CN-" + i.ToString("0000")), num.Painted);
 	}
 
 	[Fact]
@@ -346,7 +390,12 @@ public class OrderEditorJobTests
 		string path = Path.Combine(Path.GetTempPath(), "editor-test.order");
 		using (var fs = new FileStream(path, FileMode.Create, FileAccess.Write)) new BinaryFormatter().Serialize(fs, order);
 		Order back;
-		using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read)) back = new BinaryFormatter().Deserialize(fs) as Order;
+		// through the editor's binder: every file it saves opens; a file of another kind does not
+		using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read)) back = new BinaryFormatter { Binder = new OrderBinder() }.Deserialize(fs) as Order;
+		var other = new MemoryStream();
+		new BinaryFormatter().Serialize(other, new System.Collections.ArrayList { "LUCKY" });
+		other.Position = 0;
+		Assert.Throws<SerializationException>(() => new BinaryFormatter { Binder = new OrderBinder() }.Deserialize(other));
 
 		Func<object, byte[]> bytes = o => { var m = new MemoryStream(); new BinaryFormatter().Serialize(m, o); return m.ToArray(); };
 		Assert.Equal(bytes(order), bytes(back));

@@ -151,23 +151,23 @@ namespace OrderEditor
 				return;
 
 			gBmp.FillRectangle(brush, BoundsOfMoveTag);
-			gBmp.DrawImage(OrderEditor.Properties.Resources.Move, BoundsOfMoveTag);
+			using (Bitmap icon = OrderEditor.Properties.Resources.Move) gBmp.DrawImage(icon, BoundsOfMoveTag);
 			gBmp.DrawRectangle(ResMgr.GetPen(Color.DarkGray, 2.0f, DashStyle.Solid), BoundsOfMoveTag);
 
 			gBmp.FillRectangle(brush, BoundsOfDragSize);
-			gBmp.DrawImage(OrderEditor.Properties.Resources.DragSize, BoundsOfDragSize);
+			using (Bitmap icon = OrderEditor.Properties.Resources.DragSize) gBmp.DrawImage(icon, BoundsOfDragSize);
 			gBmp.DrawRectangle(ResMgr.GetPen(Color.DarkGray, 2.0f, DashStyle.Solid), BoundsOfDragSize);
 
 			gBmp.FillRectangle(brush, BoundsOfRotate);
-			gBmp.DrawImage(OrderEditor.Properties.Resources.Rotate, BoundsOfRotate);
+			using (Bitmap icon = OrderEditor.Properties.Resources.Rotate) gBmp.DrawImage(icon, BoundsOfRotate);
 			gBmp.DrawRectangle(ResMgr.GetPen(Color.DarkGray, 2.0f, DashStyle.Solid), BoundsOfRotate);
 
 			gBmp.FillRectangle(brush, BoundsOfEdit);
-			gBmp.DrawImage(OrderEditor.Properties.Resources.Edit, BoundsOfEdit);
+			using (Bitmap icon = OrderEditor.Properties.Resources.Edit) gBmp.DrawImage(icon, BoundsOfEdit);
 			gBmp.DrawRectangle(ResMgr.GetPen(Color.DarkGray, 2.0f, DashStyle.Solid), BoundsOfEdit);
 
 			gBmp.FillRectangle(brush, BoundsOfRemove);
-			gBmp.DrawImage(OrderEditor.Properties.Resources.Remove, BoundsOfRemove);
+			using (Bitmap icon = OrderEditor.Properties.Resources.Remove) gBmp.DrawImage(icon, BoundsOfRemove);
 			gBmp.DrawRectangle(ResMgr.GetPen(Color.DarkGray, 2.0f, DashStyle.Solid), BoundsOfRemove);
 		}
 

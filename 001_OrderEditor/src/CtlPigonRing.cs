@@ -368,8 +368,19 @@ namespace OrderEditor
             if (_data != null)
             {
                 _data.NumberObject.NumCurrentForPaint = _data.NumberObject.NumBegin;
+
+                // 只打印所选的页时, 从起始页的第一个编号开始
+                PrintDocument doc = sender as PrintDocument;
+                _pageForPrint = doc != null && doc.PrinterSettings.PrintRange == PrintRange.SomePages ? doc.PrinterSettings.FromPage - 1 : 0;
+                for (int i = 0; i < _pageForPrint * 100 && PigeonIDHelper.IsBigger(_data.NumberObject.NumEnd, _data.NumberObject.NumCurrentForPaint); i++)
+                {
+                    _data.NumberObject.NumCurrentForPaint = PigeonIDHelper.IncreaseOne(_data.NumberObject.NumCurrentForPaint, _data.NumberObject.IDType);
+                }
             }
         }
+
+        // 已打印到的页
+        private int _pageForPrint;
 
         void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
@@ -399,6 +410,14 @@ namespace OrderEditor
             else if (labelText.StartsWith("PPPR"))
             {
                 doc_PrintPageEx(e, prData, scaleRate, num, false, new RectangleF(10.0f, 43.5f, 190.0f, 210.0f), new RectangleF(25.0f, 68.5f, 32.0f, 8.0f));
+            }
+
+            // 只打印所选的页时, 打到结束页为止
+            _pageForPrint++;
+            PrintDocument doc = sender as PrintDocument;
+            if (doc != null && doc.PrinterSettings.PrintRange == PrintRange.SomePages && _pageForPrint >= doc.PrinterSettings.ToPage)
+            {
+                e.HasMorePages = false;
             }
         }
         void doc_PrintPageEx(
@@ -458,7 +477,7 @@ namespace OrderEditor
                             rcTagBounds.Offset(-rcTagBounds.Width * 4, rcTagBounds.Height);
                         }
 
-                        if (num.NumCurrentForPaint == num.NumEnd)
+                        if (!PigeonIDHelper.IsBigger(num.NumEnd, num.NumCurrentForPaint))
                         {
                             break;
                         }

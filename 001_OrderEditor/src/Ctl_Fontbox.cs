@@ -40,17 +40,20 @@ namespace OrderEditor
         /// assignment.
         /// </summary>
         private Font _selectedFont = SystemFonts.DefaultFont;
+        // Set while the setter shows the assigned font in the combo box and check boxes.
+        private bool _syncing;
         public Font SelectedFont
         {
             set
             {
-                // Assigning the combo box and check boxes below can raise their change events,
-                // which call OnChangeFont and re-enter this setter with a rebuilt font. The
-                // equality test returns early when the rebuilt font matches the stored one, which
-                // ends the chain.
+                // Assigning the combo box and check boxes below raises their change events;
+                // OnChangeFont ignores them while _syncing is set, so the assigned font is stored
+                // as it is and subscribers receive it once. The equality test returns early when
+                // an edit rebuilds the font already stored.
                 if (!_selectedFont.Equals(value))
                 {
                     _selectedFont = value;
+                    _syncing = true;
 
                     // The list must be filled before the family name can be matched. The host's
                     // designer code sets this property before Load.
@@ -65,6 +68,7 @@ namespace OrderEditor
                     _cbItalic.Checked = value.Italic;
                     _cbUnderline.Checked = value.Underline;
                     _cbStrikeout.Checked = value.Strikeout;
+                    _syncing = false;
 
                     InvokeFontChange();
                 }
@@ -111,6 +115,10 @@ namespace OrderEditor
 
         private void OnChangeFont(object sender, EventArgs e)
         {
+            if (_syncing)
+            {
+                return;
+            }
             // Builds the style flags from the check boxes. For example, Bold and Italic checked
             // gives Bold | Italic.
             FontStyle style = FontStyle.Regular;

@@ -2,10 +2,30 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using System.Drawing;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace OrderEditor
 {
+	// 订单文件只读回订单自己的类型和它们所带的框架类型
+	sealed class OrderBinder : SerializationBinder
+	{
+		static readonly Type[] s_orderTypes = {
+			typeof(Order), typeof(SubOrder), typeof(List<SubOrder>), typeof(List<BaseAttribute>),
+			typeof(BaseAttribute), typeof(BaseAttribute.OperatingMode), typeof(TextAttribute), typeof(NumberAttribute),
+			typeof(ImageAttribute), typeof(PigeonIDType), typeof(Color), typeof(Rectangle), typeof(Font),
+			typeof(FontStyle), typeof(GraphicsUnit), typeof(Bitmap) };
+
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			Type type = Type.GetType(typeName + ", " + assemblyName);
+			if (Array.IndexOf(s_orderTypes, type) < 0)
+				throw new SerializationException(typeName);
+			return type;
+		}
+	}
+
 	public partial class Ctl_OrderEditor : UserControl
 	{
         public Ctl_OrderEditor()
@@ -30,7 +50,16 @@ namespace OrderEditor
 			using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
 			{
 				BinaryFormatter formater = new BinaryFormatter();
-				Order order = formater.Deserialize(fs) as Order;
+				formater.Binder = new OrderBinder();
+				Order order;
+				try
+				{
+					order = formater.Deserialize(fs) as Order;
+				}
+				catch (Exception)
+				{
+					order = null;
+				}
 
                 if (order == null)
                 {

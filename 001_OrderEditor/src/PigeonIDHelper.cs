@@ -119,7 +119,9 @@ namespace OrderEditor {
         public static int CalcCount(string idBegin, string idEnd, PigeonIDType idType) {
             if (IsBigger(idBegin, idEnd)) return 0;
             int count = 1;
-            while (idBegin != idEnd) {
+            // 与IsBigger一样按大写、同长比较, 否则长度或大小写不同的起止号永远不相等
+            idBegin = idBegin.ToUpper().PadLeft(idEnd.Length, idType == PigeonIDType.IDTYPE_A_Z ? 'A' : '0');
+            while (IsBigger(idEnd, idBegin)) {
                 idBegin = IncreaseOne(idBegin, idType);
                 count++;
             }

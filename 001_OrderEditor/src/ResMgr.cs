@@ -104,7 +104,12 @@ namespace OrderEditor {
         public static Stream GetMusic(string fileName) {
             string fileFullPath = MusicPath + fileName;
 
-            if (_resBuffering.ContainsKey(fileFullPath)) return _resBuffering[fileFullPath] as Stream;
+            if (_resBuffering.ContainsKey(fileFullPath)) {
+                // 缓存的流可能已被上一个调用者读到末尾, 从头交出
+                Stream buffered = _resBuffering[fileFullPath] as Stream;
+                buffered.Position = 0;
+                return buffered;
+            }
             if (!CheckFileExist(fileFullPath)) {
                 return null;
             }
