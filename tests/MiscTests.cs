@@ -26,6 +26,7 @@ namespace Tests
 			Assert.Equal("壹万元", MoneyFormat.ToChineseMoney(10000));
 			Assert.Equal("贰千万元", MoneyFormat.ToChineseMoney(20000000));
 			Assert.Equal("壹亿元", MoneyFormat.ToChineseMoney(100000000));
+			Assert.Equal("壹亿零伍千元", MoneyFormat.ToChineseMoney(100005000));
 			Assert.Equal("壹拾万零壹百元", MoneyFormat.ToChineseMoney(100100));
 			Assert.Equal("壹千零伍元", MoneyFormat.ToChineseMoney(1005));
 			Assert.Equal("壹千贰百叁拾肆元零伍角", MoneyFormat.ToChineseMoney(1234.5));
@@ -198,6 +199,8 @@ namespace Tests
 			Assert.True(Geometry.IsPointOnLines(new List<Point> { new Point(0, 0), new Point(10, 0), new Point(10, 10) }, new Point(10, 5)));
 			Assert.True(Geometry.IsPointOnRect(new Rectangle(0, 0, 10, 10), new Point(10, 5)));
 			Assert.False(Geometry.IsPointOnRect(new Rectangle(0, 0, 10, 10), new Point(5, 5)));
+			Assert.False(Geometry.IsPointOnRect(new Rectangle(0, 0, 10, 0), new Point(500, 0)));
+			Assert.False(Geometry.IsPointOnLines(new List<Point> { new Point(0, 0), new Point(10, 0), new Point(10, 0) }, new Point(500, 0), 2));
 			Assert.True(Geometry.IsPointOnCircle(new Rectangle(0, 0, 20, 20), new Point(20, 10)));
 			Assert.False(Geometry.IsPointOnCircle(new Rectangle(0, 0, 20, 20), new Point(10, 10)));
 			Assert.Equal(5, Geometry.Distance(new Point(0, 0), new Point(3, 4)));

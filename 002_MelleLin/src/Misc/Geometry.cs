@@ -106,6 +106,8 @@ namespace MelleLin.Misc
             int a = point2.Y - point1.Y;
             int b = point1.X - point2.X;
             int c = point1.Y * (point2.X - point1.X) - point1.X * (point2.Y - point1.Y);
+            if (a == 0 && b == 0) // Both points the same: no line, the distance to the point
+                return Distance(point1, pointToCheck);
             return Math.Abs(a * pointToCheck.X + b * pointToCheck.Y + c) / CalcVectorLength(new Point(a, b));
         }
         public static double CalcVectorLength(Point vector)

@@ -490,7 +490,8 @@ namespace MelleLin.Misc
             string yidanhou = "";
             // A 零 in front of 亿 comes from a top group ending in 0, as in 壹拾零亿 for ten digits
             // starting with 10, and is removed to give 壹拾亿; a section that is only 零亿 is dropped.
-            // The 万 section below works the same way.
+            // The 万 section below works the same way, except that an all-zero 万 section with digits
+            // after it leaves one 零, as in 壹亿零伍千元.
             if (strTemp.Contains("亿"))
             {
                 yidanhou = Left(strTemp, strTemp.IndexOf("亿") + 1);
@@ -508,7 +509,7 @@ namespace MelleLin.Misc
                 wan = Left(strTemp, strTemp.IndexOf("万") + 1);
                 strTemp = Right(strTemp, strTemp.Length - wan.Length);
                 if (wan == "零万")
-                    wan = "";
+                    wan = strTemp.StartsWith("元") ? "" : "零";
                 else
                     wan = wan.Replace("零万", "万");
             }
