@@ -80,7 +80,7 @@ int GetCursorPos(POINT *point)
 	return 1;
 }
 
-void mouse_event(unsigned int flags, long dx, long dy, long buttons, long extra)
+void mouse_event(unsigned int flags, int dx, int dy, unsigned int buttons, size_t extra)
 {
 	(void)buttons; (void)extra;
 	if (!(flags & 0x0001) || !open_display())

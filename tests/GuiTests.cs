@@ -310,6 +310,57 @@ public class GuiTests
 		Assert.Equal(new[] { "normal", "hover", "pushed", "hover", "normal" }, drawn.Where((image, i) => i == 0 || image != drawn[i - 1]));
 	}
 
+	static int ScreenArgb(Point p)
+	{
+		using (var b = new Bitmap(1, 1))
+		{
+			using (var g = Graphics.FromImage(b)) g.CopyFromScreen(p, Point.Empty, new Size(1, 1));
+			return b.GetPixel(0, 0).ToArgb();
+		}
+	}
+
+	[Fact]
+	public void Base_form_shows_its_frame_and_title_buttons_and_raises_Paint()
+	{
+		using (var form = new Form_FormBase { StartPosition = FormStartPosition.Manual, Location = new Point(40, 40), Size = new Size(300, 200) })
+		{
+			int paints = 0;
+			form.Paint += (s, e) => paints++;
+			form.Show();
+			Pointer.Settle(300);
+			form.Refresh();
+			Assert.True(paints > 0);
+			Assert.Equal(Color.FromArgb(133, 150, 202).ToArgb(), ScreenArgb(form.PointToScreen(new Point(0, 0))));                  // outer frame line
+			Assert.Equal(Color.FromArgb(128, 144, 168).ToArgb(), ScreenArgb(form.PointToScreen(new Point(form.Width - 23, 6))));    // close button's edge
+		}
+	}
+
+	[Fact]
+	public void Base_form_lights_its_close_button_under_the_pointer_after_a_whole_window_frame_paint()
+	{
+		var errors = new List<Exception>();
+		System.Threading.ThreadExceptionEventHandler h = (s, e) => errors.Add(e.Exception);
+		Application.ThreadException += h;
+		try
+		{
+			using (var form = new Form_FormBase { StartPosition = FormStartPosition.Manual, Location = new Point(40, 40), Size = new Size(300, 200) })
+			{
+				form.Show();
+				Pointer.Settle(300);
+				// the non-client paint of the whole window (wParam 1), as Windows sends it
+				Call(form, typeof(Form_FormBase), "WndProc", Message.Create(form.Handle, Form_FormBase.WM_NCPAINT, (IntPtr)1, IntPtr.Zero));
+				Point close = form.PointToScreen(new Point(form.Width - 15, 14));
+				Pointer.Do("mousemove " + close.X + " " + close.Y);
+				Pointer.Settle(300);
+				Color lit = Color.FromArgb(ScreenArgb(form.PointToScreen(new Point(form.Width - 15, 10))));
+				Pointer.Do("mousemove 0 0");
+				Assert.Empty(errors);
+				Assert.True(lit.R > 200 && lit.G < 150, lit.ToString());    // the red of the hovered close button
+			}
+		}
+		finally { Application.ThreadException -= h; }
+	}
+
 	[Fact]
 	public void The_colour_button_shows_its_tooltip_under_the_pointer()
 	{

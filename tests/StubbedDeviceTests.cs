@@ -178,7 +178,7 @@ namespace Tests
                 // Pointer onto the title bar, then a double click there maximises the form.
                 Size screen = Screen.PrimaryScreen.Bounds.Size;
                 Form_FormBase.mouse_event(Form_FormBase.MouseEvents.MOUSEEVENTF_MOVE | Form_FormBase.MouseEvents.MOUSEEVENTF_ABSOLUTE,
-                    150L * 65536 / screen.Width + 1, 110L * 65536 / screen.Height + 1, 0L, 0L);
+                    150 * 65536 / screen.Width + 1, 110 * 65536 / screen.Height + 1, 0, UIntPtr.Zero);
                 typeof(Form_FormBase).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 50, 10, 0) });
                 Assert.Equal(Screen.AllScreens[0].WorkingArea.Size, form.Size);

@@ -103,7 +103,7 @@ namespace MelleLin.Gui
 		/// <param name="cButtons">Is not used.</param>
 		/// <param name="dwExtraInfo">Is not used.</param>
 		[DllImport("user32.dll")]		
-		public static extern void mouse_event(MouseEvents dwFlags, long dx, long dy, long cButtons, long dwExtraInfo);
+		public static extern void mouse_event(MouseEvents dwFlags, int dx, int dy, int cButtons, UIntPtr dwExtraInfo);
 
 		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{			
@@ -117,15 +117,17 @@ namespace MelleLin.Gui
                         if (region != (IntPtr)1)
                         {
                             Region y = Region.FromHrgn(region);
-                            g = this.CreateGraphics();
-                            r = y.GetBounds(g);
-                            PaintNonClientArea(g, r);
+                            Graphics gNc = this.CreateGraphics();
+                            r = y.GetBounds(gNc);
+                            PaintNonClientArea(gNc, r);
+                            gNc.Dispose();
+                            y.Dispose();
                         }
                         else {
-                            g = this.CreateGraphics();
+                            Graphics gNc = this.CreateGraphics();
                             r = new Rectangle(0, -23, this.Width, 23);
-                            PaintNonClientArea(g, r);
-                            g.Dispose();
+                            PaintNonClientArea(gNc, r);
+                            gNc.Dispose();
                         }
                         break;
                     }
@@ -167,6 +169,7 @@ namespace MelleLin.Gui
                 {
                     components.Dispose();
                 }
+                if (g != null) g.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -175,8 +178,10 @@ namespace MelleLin.Gui
 		#region 传说中的消息过程			
 		protected override void OnPaint(PaintEventArgs e)
 		{ 
+            if (g != null) g.Dispose();
             g = this.CreateGraphics();
-            PainWindow(g);
+            PainWindow(e.Graphics);
+            base.OnPaint(e);
 		}
 
 		public override string Text
@@ -286,27 +291,32 @@ namespace MelleLin.Gui
 			Pen p  		  = new Pen(Color.FromArgb(133,150,202),1);
 			g.DrawLine(p, new Point( 0          , 0 ) , new Point( 0		   , this.Height)           );
 			g.DrawLine(p, new Point( 0          , 0 ) , new Point( this.Width  , 0          )           );
+			p.Dispose();
 				
 			p		      = new Pen(Color.White,1);
 			g.DrawLine(p, new Point( 1          , 1 ) , new Point( 1           , this.Height-1)         );
 			g.DrawLine(p, new Point( 1          , 1 ) , new Point( this.Width-1, 1   )                  );
+			p.Dispose();
 				
 			p		      = new Pen(Color.FromArgb(90,108,162),1);
 			g.DrawLine(p, new Point( this.Width-1, 1   ) , new Point( this.Width-1,this.Height  )        );
 			g.DrawLine(p, new Point( 1,this.Height-1   ) , new Point( this.Width  ,this.Height-1)        );
+			p.Dispose();
 			
 			p		      = new Pen(Color.FromArgb(191,202,235),1);
 			g.DrawLine(p, new Point( this.Width-2, 2   ) , new Point( this.Width-2,this.Height-2)         );
 			g.DrawLine(p, new Point( 2,this.Height-2   ) , new Point( this.Width-2,this.Height-2)         );
+			p.Dispose();
 				
 			Brush brush   = new SolidBrush(Color.FromArgb(206,216,239)); 
 			g.FillRectangle( brush,2,2,this.Width-4,this.Height-4);		
+			brush.Dispose();
 				 
 			if ( this.BackColor.ToKnownColor() != KnownColor.Control )
 			{															
 			   brush = new SolidBrush(this.BackColor);
 			   g.FillRectangle( brush,4,4,this.Width-8,this.Height-8);
-			   
+			   brush.Dispose();
 			}else
             {
                 this.BackColor = Caption;                   
@@ -314,11 +324,13 @@ namespace MelleLin.Gui
 					new Rectangle(new Point( 4,4 ),new Size( this.Width-8,20 ))
 					,Color.FromArgb(248,248,248),Color.FromArgb(220,226,240),3600,true);
 				g.FillRectangle( brush,4,4,this.Width-8,this.Height-8);
+				brush.Dispose();
 			}					
 			brush = new LinearGradientBrush(
 				new Rectangle(new Point( 4,4 ),new Size( this.Width-8,20 ))
 				,Color.FromArgb(192,208,240),Color.FromArgb(248,248,248),120,true);							
 			g.FillRectangle( brush, 4, 4 , this.Width-8, 20 );				
+			brush.Dispose();
 			
 			this.DrawIcon(g);			
 			this.DrawText(g);
@@ -330,6 +342,8 @@ namespace MelleLin.Gui
 			}
 			this.DrawCloseButton1(g);
             gx.DrawImage(bitmap, 0, 0);
+			g.Dispose();
+			bitmap.Dispose();
 		}		
 		private void DrawIcon(Graphics g )
 		{			
@@ -672,7 +686,7 @@ namespace MelleLin.Gui
 			g.DrawLine( pen, new Point ( 0, 0 ), new Point(this.Width, 0 ) );
 			g.DrawLine( pen, new Point ( this.Width, 0 ), new Point( this.Width , this.Height) );
 			g.DrawLine( pen, new Point ( 0, this.Height), new Point(this.Width, this.Height ) );
-			mouse_event(MouseEvents.MOUSEEVENTF_MOVE, this.Location.X+this.Width/2 , this.Location.Y+this.Height/2 ,0L , 0L );
+			mouse_event(MouseEvents.MOUSEEVENTF_MOVE, this.Location.X+this.Width/2 , this.Location.Y+this.Height/2 ,0 , UIntPtr.Zero );
 			this.Cursor = System.Windows.Forms.Cursors.SizeAll;
 		}
 		//viewSource}	
