@@ -176,6 +176,16 @@ public class GuiTests
 	}
 
 	[Fact]
+	public void Capture_closed_with_Enter_before_a_selection_gives_no_area()
+	{
+		var f = new Form_CaptureScreen();
+		using (new Dialogs(d => Pointer.Do("search --name Form_CaptureScreen windowfocus --sync key Return")))
+			Assert.Equal(DialogResult.OK, f.ShowDialog());
+		Assert.Null(f.SelectedArea);
+		f.Dispose();
+	}
+
+	[Fact]
 	public void Download_reports_only_a_finished_file()
 	{
 		string src = Path.GetTempFileName(), dst = src + ".down";

@@ -67,6 +67,7 @@ namespace MelleLin.Gui
         {
             get
             {
+                if (_rc.Width == 0 || _rc.Height == 0) return null;
                 Bitmap img = new Bitmap(_rc.Width, _rc.Height);
 
                 using (var g = Graphics.FromImage(img))
