@@ -142,6 +142,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void DisposedAutoHideLeavesTheMovedFormAlone()
+		{
+			var errors = new List<Exception>();
+			ThreadExceptionEventHandler h = (s, e) => errors.Add(e.Exception);
+			Application.ThreadException += h;
+			try
+			{
+				using (Form form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(100, 100), Size = new Size(300, 200) })
+				{
+					form.Show();
+					Application.DoEvents();
+					IDisposable autoHide = new AutoHide(form);
+					autoHide.Dispose();
+					form.Location = new Point(120, 110);
+					for (int i = 0; i < 10; i++) { Application.DoEvents(); Thread.Sleep(50); }
+					Assert.Equal(new Point(120, 110), form.Location);
+				}
+			}
+			finally { Application.ThreadException -= h; }
+			Assert.Empty(errors);
+		}
+
+		[Fact]
 		public void RunWhenStartIsRecordedAndRemoved()
 		{
 			string name = "MiscTests_" + Guid.NewGuid().ToString("N");

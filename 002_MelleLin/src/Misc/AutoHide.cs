@@ -172,8 +172,14 @@ namespace MelleLin.Misc
 
         void IDisposable.Dispose()
         {
-            // Disposing the timer ends further ticks, and the form reference is dropped.
+            // Disposing the timer ends further ticks, the form's handlers are removed, and the form
+            // reference is dropped.
             _timer.Dispose();
+            if (_form != null)
+            {
+                _form.LocationChanged -= new EventHandler(_form_LocationChanged);
+                _form.Deactivate -= new EventHandler(_form_Deactivate);
+            }
             _form = null;
         }
 
