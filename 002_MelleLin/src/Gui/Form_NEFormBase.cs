@@ -468,6 +468,7 @@ namespace MelleLin.Gui
             StringFormat strFormat = new StringFormat(StringFormatFlags.NoWrap);
 
             g.DrawString(Text, font, SystemBrushes.ActiveCaptionText, textRect, strFormat);
+            font.Dispose();
         }
 
 
@@ -499,7 +500,7 @@ namespace MelleLin.Gui
                         // LParam packs screen X in the low 16 bits and Y in the high 16 bits;
                         // converting to client coordinates lets the checks below compare against
                         // ClientSize.
-                        pt = this.PointToClient(new Point((int)m.LParam & 0xffff, (int)m.LParam >> 16 & 0xffff));
+                        pt = this.PointToClient(new Point((short)((int)m.LParam & 0xffff), (short)((int)m.LParam >> 16 & 0xffff)));
                         if (canResize)
                         {
                             // Corners take precedence over edges. With a 226x100 client, (2,98) is
