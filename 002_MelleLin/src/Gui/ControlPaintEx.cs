@@ -228,12 +228,13 @@ namespace MelleLin.Gui
             gsrc.DrawImage(img, new Rectangle(0, 0, imgSrc.Width, imgSrc.Height), rcSrc, GraphicsUnit.Pixel);
             // DrawImageDisabled draws an image at its own size, so the cell is rescaled to the
             // destination size first.
-            imgSrc = new Bitmap(imgSrc, rcDes.Width, rcDes.Height);
+            Image imgScaled = new Bitmap(imgSrc, rcDes.Width, rcDes.Height);
             // Draws at the destination's top-left corner; the grayed look is computed against
             // bgColor.
-            ControlPaint.DrawImageDisabled(g, imgSrc, rcDes.X, rcDes.Y, bgColor);
+            ControlPaint.DrawImageDisabled(g, imgScaled, rcDes.X, rcDes.Y, bgColor);
             gsrc.Dispose();
             imgSrc.Dispose();
+            imgScaled.Dispose();
         }
 
         /// <summary>
@@ -253,6 +254,7 @@ namespace MelleLin.Gui
                 imgSrc = new Bitmap(img, rcDes.Size);
             }
             ControlPaint.DrawImageDisabled(g, imgSrc, rcDes.X, rcDes.Y, bgColor);
+            if (imgSrc != img) imgSrc.Dispose();
         }
 
         /// <summary>

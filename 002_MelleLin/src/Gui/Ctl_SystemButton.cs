@@ -46,12 +46,14 @@ namespace MelleLin.Gui
 
             Brush brush = new SolidBrush(Color.FromArgb(128, 144, 168));
             g.FillRectangle(brush, 0, 0, this.Width, this.Height);
+            brush.Dispose();
 
             if (mouseHover)
                 brush = new LinearGradientBrush(new Rectangle(new Point(0, Width), new Size(Width, Height)), Color.Gold, Color.Snow, LinearGradientMode.Vertical);
             else
                 brush = new LinearGradientBrush(new Rectangle(new Point(0, Width), new Size(Width, Height)), Color.FromArgb(199, 207, 231), Color.FromArgb(248, 248, 248), LinearGradientMode.Vertical);
             g.FillRectangle(brush, 0, 0, this.Width, this.Height);
+            brush.Dispose();
 
             Pen pen;
             Rectangle rect;
@@ -61,6 +63,7 @@ namespace MelleLin.Gui
                 pen = new Pen(Color.FromArgb(48, 64, 120), 2);
                 g.DrawLine(pen, new Point(5, 5), new Point(this.Width - 5, this.Height - 5));
                 g.DrawLine(pen, new Point(this.Width - 5, 5), new Point(5, this.Height - 5));
+                pen.Dispose();
             }
             else if (SystemButtonType == SysBnType.Min)
             {
@@ -72,6 +75,7 @@ namespace MelleLin.Gui
                 pen = new Pen(Color.FromArgb(48, 64, 120), 2);
                 g.FillRectangle(Brushes.White, 4, 5, Width - 8, Height - 10);
                 g.DrawRectangle(pen, 4, 5, Width - 8, Height - 10);
+                pen.Dispose();
             }
             else if (SystemButtonType == SysBnType.MaxRestore_Restore)
             {
@@ -82,6 +86,7 @@ namespace MelleLin.Gui
                 rect.Offset(-4, 3);
                 g.FillRectangle(Brushes.White, rect);
                 g.DrawRectangle(pen, rect);
+                pen.Dispose();
             }
         }
         protected override void OnMouseDown(MouseEventArgs e)
