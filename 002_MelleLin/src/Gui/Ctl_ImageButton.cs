@@ -385,7 +385,7 @@ else if (ButtonState == RichButtonState.Hover)
 	}
 	else
 	{
-		using (Brush brush = new LinearGradientBrush(ClientRectangle, ColorChanger.More_Light(BackColorTL), ColorChanger.More_Light(BackColorPushed), LinearGradientMode.Vertical))
+		using (Brush brush = new LinearGradientBrush(ClientRectangle, ColorChanger.More_Light(BackColorTL), ColorChanger.More_Light(BackColorHover), LinearGradientMode.Vertical))
 		{
 			pevent.Graphics.FillRectangle(brush, rect);
 		}
