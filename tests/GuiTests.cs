@@ -101,15 +101,21 @@ public class GuiTests
 	[Fact]
 	public void Editable_label_ends_its_edit_on_Return()
 	{
-		var form = new Form();
+		var form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(20, 20) };
 		var label = new Ctl_EditableLabel { Text = "旧名" };
 		form.Controls.Add(label);
+		form.Show();
 		string after = null, before = null;
-		label.OnEditEnd += (a, b) => { after = a; before = b; };
-		Call(label, typeof(Ctl_EditableLabel), "OnMouseClick", Left(1, 1));
+		int ends = 0;
+		label.OnEditEnd += (a, b) => { after = a; before = b; ends++; };
+		Pointer.Settle(300);
+		Pointer.Click(label);
+		Pointer.Settle(300);
 		var edit = (TextBox)form.Controls[1];
 		edit.Text = "新名";
-		Call(edit, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Return));
+		Pointer.Do("key Return");
+		Pointer.Settle(300);
+		Assert.Equal(1, ends);
 		Assert.Equal("新名", after);
 		Assert.Equal("旧名", before);
 		Assert.True(edit.IsDisposed);
