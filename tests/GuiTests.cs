@@ -281,6 +281,12 @@ public class GuiTests
 		Assert.Equal("英语", clicked);
 		Assert.Equal(new[] { "英语" }, l.CheckedButtons.Select(b => b.Name));
 		Assert.Equal(46, l.Find("英语").Top);
+		// emptied and refilled, the list lets its old buttons go
+		var old = l.Find("语文");
+		l.Clear();
+		l.Add("物理", "物理课", null);
+		Assert.True(old.IsDisposed);
+		Assert.Equal(new[] { "物理" }, l.Controls.Cast<Control>().Select(c => c.Name));
 		var tab = new Ctl_TabCtl { Size = new Size(200, 30) };
 		tab.AddButton("a", new Bitmap(4, 4), new Bitmap(4, 4), new Bitmap(4, 4));
 		tab.AddButton("b", new Bitmap(4, 4), new Bitmap(4, 4), new Bitmap(4, 4));

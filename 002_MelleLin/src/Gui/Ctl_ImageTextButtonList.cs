@@ -304,6 +304,9 @@ public class Ctl_ImageTextButtonList : ScrollableControl ,ICtl_ImageTextButtonLi
         }
         public void Clear()
         {
+            // Disposing a button removes it from Controls, as in Remove, and frees its handle.
+            for (int i = Controls.Count - 1; i >= 0; i--)
+                Controls[i].Dispose();
             Controls.Clear();
         }
         /// <summary>
