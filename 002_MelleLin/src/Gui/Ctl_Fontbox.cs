@@ -1,9 +1,10 @@
 /*
  * Lets the user pick an installed font family, a size from 6 to 60 and four style check boxes, and
- * shows a sample drawn in the chosen font. Any change to these controls goes through OnChangeFont,
- * which builds a new Font and assigns it to SelectedFont. The SelectedFont setter redraws the
- * preview, writes the values back into the controls and raises OnFontChange. The family list is
- * filled once, either on Load or on the first SelectedFont assignment, whichever comes first.
+ * shows a sample drawn in the chosen font. Any change the user makes to these controls goes
+ * through OnChangeFont, which builds a new Font and assigns it to SelectedFont. The SelectedFont
+ * setter redraws the preview, writes the values back into the controls and raises OnFontChange.
+ * The family list is filled once, either on Load or on the first SelectedFont assignment,
+ * whichever comes first.
  */
 namespace MelleLin.Gui
 {
@@ -38,27 +39,40 @@ namespace MelleLin.Gui
                     SizeF size = g.MeasureString(sample, _selectedFont);
                     // Centres the sample using its measured size, then lowers it by 3 pixels.
                     g.DrawString(sample, _selectedFont, Brushes.Black, (_picFontShow.Width - size.Width) / 2, (_picFontShow.Height - size.Height) / 2 + 3);
+                    g.Dispose();
                     _picFontShow.Invalidate();
 
-                    PrepareFontTypesIfNecessay();
+                    // Filling the list and writing the controls raise their change events;
+                    // OnChangeFont ignores them meanwhile, so no partly written font replaces the
+                    // assigned one.
+                    _writingControls = true;
+                    try
+                    {
+                        PrepareFontTypesIfNecessay();
 
-                    // A family that is not among the installed names leaves the combo box
-                    // selection as it was.
-                    if (_cbbFontType.Items.Contains(value.FontFamily.Name))
-                        _cbbFontType.SelectedItem = value.FontFamily.Name;
-                    // A size outside the 6 to 60 range set in InitializeComponent is rejected by
-                    // NumericUpDown with an exception.
-                    _nudFontSize.Value = (decimal )value.Size;
-                    _cbBold.Checked = value.Bold;
-                    _cbItalic.Checked = value.Italic;
-                    _cbUnderline.Checked = value.Underline;
-                    _cbStrikeout.Checked = value.Strikeout;
+                        // A family that is not among the installed names leaves the combo box
+                        // selection as it was.
+                        if (_cbbFontType.Items.Contains(value.FontFamily.Name))
+                            _cbbFontType.SelectedItem = value.FontFamily.Name;
+                        // A size outside the 6 to 60 range set in InitializeComponent is rejected by
+                        // NumericUpDown with an exception.
+                        _nudFontSize.Value = (decimal )value.Size;
+                        _cbBold.Checked = value.Bold;
+                        _cbItalic.Checked = value.Italic;
+                        _cbUnderline.Checked = value.Underline;
+                        _cbStrikeout.Checked = value.Strikeout;
+                    }
+                    finally
+                    {
+                        _writingControls = false;
+                    }
 
                     InvokeFontChange();
                 }
             }
         }
         private Font _selectedFont = SystemFonts.DefaultFont ;
+        private bool _writingControls = false;
         private NumericUpDown _nudFontSize;
         private ComboBox _cbbFontType;
         private PictureBox _picFontShow;
@@ -290,6 +304,7 @@ namespace MelleLin.Gui
         /// </summary>
         private void OnChangeFont(object sender, System.EventArgs e)
         {
+            if (_writingControls) return;
             FontStyle fs = FontStyle.Regular ;
             if (_cbBold.Checked)
                 fs |= FontStyle.Bold;
@@ -299,6 +314,12 @@ namespace MelleLin.Gui
                 fs |= FontStyle.Underline;
             if (_cbStrikeout.Checked)
                 fs |= FontStyle.Strikeout;
+            // A family without a face in these styles (one with only a bold face, say) takes the
+            // first style it has; the setter then shows that style in the check boxes.
+            FontFamily ff = _cbbFontType.SelectedIndex < 0 ? null : new FontFamily(_cbbFontType.Text);
+            foreach (FontStyle s in new FontStyle[] { FontStyle.Bold, FontStyle.Italic, FontStyle.Bold | FontStyle.Italic, FontStyle.Regular })
+                if (ff != null && !ff.IsStyleAvailable(fs))
+                    fs = s | (fs & (FontStyle.Underline | FontStyle.Strikeout));
             SelectedFont = new Font(_cbbFontType.Text, (float)_nudFontSize.Value, fs);
         }
 
