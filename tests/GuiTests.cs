@@ -123,6 +123,24 @@ public class GuiTests
 	}
 
 	[Fact]
+	public void Text_dropped_into_the_rich_text_box_keeps_the_colours_around_it()
+	{
+		using (var form = new Form())
+		{
+			var r = new Ctl_RichTextBoxEx();
+			form.Controls.Add(r);
+			form.Show();
+			r.AppendText("红字", Color.Red, 0);
+			r.Select(1, 0);
+			Call(r, typeof(Ctl_RichTextBoxEx), "OnDragDrop", new DragEventArgs(new DataObject(typeof(string).FullName, "拖"), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+			Assert.Equal("红拖字", r.Text);
+			Assert.Equal(2, r.SelectionStart);
+			r.Select(2, 1);
+			Assert.Equal(Color.Red.ToArgb(), r.SelectionColor.ToArgb());
+		}
+	}
+
+	[Fact]
 	public void Splitter_collapses_and_restores_the_second_control()
 	{
 		var form = new Form { ClientSize = new Size(300, 100) };

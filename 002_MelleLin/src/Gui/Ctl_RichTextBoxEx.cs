@@ -57,16 +57,15 @@ namespace MelleLin.Gui
 
         public void AppendText(string text, Color foreColor, Font font, int indent)
         {
+            int index = this.Text.Length;   //追加前的长度：控件可能把 \r\n 存成一个字符，不能用 text.Length 倒推
             base.AppendText(text);
 
             if (text == null || text.Length == 0 || text == "\r\n" || text == "\r" || text == "\n") return;
 
-            int index = this.Text.Length - text.Length;
-
             if (index < 0) return; //防止this.SelectionStart被赋于负值
 
             this.SelectionStart = index;
-            this.SelectionLength = text.Length;
+            this.SelectionLength = this.Text.Length - index;
             this.SelectionIndent = indent;
             this.SelectionColor = foreColor;
             this.SelectionFont = font;
@@ -151,9 +150,7 @@ namespace MelleLin.Gui
                 if (text != null)
                 {
                     int i = this.SelectionStart;
-                    string left = this.Text.Remove(this.SelectionStart, this.SelectionLength);
-                    string resultString = left.Insert(i, text);
-                    this.Text = resultString;
+                    this.SelectedText = text;   //只替换选中部分，保留其余文字的颜色、字体、缩进和图片
                     this.SelectionStart = i + text.Length;
                 }
             }
