@@ -42,7 +42,7 @@ namespace MelleLin.Gui
                 _tbInput.Text = dialog.FileName;
                 _bnOK.PerformClick();
             }
-            
+            dialog.Dispose();
         }
 
         private void _tbInput_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)

@@ -342,7 +342,7 @@ namespace MelleLin.Gui
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons)
         {
             Form_MessageBox frm = new Form_MessageBox(text, caption, buttons);
-            return frm.ShowDialog(null);
+            return frm.ShowDialog(owner);
         }
 
         private void _bnAbortRetryIgnore_Ignore_Click(object sender, EventArgs e)

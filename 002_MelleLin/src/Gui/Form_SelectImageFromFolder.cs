@@ -133,8 +133,10 @@ namespace MelleLin.Gui
 
             for (int i = 0; i < images.Length; i++)
             {
-                // A file that Image.FromFile cannot load makes the constructor throw.
-                _lvImages.LargeImageList.Images.Add(Image.FromFile(images[i]));
+                // A file that Image.FromFile cannot load makes the constructor throw. The list
+                // keeps a copy, so the loaded image is disposed and its file let go.
+                using (Image image = Image.FromFile(images[i]))
+                    _lvImages.LargeImageList.Images.Add(new Bitmap(image));
             }
 
 
