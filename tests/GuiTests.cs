@@ -101,19 +101,43 @@ public class GuiTests
 	[Fact]
 	public void Editable_label_ends_its_edit_on_Return()
 	{
-		var form = new Form();
+		var form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(20, 20) };
 		var label = new Ctl_EditableLabel { Text = "旧名" };
 		form.Controls.Add(label);
+		form.Show();
 		string after = null, before = null;
-		label.OnEditEnd += (a, b) => { after = a; before = b; };
-		Call(label, typeof(Ctl_EditableLabel), "OnMouseClick", Left(1, 1));
+		int ends = 0;
+		label.OnEditEnd += (a, b) => { after = a; before = b; ends++; };
+		Pointer.Settle(300);
+		Pointer.Click(label);
+		Pointer.Settle(300);
 		var edit = (TextBox)form.Controls[1];
 		edit.Text = "新名";
-		Call(edit, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Return));
+		Pointer.Do("key Return");
+		Pointer.Settle(300);
+		Assert.Equal(1, ends);
 		Assert.Equal("新名", after);
 		Assert.Equal("旧名", before);
 		Assert.True(edit.IsDisposed);
 		form.Dispose();
+	}
+
+	[Fact]
+	public void Text_dropped_into_the_rich_text_box_keeps_the_colours_around_it()
+	{
+		using (var form = new Form())
+		{
+			var r = new Ctl_RichTextBoxEx();
+			form.Controls.Add(r);
+			form.Show();
+			r.AppendText("红字", Color.Red, 0);
+			r.Select(1, 0);
+			Call(r, typeof(Ctl_RichTextBoxEx), "OnDragDrop", new DragEventArgs(new DataObject(typeof(string).FullName, "拖"), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+			Assert.Equal("红拖字", r.Text);
+			Assert.Equal(2, r.SelectionStart);
+			r.Select(2, 1);
+			Assert.Equal(Color.Red.ToArgb(), r.SelectionColor.ToArgb());
+		}
 	}
 
 	[Fact]
@@ -285,6 +309,12 @@ public class GuiTests
 		Assert.Equal("英语", clicked);
 		Assert.Equal(new[] { "英语" }, l.CheckedButtons.Select(b => b.Name));
 		Assert.Equal(46, l.Find("英语").Top);
+		// emptied and refilled, the list lets its old buttons go
+		var old = l.Find("语文");
+		l.Clear();
+		l.Add("物理", "物理课", null);
+		Assert.True(old.IsDisposed);
+		Assert.Equal(new[] { "物理" }, l.Controls.Cast<Control>().Select(c => c.Name));
 		var tab = new Ctl_TabCtl { Size = new Size(200, 30) };
 		tab.AddButton("a", new Bitmap(4, 4), new Bitmap(4, 4), new Bitmap(4, 4));
 		tab.AddButton("b", new Bitmap(4, 4), new Bitmap(4, 4), new Bitmap(4, 4));
