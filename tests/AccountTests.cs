@@ -181,6 +181,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SendReportsDeliveryAndTheServerOutlivesALoggedInClientThatVanished()
+		{
+			long from = AddUser("talker@school.example", "pw");
+			long gone = AddUser("gone@school.example", "pw");
+			using (RawClient c = new RawClient())
+				TellMyAccount(c, gone);
+			// chats to the closed connection, from a client of its own: the server's first write
+			// passes, the next ones fail
+			using (Client talker = new Client())
+			{
+				for (int i = 0; i < 3; i++)
+				{
+					ChatData d = new ChatData();
+					d.Text = "are you there " + i;
+					Assert.True(talker.Net.Send(new MChat(from, gone, d, Ipports.Server)));
+					Thread.Sleep(300);
+				}
+				Assert.Equal(from, talker.Ask<MGetAccountInfoResult>(new MGetAccountInfo(from)).Info.Account);
+			}
+			TUser.SetLogout(gone);
+		}
+
+		[Fact]
 		public void FetchPasswordMailsANewPasswordAndRefusesAWrongEmail()
 		{
 			long id = AddUser("lost@school.example", "pw");

@@ -93,7 +93,7 @@ namespace MelleLin.Net
                 Thread.Sleep(1);
                 lock (_tcpClients)
                 {
-                    foreach (KeyValuePair<TcpClient, string> tcpClient in _tcpClients)
+                    foreach (KeyValuePair<TcpClient, string> tcpClient in new List<KeyValuePair<TcpClient, string>>(_tcpClients))
                     {
                         if (tcpClient.Key != null && tcpClient.Key.Available > 0)
                         {
@@ -142,10 +142,13 @@ namespace MelleLin.Net
             }
             else
             {
-                if (_tcpListeners.ContainsKey(port))
+                lock (_tcpListeners)
                 {
-                    _tcpListeners[port].Stop();
-                    _tcpListeners.Remove(port);
+                    if (_tcpListeners.ContainsKey(port))
+                    {
+                        _tcpListeners[port].Stop();
+                        _tcpListeners.Remove(port);
+                    }
                 }
                 return true;
             }
@@ -206,10 +209,18 @@ namespace MelleLin.Net
                     NetworkPackage np = new NetworkPackage();
                     np.Write(msg.ToNetworkPackage());
                     NetworkStream ns = tcpClient.GetStream();
-                    ns.Write(np.Data, 0, np.Data.Length);
-                    ns.Flush();
+                    try
+                    {
+                        ns.Write(np.Data, 0, np.Data.Length);
+                        ns.Flush();
+                    }
+                    catch (IOException)
+                    {
+                        return false;
+                    }
                     if (_onMsgSending != null)
                         _onMsgSending(this, msg);
+                    return true;
                 }
             }
             return false;
