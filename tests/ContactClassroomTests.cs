@@ -235,6 +235,14 @@ namespace Tests
 			Assert.Null(A.Ask<MClassroom_ModifyResult>(new MClassroom_Modify(room, Ipports.Server)).Error);
 			Assert.Equal("Physics 8", TClassroom.Get(room.ClassroomId).ClassroomName);
 
+			// only its creator destroys it
+			using (Client stranger = new Client())
+			{
+				stranger.Send(new MClassroom_Destroy(new List<long> { room.ClassroomId }));
+				Assert.Null(stranger.Wait<MClassroom_DestroyResult>(ms: 1500));
+			}
+			Assert.Empty(B.Ask<MClassroom_DestroyResult>(new MClassroom_Destroy(new List<long> { room.ClassroomId })).ClassroomIDs);
+			Assert.NotNull(TClassroom.Get(room.ClassroomId));
 			A.Ask<MClassroom_DestroyResult>(new MClassroom_Destroy(new List<long> { room.ClassroomId }));
 			Assert.Null(TClassroom.Get(room.ClassroomId));
 		}

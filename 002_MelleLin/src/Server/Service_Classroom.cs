@@ -187,6 +187,17 @@ namespace MelleLin.Server
         void OnMsg_DestroyClassroom(Msg msg)
         {
             MClassroom_Destroy m = msg as MClassroom_Destroy;
+
+            //只有登录的创建者(或其机构的创建者)能删除
+            User u = TUser.GetUserInfo(m.IPPortFrom);
+            if (u == null) return;
+            List<Institude> ins = TInstitude.GetByCreator(u.Account);
+            m.ClassroomIDs.RemoveAll(delegate(long id)
+            {
+                Classroom c = TClassroom.Get(id);
+                return c != null && c.Creator != u.Account && !ins.Exists(delegate(Institude i) { return i.InstitudeId == c.InstitudeId; });
+            });
+
             TCourse.DestroyCoursesOfClassroom(m.ClassroomIDs);
             TClassroom.Destroy(m.ClassroomIDs);
             foreach (long classroomID in m.ClassroomIDs)
