@@ -156,7 +156,7 @@ namespace Tests
 				LogIn(adder);
 				Assert.Equal(new[] { u.Account }, adder.Ask<MAddContactResult>(new MAddContact(adder.Id, new List<long> { u.Account })).ContactAccountIDs);
 				Assert.Empty(c.All<MAddContactResult>());
-				Assert.Empty(TCoupleRelation.GetRUsers(u.Account, CoupleRelationType.Friend));
+				Assert.Equal(new[] { adder.Id }, TCoupleRelation.GetRUsers(u.Account, CoupleRelationType.Friend));
 			}
 		}
 

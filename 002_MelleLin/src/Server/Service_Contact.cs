@@ -59,11 +59,11 @@ namespace MelleLin.Server
             User info = TUser.GetUserInfo(curMsg.AccountID);
             foreach (long id in curMsg.ContactAccountIDs)
             {
+                TCoupleRelation.Add(id, curMsg.AccountID, CoupleRelationType.Friend);
                 IPEndPoint ipport = TUser.GetIPEndPoint(id);
                 if (ipport != null)
                 {
                     Network.GetSingleton().Send(new MGetAccountInfoResult(info, ipport));
-                    TCoupleRelation.Add(id, curMsg.AccountID, CoupleRelationType.Friend);
 
                     List<long> li = new List<long>(new long[] { curMsg.AccountID });
                     Network.GetSingleton().Send(new MAddContactResult(id, li, null, ipport));
