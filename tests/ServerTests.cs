@@ -98,6 +98,25 @@ namespace Tests
 			Assert.Equal("Room 1", r.Infos[0].ClassroomName);
 			Assert.Equal(new DateTime(2026, 9, 1), r.Infos[0].StartDate);
 		}
+
+		[Fact]
+		public void NullTextConditionsFindUpdateAndDeleteTheRowsWhoseColumnIsEmpty()
+		{
+			// select: a knowledge point without chapter is found again, not added twice
+			KnowledgePointData kp = new KnowledgePointData { Grade = "7", Subject = "Physics", Chapter = null, KnowledgePoint = "Light" };
+			long kpId = TKnowledgePoint.AddKnowledgePoint(kp);
+			Assert.Equal(kpId, TKnowledgePoint.AddKnowledgePoint(kp));
+
+			// update and delete: a text saved without content
+			Assert.True(TSms.Add("no content", null) > 0);
+			UpdateStringBuilder u = new UpdateStringBuilder();
+			u.TableName = TSms.TableName;
+			u.VALUE_ADD(TSms.c_SmsType, "still no content");
+			u.WHERE_ADD(TSms.c_SmsContent, (string)null);
+			Assert.Equal(1, u.Run());
+			TSms.Remove(null);
+			Assert.Empty(TSms.GetSms(new[] { "still no content" })["still no content"]);
+		}
 	}
 
 	/// <summary>Ports on 127.0.0.1 for the local servers that the tests start.</summary>

@@ -15,7 +15,7 @@ namespace MelleLin.DBService
                 {
                     if (kvPair.Value == null)
                     {
-                        whereSubSentence += (kvPair.Key + "=NULL AND ");
+                        whereSubSentence += (kvPair.Key + " IS NULL AND ");
                     }
                     else
                     {
@@ -41,7 +41,7 @@ namespace MelleLin.DBService
             {
                 if (kvPair.Value == null)
                 {
-                    whereSubSentence += (kvPair.Key + "=NULL AND ");
+                    whereSubSentence += (kvPair.Key + " IS NULL AND ");
                 }
                 else
                 {
@@ -110,7 +110,7 @@ namespace MelleLin.DBService
                     {
                         if (kvPair.Value == null)
                         {
-                            whereCondition += (kvPair.Key + "=NULL AND ");
+                            whereCondition += (kvPair.Key + " IS NULL AND ");
                         }
                         else
                         {
@@ -408,7 +408,7 @@ namespace MelleLin.DBService
 
                     if (kvPair.Value == null)
                     {
-                        whereCondition += (kvPair.Key + "=NULL AND ");
+                        whereCondition += (kvPair.Key + " IS NULL AND ");
                     }
                     else
                     {
