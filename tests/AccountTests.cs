@@ -5,6 +5,8 @@ using System.IO;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using MelleLin.Data;
 using MelleLin.DBService;
@@ -213,6 +215,11 @@ namespace Tests
 			Assert.False(wrong.Success);
 			Assert.Equal(old, TUser.GetUserInfo(id).Password);
 
+			// no mail server yet: refused, and the next fetch may still mail
+			MFetchPasswordResult unreachable = _server.Ask<MFetchPasswordResult>(new MFetchPassword(id, "lost@school.example"));
+			Assert.False(unreachable.Success);
+			Assert.Equal(old, TUser.GetUserInfo(id).Password);
+
 			// the SMTP server of tests/App.config's mail settings (Debian's python3-aiosmtpd)
 			int port = 8026; // SmtpPort of tests/App.config, which the server read when it started
 			ProcessStartInfo psi = new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port);
@@ -231,7 +238,14 @@ namespace Tests
 				{
 					smtp.Kill();
 				}
-				Assert.Contains("lost@school.example", smtp.StandardOutput.ReadToEnd());
+				string mail = smtp.StandardOutput.ReadToEnd();
+				Assert.Contains("lost@school.example", mail);
+				// the mailed password (a base64 body) is the one now stored, twelve digits long
+				string body = Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(
+					Regex.Match(mail, @"\n\r?\n([A-Za-z0-9+/=\r\n]+)\n-+ END MESSAGE").Groups[1].Value, @"\s", "")));
+				string password = Regex.Match(body, @"新的密码是：(\d+)").Groups[1].Value;
+				Assert.Equal(12, password.Length);
+				Assert.Equal(ConvertEx.ToHashString(password), TUser.GetUserInfo(id).Password);
 			}
 		}
 	}

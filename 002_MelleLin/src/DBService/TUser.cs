@@ -670,14 +670,14 @@ namespace MelleLin.DBService
         private static string GenerateNewPassword()
         {
             string strTmp;
-            byte[] bytes = new byte[4];
+            byte[] bytes = new byte[8];
             using (var rng = new RNGCryptoServiceProvider())
             {
                 rng.GetBytes(bytes);
             }
 
-            //最多只有5位
-            strTmp = (BitConverter.ToUInt32(bytes, 0) % 100000).ToString();
+            //12位数字
+            strTmp = (BitConverter.ToUInt64(bytes, 0) % 1000000000000).ToString("D12");
 
             return strTmp;
         }
