@@ -63,6 +63,7 @@ namespace System.Data.SqlClient
 		internal readonly SqliteTransaction Inner;
 		internal SqlTransaction(SqliteTransaction inner) { Inner = inner; }
 		public void Commit() { Inner.Commit(); }
+		public void Rollback() { Inner.Rollback(); }
 	}
 
 	internal class SqlParameterCollection

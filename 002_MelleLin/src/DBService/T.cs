@@ -37,15 +37,23 @@ namespace MelleLin.DBService
             l_Sqltrans = DBCon.Con.BeginTransaction(IsolationLevel.ReadCommitted);
             command.Transaction = l_Sqltrans;
             command2.Transaction = l_Sqltrans;
-            command.ExecuteNonQuery();
-            SqlDataReader reader = command2.ExecuteReader();
-            if (reader.HasRows)
+            try
             {
-                reader.Read();
-                newid = Convert.ToString(reader[0]);
+                command.ExecuteNonQuery();
+                SqlDataReader reader = command2.ExecuteReader();
+                if (reader.HasRows)
+                {
+                    reader.Read();
+                    newid = Convert.ToString(reader[0]);
+                }
+                reader.Close();
+                l_Sqltrans.Commit();
             }
-            reader.Close();
-            l_Sqltrans.Commit();
+            catch
+            {
+                l_Sqltrans.Rollback();
+                throw;
+            }
             return true;
         }
     }
