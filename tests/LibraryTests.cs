@@ -44,6 +44,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AccountsAndClassroomWithUnsetFieldsPrintAndNameTheirManagers()
+        {
+            Assert.Contains("(7) a@example.org", new User { Account = 7, NickName = " 小明 ", Email = "a@example.org" }.ToString());
+            Assert.Equal("小明(7) ", new AccountDetails { Account = 7, NickName = " 小明" }.ToString());
+
+            Classroom room = new Classroom();
+            room.Creator = 7;
+            Assert.Equal(new List<long> { 7 }, room.Managers);
+            Assert.False(room.HasManagerBeInClassroom());
+            room.CurrentMembers = new List<long> { 7 };
+            Assert.True(room.HasManagerBeInClassroom());
+        }
+
+        [Fact]
         public void EncryptedSavedFileReadsBack()
         {
             string path = Path.Combine(Path.GetTempPath(), "LibraryTests_" + Guid.NewGuid().ToString("N"));

@@ -70,21 +70,21 @@ namespace MelleLin.Data
 
         public void TrimAllFields()
         {
-            this.NickName = NickName.Trim();
-            this.Name = Name.Trim();
-            this.Sex = Sex.Trim();
-            this.Email = Email.Trim();
-            this.QQ = QQ.Trim();
-            this.MSN = MSN.Trim();
-            this.MobilePhone = MobilePhone.Trim();
-            this.Address = Address.Trim();
-            this.Note = Note.Trim();
-            this.School = School.Trim();
-            this.Grade = Grade.Trim();
-            this.Class = Class.Trim();
-            this.GenearchName = GenearchName.Trim();
-            this.GenearchTelephone = GenearchTelephone.Trim();
-            this.GenearchMobilephone = GenearchMobilephone.Trim();
+            this.NickName = NickName?.Trim();
+            this.Name = Name?.Trim();
+            this.Sex = Sex?.Trim();
+            this.Email = Email?.Trim();
+            this.QQ = QQ?.Trim();
+            this.MSN = MSN?.Trim();
+            this.MobilePhone = MobilePhone?.Trim();
+            this.Address = Address?.Trim();
+            this.Note = Note?.Trim();
+            this.School = School?.Trim();
+            this.Grade = Grade?.Trim();
+            this.Class = Class?.Trim();
+            this.GenearchName = GenearchName?.Trim();
+            this.GenearchTelephone = GenearchTelephone?.Trim();
+            this.GenearchMobilephone = GenearchMobilephone?.Trim();
         }
 
         public override string ToString()

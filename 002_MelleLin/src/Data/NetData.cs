@@ -140,7 +140,7 @@ namespace MelleLin.Data
         {
             foreach (long num in this.Managers)
             {
-                if (this.CurrentMembers.Contains(num))
+                if ((this.CurrentMembers != null) && this.CurrentMembers.Contains(num))
                 {
                     return true;
                 }
@@ -204,7 +204,7 @@ namespace MelleLin.Data
 
         public string ToString_ClassroomList()
         {
-            return string.Format("{0} {1} {2} {3}/{4}人", new object[] { this.ClassroomId.ToString(), this.Province, this.ClassroomName, this.CurrentMembers.Count.ToString(), this.SeatCount.ToString() });
+            return string.Format("{0} {1} {2} {3}/{4}人", new object[] { this.ClassroomId.ToString(), this.Province, this.ClassroomName, ((this.CurrentMembers == null) ? 0 : this.CurrentMembers.Count).ToString(), this.SeatCount.ToString() });
         }
 
         public void WriteToNetworkPackage(NetworkPackage package)
@@ -248,7 +248,10 @@ namespace MelleLin.Data
                 {
                     list.Add(this.Creator);
                 }
-                list.AddRange(this.CurrentTeachers);
+                if (this.CurrentTeachers != null)
+                {
+                    list.AddRange(this.CurrentTeachers);
+                }
                 return list;
             }
         }

@@ -61,14 +61,14 @@ namespace MelleLin.Data
         #region 辅助函数
         public void TrimAllFields()
         {
-            NickName = NickName.Trim();
-            Name = Name.Trim();
-            Sex = Sex.Trim();
-            Email = Email.Trim();
-            QQ = QQ.Trim();
-            MobilePhone = MobilePhone.Trim();
-            Address = Address.Trim();
-            Note = Note.Trim();
+            NickName = NickName?.Trim();
+            Name = Name?.Trim();
+            Sex = Sex?.Trim();
+            Email = Email?.Trim();
+            QQ = QQ?.Trim();
+            MobilePhone = MobilePhone?.Trim();
+            Address = Address?.Trim();
+            Note = Note?.Trim();
         }
 
         public override string ToString()
