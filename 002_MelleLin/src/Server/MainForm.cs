@@ -225,7 +225,7 @@ namespace MelleLin.Server
                 else
                     this.Location = one;
             }
-            else
+            else if (e.Button != System.Windows.Forms.MouseButtons.Right)
             {
                 this.Close();
             }
