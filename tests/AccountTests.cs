@@ -5,6 +5,8 @@ using System.IO;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using MelleLin.Data;
 using MelleLin.DBService;
@@ -181,6 +183,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SendReportsDeliveryAndTheServerOutlivesALoggedInClientThatVanished()
+		{
+			long from = AddUser("talker@school.example", "pw");
+			long gone = AddUser("gone@school.example", "pw");
+			using (RawClient c = new RawClient())
+				TellMyAccount(c, gone);
+			// chats to the closed connection, from a client of its own: the server's first write
+			// passes, the next ones fail
+			using (Client talker = new Client())
+			{
+				for (int i = 0; i < 3; i++)
+				{
+					ChatData d = new ChatData();
+					d.Text = "are you there " + i;
+					Assert.True(talker.Net.Send(new MChat(from, gone, d, Ipports.Server)));
+					Thread.Sleep(300);
+				}
+				Assert.Equal(from, talker.Ask<MGetAccountInfoResult>(new MGetAccountInfo(from)).Info.Account);
+			}
+			TUser.SetLogout(gone);
+		}
+
+		[Fact]
 		public void FetchPasswordMailsANewPasswordAndRefusesAWrongEmail()
 		{
 			long id = AddUser("lost@school.example", "pw");
@@ -188,6 +213,11 @@ namespace Tests
 
 			MFetchPasswordResult wrong = _server.Ask<MFetchPasswordResult>(new MFetchPassword(id, "other@school.example"));
 			Assert.False(wrong.Success);
+			Assert.Equal(old, TUser.GetUserInfo(id).Password);
+
+			// no mail server yet: refused, and the next fetch may still mail
+			MFetchPasswordResult unreachable = _server.Ask<MFetchPasswordResult>(new MFetchPassword(id, "lost@school.example"));
+			Assert.False(unreachable.Success);
 			Assert.Equal(old, TUser.GetUserInfo(id).Password);
 
 			// the SMTP server of tests/App.config's mail settings (Debian's python3-aiosmtpd)
@@ -208,7 +238,14 @@ namespace Tests
 				{
 					smtp.Kill();
 				}
-				Assert.Contains("lost@school.example", smtp.StandardOutput.ReadToEnd());
+				string mail = smtp.StandardOutput.ReadToEnd();
+				Assert.Contains("lost@school.example", mail);
+				// the mailed password (a base64 body) is the one now stored, twelve digits long
+				string body = Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(
+					Regex.Match(mail, @"\n\r?\n([A-Za-z0-9+/=\r\n]+)\n-+ END MESSAGE").Groups[1].Value, @"\s", "")));
+				string password = Regex.Match(body, @"新的密码是：(\d+)").Groups[1].Value;
+				Assert.Equal(12, password.Length);
+				Assert.Equal(ConvertEx.ToHashString(password), TUser.GetUserInfo(id).Password);
 			}
 		}
 	}
