@@ -94,7 +94,8 @@ namespace Tests
 			AppDomain serverDomain = AppDomain.CreateDomain("TransferServer", null, AppDomain.CurrentDomain.SetupInformation);
 			serverDomain.SetData("port", port);
 			serverDomain.DoCallBack(StartTransferServer);
-			string dir = Path.Combine(Path.GetTempPath(), "MiscTests_" + Guid.NewGuid().ToString("N"));
+			// The server's files lie in the server's folder (here the test's own).
+			string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MiscTests_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			try
 			{
@@ -109,6 +110,24 @@ namespace Tests
 				UploadDownloadFile_Client.DownloadFile(onServer, back, true);
 				Assert.Equal(data, WaitForWholeFile(back, data.Length));
 				Assert.Equal(data.Skip(700).Take(10), UploadDownloadFile_Client.remotingObj.Download_ReadServerFileBlock(onServer, 700, 10, true));
+
+				// A shorter file sent up and fetched back replaces the longer one at each end.
+				byte[] shorter = data.Take(300).Reverse().ToArray();
+				File.WriteAllBytes(local, shorter);
+				UploadDownloadFile_Client.UploadFile(local, onServer, true);
+				Assert.Equal(shorter, WaitForWholeFile(onServer, shorter.Length));
+				UploadDownloadFile_Client.DownloadFile(onServer, back, true);
+				Assert.Equal(shorter, WaitForWholeFile(back, shorter.Length));
+
+				// A file missing on the server ends the download and leaves the local file closed.
+				string none = Path.Combine(dir, "none.bin");
+				UploadDownloadFile_Client.DownloadFile(Path.Combine(dir, "missing.bin"), none, true);
+				FileStream closed = null;
+				for (int i = 0; i < 100 && closed == null; i++, Thread.Sleep(100))
+					try { closed = File.Open(none, FileMode.Open, FileAccess.ReadWrite, FileShare.None); }
+					catch (IOException) { }
+				Assert.NotNull(closed);
+				closed.Close();
 			}
 			finally
 			{

@@ -17,10 +17,21 @@ namespace MelleLin.Misc
 		/// </summary>
 		private Dictionary<string, FileStream> _writeFileStreams = new Dictionary<string, FileStream>();
 
+		/// <summary>服务器文件的完整路径，只能在服务器程序所在的文件夹之内
+		/// </summary>
+		private static string ServerFullPath(string serverFullPath)
+		{
+			string folder = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+			string fullPath = Path.GetFullPath(Path.Combine(folder, serverFullPath.Replace('\\', Path.DirectorySeparatorChar)));
+			if (!fullPath.StartsWith(folder, StringComparison.Ordinal)) throw new UnauthorizedAccessException(serverFullPath);
+			return fullPath;
+		}
+
 		/// <summary>客户端获取服务器文件大小
 		/// </summary>
 		public long Download_GetServerFileLength(string serverFileFullPath)
 		{
+			serverFileFullPath = ServerFullPath(serverFileFullPath);
 			if (File.Exists(serverFileFullPath))
 			{
 				FileInfo fileinfo = new FileInfo(serverFileFullPath);
@@ -35,6 +46,7 @@ namespace MelleLin.Misc
 		/// </summary>
 		public byte[] Download_ReadServerFileBlock(string serverReadFullPath, long startPosition, int blockLength, bool over)
 		{
+			serverReadFullPath = ServerFullPath(serverReadFullPath);
 			if (!_readFileStreams.ContainsKey(serverReadFullPath)) _readFileStreams[serverReadFullPath] = File.OpenRead(serverReadFullPath);
 
 			byte[] block = new byte[blockLength];
@@ -56,13 +68,14 @@ namespace MelleLin.Misc
 		/// </summary>
 		public void Upload_SaveFileBlock(string serverSaveFullPath, byte[] block, bool over)
 		{
+			serverSaveFullPath = ServerFullPath(serverSaveFullPath);
 			if (!File.Exists(serverSaveFullPath))
 			{
 				FileStream newfile = File.Create(serverSaveFullPath);
 				newfile.Close();
 			}
 
-			if (!_writeFileStreams.ContainsKey(serverSaveFullPath)) _writeFileStreams[serverSaveFullPath] = File.OpenWrite(serverSaveFullPath);
+			if (!_writeFileStreams.ContainsKey(serverSaveFullPath)) _writeFileStreams[serverSaveFullPath] = File.Create(serverSaveFullPath);
 
 			FileStream stream = _writeFileStreams[serverSaveFullPath];
 			stream.Write(block, 0, block.Length);
@@ -151,38 +164,47 @@ namespace MelleLin.Misc
 			string localSaveFullPath = param[2] as string;
 			bool autoExitUploadThreadSiceReachFileEnd = (bool)param[3];
 
-			FileStream localSaveStream = File.OpenWrite(localSaveFullPath);
+			FileStream localSaveStream = File.Create(localSaveFullPath);
 
 			int blockSize = 100;//文件块的大小一旦设置过大，会引起TCP/IP传输失败，导致下载数据与服务器端的文件内容不符
 
 			bool over = false;
 
-			while (!over)
+			try
 			{
-				//是否下载到文件最后一个文件块
-				long serverFileLength = remotingObj.Download_GetServerFileLength(serverReadFullPath);
-				over = (autoExitUploadThreadSiceReachFileEnd && ((localSaveStream.Position + blockSize) >= serverFileLength));
-
-				byte[] block;
-
-				if ((localSaveStream.Position + blockSize) <= serverFileLength)
+				while (!over)
 				{
-					//如果文件块长度超过剩余文件长度，就直接读取剩余的长度
-					block = remotingObj.Download_ReadServerFileBlock(serverReadFullPath, localSaveStream.Position, blockSize, over);
+					//是否下载到文件最后一个文件块
+					long serverFileLength = remotingObj.Download_GetServerFileLength(serverReadFullPath);
+					over = (autoExitUploadThreadSiceReachFileEnd && ((localSaveStream.Position + blockSize) >= serverFileLength));
 
-					localSaveStream.Write(block, 0, block.Length);
+					byte[] block;
+
+					if ((localSaveStream.Position + blockSize) <= serverFileLength)
+					{
+						//如果文件块长度超过剩余文件长度，就直接读取剩余的长度
+						block = remotingObj.Download_ReadServerFileBlock(serverReadFullPath, localSaveStream.Position, blockSize, over);
+
+						localSaveStream.Write(block, 0, block.Length);
+					}
+					else
+					{
+						block = remotingObj.Download_ReadServerFileBlock(serverReadFullPath, localSaveStream.Position, (int)(serverFileLength - localSaveStream.Position), over);
+
+						localSaveStream.Write(block, 0, block.Length);
+					}
+
+					System.Threading.Thread.Sleep(1);
 				}
-				else
-				{
-					block = remotingObj.Download_ReadServerFileBlock(serverReadFullPath, localSaveStream.Position, (int)(serverFileLength - localSaveStream.Position), over);
-
-					localSaveStream.Write(block, 0, block.Length);
-				}
-
-				System.Threading.Thread.Sleep(1);
 			}
-
-			localSaveStream.Close();
+			catch (Exception ex)
+			{
+				Logger.Write(ex);
+			}
+			finally
+			{
+				localSaveStream.Close();
+			}
 		}
 		/// <summary>上传文件
 		/// </summary>
@@ -217,31 +239,40 @@ namespace MelleLin.Misc
 
 			bool over = false;
 
-			while (!over)
+			try
 			{
-				byte[] block;
-
-				if ((localReadStream.Position + blockSize) <= localReadStream.Length)
+				while (!over)
 				{
-					//-控制文件逐渐上传----根据当前文件位置和要读取的大小
+					byte[] block;
 
-					block = new byte[blockSize];
-					localReadStream.Read(block, 0, block.Length);
-				}
-				else
-				{
-					block = new byte[localReadStream.Length - localReadStream.Position];
-					localReadStream.Read(block, 0, block.Length);
-				}
+					if ((localReadStream.Position + blockSize) <= localReadStream.Length)
+					{
+						//-控制文件逐渐上传----根据当前文件位置和要读取的大小
+
+						block = new byte[blockSize];
+						localReadStream.Read(block, 0, block.Length);
+					}
+					else
+					{
+						block = new byte[localReadStream.Length - localReadStream.Position];
+						localReadStream.Read(block, 0, block.Length);
+					}
 				
-				over = (autoExitUploadThreadSiceReachFileEnd && (localReadStream.Position >= localReadStream.Length));//最后本地文件流的读取位置必然等于文件长度
+					over = (autoExitUploadThreadSiceReachFileEnd && (localReadStream.Position >= localReadStream.Length));//最后本地文件流的读取位置必然等于文件长度
 
-				remotingObj.Upload_SaveFileBlock(serverSaveFullPath, block/*byte[]*/, over);
+					remotingObj.Upload_SaveFileBlock(serverSaveFullPath, block/*byte[]*/, over);
 
-				System.Threading.Thread.Sleep(1);
+					System.Threading.Thread.Sleep(1);
+				}
 			}
-
-			localReadStream.Close();
+			catch (Exception ex)
+			{
+				Logger.Write(ex);
+			}
+			finally
+			{
+				localReadStream.Close();
+			}
 		}
 	}
 }
