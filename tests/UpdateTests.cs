@@ -112,5 +112,41 @@ namespace Tests
 			Assert.True(File.Exists(Path.Combine(app, "started")));
 			Directory.Delete(root, true);
 		}
+
+		[Fact]
+		public void UpdaterReplacesNothingAndStaysOpenWhenAFileIsMissingOnTheServer()
+		{
+			string root = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N")), app = Path.Combine(root, "app");
+			string web = Path.Combine(root, "web", "http:", "updates.example", "EduClient", "AutoUpdate");
+			Directory.CreateDirectory(web);
+			Start("cp", "-r \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_MelleLin/bin/ClientAutoUpdate/Debug") + "\" \"" + app + "\"", "/", "").WaitForExit();
+			File.WriteAllText(Path.Combine(web, "a.txt"), "new a");
+			foreach (string name in new[] { "a.txt", "z.txt" })
+			{
+				File.WriteAllText(Path.Combine(app, name), "old " + name);
+				File.SetLastWriteTime(Path.Combine(app, name), new DateTime(2020, 1, 1));
+			}
+			File.WriteAllText(Path.Combine(app, "client.sh"), "#!/bin/sh\ntouch \"" + app + "/started\"\n");
+			Start("chmod", "+x client.sh", app, "").WaitForExit();
+			const string url = "http://updates.example/EduClient/AutoUpdate/", time = "2025-06-01 10:00:00";
+			File.WriteAllLines(Path.Combine(app, "AutoUpdate.ini"), new[] { "1.0", "2.0", Path.Combine(app, "client.sh"), url + "a.txt", time, url + "z.txt", time });
+
+			int port = Loopback.FreePort();
+			using (Process server = Start("/usr/bin/python3", "-m http.server " + port + " --bind 127.0.0.1", Path.Combine(root, "web"), ""))
+			{
+				Loopback.WaitForListener(port);
+				Process updater = Start("mono", "ClientAutoUpdate.exe", app, "http://127.0.0.1:" + port);
+				for (int i = 0; i < 600 && !File.Exists(Path.Combine(app, "a.txt.temp")); i++)
+					System.Threading.Thread.Sleep(100);
+				bool closed = updater.WaitForExit(5000);
+				if (!closed) updater.Kill();
+				server.Kill();
+				Assert.False(closed);
+			}
+			Assert.Equal("old a.txt", File.ReadAllText(Path.Combine(app, "a.txt")));
+			Assert.Equal("old z.txt", File.ReadAllText(Path.Combine(app, "z.txt")));
+			Assert.False(File.Exists(Path.Combine(app, "started")));
+			Directory.Delete(root, true);
+		}
 	}
 }

@@ -215,7 +215,8 @@ namespace MelleLin.ClientAutoUpdate
                 WebClient wc = new WebClient();
                 wc.DownloadProgressChanged += wc_DownloadProgressChanged;
                 Exception downloadError = null;
-                wc.DownloadFileCompleted += (s, e) => downloadError = downloadError ?? e.Error;
+                AutoResetEvent downloaded = new AutoResetEvent(false);
+                wc.DownloadFileCompleted += (s, e) => { downloadError = downloadError ?? e.Error; downloaded.Set(); };
 
                 // 开始下载文件
                 this.Invoke(new MethodInvoker(VisibleDownloadControls));
@@ -230,8 +231,7 @@ namespace MelleLin.ClientAutoUpdate
                     this.BeginInvoke(setLabelTextProxy, new object[] { _lblExePath, "文件：" + Path.GetFileName(pair.Value) });
 
                     wc.DownloadFileAsync(new Uri(pair.Key), pair.Value + ".temp");
-                    while (wc.IsBusy)
-                        Thread.Sleep(10);
+                    downloaded.WaitOne();
                 }
                 if (downloadError != null)
                     throw downloadError;
@@ -262,6 +262,13 @@ namespace MelleLin.ClientAutoUpdate
             catch (Exception ex)
             {
                 Logger.Write(ex);
+                if (!(ex is ThreadAbortException))
+                {
+                    // 升级失败，告诉用户（取消按钮关闭窗口）
+                    SetLabelText setLabelTextProxy = SetLabelTextFunc;
+                    this.BeginInvoke(setLabelTextProxy, new object[] { label1, "自动升级失败" });
+                    this.BeginInvoke(setLabelTextProxy, new object[] { _lblExePath, ex.Message });
+                }
             }
         }
 
