@@ -32,6 +32,9 @@ public class GuiTests
 	{
 		Assert.NotNull(ResMgr.GetImage("SideBarExtent1.bmp"));
 		Assert.NotNull(ResMgr.GetMusic("msgbox.wav"));
+		byte[] wav = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Music", "msgbox.wav"));
+		for (int i = 0; i < 2; i++)    // each caller gets the whole sound
+			using (var got = new MemoryStream()) { ResMgr.GetMusic("msgbox.wav").CopyTo(got); Assert.Equal(wav, got.ToArray()); }
 		var folder = new Ctl_Folder { Size = new Size(160, 40) };
 		var host = new Form();
 		host.Controls.Add(folder);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -121,6 +122,11 @@ namespace Tests
                     AssertNear(left, shot.GetPixel(20, 60));
                     AssertNear(right, shot.GetPixel(140, 60));
                 }
+                // Playing on: 2000 more frames (77 MB of frame data) leave the process about its size.
+                long before = Process.GetCurrentProcess().WorkingSet64;
+                for (int i = 0; i < 2000; i++)
+                    VideoDevice2.DrawVideo(screen.Handle, frames[frames.Count - 1]);
+                Assert.True(Process.GetCurrentProcess().WorkingSet64 - before < 30 << 20);
                 form.Close();
             }
         }

@@ -78,6 +78,7 @@ namespace MelleLin.Misc
             cltRect.bottom = s_PicSize.Height;
 
             DrawEncodeVideo(1, cltRect, encodeVideoBuf, videoData.Length);
+            Marshal.FreeHGlobal(encodeVideoBuf);
         }
 
         #region public

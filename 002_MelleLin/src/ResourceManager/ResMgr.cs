@@ -120,7 +120,7 @@ namespace MelleLin.ResourceManager
         {
             string fileFullPath = MusicPath + fileName;
             if (_resBuffering.ContainsKey(fileFullPath))
-                return _resBuffering[fileFullPath] as System.IO.Stream;
+                return new MemoryStream((_resBuffering[fileFullPath] as MemoryStream).ToArray());
             // 文件不存在时不应该报错，因为这个图片要显示给用户
             if (!CheckFileExist(fileFullPath)) return null;
 
