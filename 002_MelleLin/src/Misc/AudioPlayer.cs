@@ -49,6 +49,8 @@ namespace MelleLin.Misc
             if (_timer4Play == null)
             {
                 AudioDevice.AddPlayChannelForSpeekintAccount(1);
+                // 从停下的那一块接着播放
+                _startingPlayTime = DateTime.Now.AddMilliseconds(-20 * (_lastPlayedBlockIndex + 1));
                 _timer4Play = new Timer(_timer4Play_Elapsed, null, TimeSpan.Zero, TimeSpan.FromMilliseconds(10));
             }
         }

@@ -53,7 +53,8 @@ namespace MelleLin.Misc
         /// </summary>
         public static Icon LoadIcon(string fileName)
         {
-            return Icon.FromHandle((Image.FromFile(fileName) as Bitmap).GetHicon());
+            using (Bitmap bitmap = Image.FromFile(fileName) as Bitmap)
+                return Icon.FromHandle(bitmap.GetHicon());
         }
     }
 }
