@@ -79,6 +79,8 @@ namespace Tests
 			{
 				try
 				{
+					// Read only a file of the whole length: a read at the moment the other side opens it would stop that side.
+					if (new FileInfo(path).Length != length) continue;
 					byte[] got = File.ReadAllBytes(path);
 					if (got.Length == length) return got;
 				}
@@ -113,8 +115,9 @@ namespace Tests
 
 				// A shorter file sent up and fetched back replaces the longer one at each end.
 				byte[] shorter = data.Take(300).Reverse().ToArray();
-				File.WriteAllBytes(local, shorter);
-				UploadDownloadFile_Client.UploadFile(local, onServer, true);
+				string shortLocal = Path.Combine(dir, "short.bin");
+				File.WriteAllBytes(shortLocal, shorter);
+				UploadDownloadFile_Client.UploadFile(shortLocal, onServer, true);
 				Assert.Equal(shorter, WaitForWholeFile(onServer, shorter.Length));
 				UploadDownloadFile_Client.DownloadFile(onServer, back, true);
 				Assert.Equal(shorter, WaitForWholeFile(back, shorter.Length));
