@@ -80,6 +80,8 @@ namespace Tests
 			{
 				try
 				{
+					// Read only a file of the whole length: a read at the moment the other side opens it would stop that side.
+					if (new FileInfo(path).Length != length) continue;
 					byte[] got = File.ReadAllBytes(path);
 					if (got.Length == length) return got;
 				}
@@ -95,7 +97,8 @@ namespace Tests
 			AppDomain serverDomain = AppDomain.CreateDomain("TransferServer", null, AppDomain.CurrentDomain.SetupInformation);
 			serverDomain.SetData("port", port);
 			serverDomain.DoCallBack(StartTransferServer);
-			string dir = Path.Combine(Path.GetTempPath(), "MiscTests_" + Guid.NewGuid().ToString("N"));
+			// The server's files lie in the server's folder (here the test's own).
+			string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MiscTests_" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			try
 			{
@@ -110,6 +113,25 @@ namespace Tests
 				UploadDownloadFile_Client.DownloadFile(onServer, back, true);
 				Assert.Equal(data, WaitForWholeFile(back, data.Length));
 				Assert.Equal(data.Skip(700).Take(10), UploadDownloadFile_Client.remotingObj.Download_ReadServerFileBlock(onServer, 700, 10, true));
+
+				// A shorter file sent up and fetched back replaces the longer one at each end.
+				byte[] shorter = data.Take(300).Reverse().ToArray();
+				string shortLocal = Path.Combine(dir, "short.bin");
+				File.WriteAllBytes(shortLocal, shorter);
+				UploadDownloadFile_Client.UploadFile(shortLocal, onServer, true);
+				Assert.Equal(shorter, WaitForWholeFile(onServer, shorter.Length));
+				UploadDownloadFile_Client.DownloadFile(onServer, back, true);
+				Assert.Equal(shorter, WaitForWholeFile(back, shorter.Length));
+
+				// A file missing on the server ends the download and leaves the local file closed.
+				string none = Path.Combine(dir, "none.bin");
+				UploadDownloadFile_Client.DownloadFile(Path.Combine(dir, "missing.bin"), none, true);
+				FileStream closed = null;
+				for (int i = 0; i < 100 && closed == null; i++, Thread.Sleep(100))
+					try { closed = File.Open(none, FileMode.Open, FileAccess.ReadWrite, FileShare.None); }
+					catch (IOException) { }
+				Assert.NotNull(closed);
+				closed.Close();
 			}
 			finally
 			{
