@@ -79,10 +79,7 @@ namespace Tests
 		[Fact]
 		public void UpdaterFetchesMissingAndOlderFilesOnlyAndRestartsTheClient()
 		{
-			string root = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N")), app = Path.Combine(root, "app");
-			string web = Path.Combine(root, "web", "http:", "updates.example", "EduClient", "AutoUpdate");
-			Directory.CreateDirectory(root);
-			Start("cp", "-r \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_MelleLin/bin/ClientAutoUpdate/Debug") + "\" \"" + app + "\"", "/", "").WaitForExit();
+			string root, app, web = NewUpdater(out root, out app);
 			Directory.CreateDirectory(Path.Combine(web, "sub"));
 			File.WriteAllText(Path.Combine(web, "a.txt"), "new a");
 			File.WriteAllText(Path.Combine(web, "sub", "b.txt"), "new b");
@@ -91,22 +88,11 @@ namespace Tests
 			File.SetLastWriteTime(Path.Combine(app, "a.txt"), new DateTime(2020, 1, 1));
 			File.WriteAllText(Path.Combine(app, "c.txt"), "current c");
 			File.SetLastWriteTime(Path.Combine(app, "c.txt"), new DateTime(2026, 1, 1));
-			File.WriteAllText(Path.Combine(app, "client.sh"), "#!/bin/sh\ntouch \"" + app + "/started\"\n");
-			Start("chmod", "+x client.sh", app, "").WaitForExit();
-			const string url = "http://updates.example/EduClient/AutoUpdate/", time = "2025-06-01 10:00:00";
-			File.WriteAllLines(Path.Combine(app, "AutoUpdate.ini"), new[] { "1.0", "2.0", Path.Combine(app, "client.sh"), url + "a.txt", time, url + "sub/b.txt", time, url + "c.txt", time });
+			File.WriteAllLines(Path.Combine(app, "AutoUpdate.ini"), new[] { "1.0", "2.0", Path.Combine(app, "client.sh"), Url + "a.txt", Time, Url + "sub/b.txt", Time, Url + "c.txt", Time });
 
-			int port = Loopback.FreePort();
-			using (Process server = Start("/usr/bin/python3", "-m http.server " + port + " --bind 127.0.0.1", Path.Combine(root, "web"), ""))
-			{
-				Loopback.WaitForListener(port);
-				Process updater = Start("mono", "ClientAutoUpdate.exe", app, "http://127.0.0.1:" + port);
-				bool closed = updater.WaitForExit(60000);
-				server.Kill();
-				Assert.True(closed);
-			}
+			Assert.True(RunUpdater(root, app, null));
 			Assert.Equal("new a", File.ReadAllText(Path.Combine(app, "a.txt")));
-			Assert.Equal(DateTime.Parse(time), File.GetLastWriteTime(Path.Combine(app, "sub", "b.txt")));
+			Assert.Equal(DateTime.Parse(Time), File.GetLastWriteTime(Path.Combine(app, "sub", "b.txt")));
 			Assert.Equal("new b", File.ReadAllText(Path.Combine(app, "sub", "b.txt")));
 			Assert.Equal("current c", File.ReadAllText(Path.Combine(app, "c.txt")));
 			Assert.True(File.Exists(Path.Combine(app, "started")));
@@ -116,37 +102,54 @@ namespace Tests
 		[Fact]
 		public void UpdaterReplacesNothingAndStaysOpenWhenAFileIsMissingOnTheServer()
 		{
-			string root = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N")), app = Path.Combine(root, "app");
-			string web = Path.Combine(root, "web", "http:", "updates.example", "EduClient", "AutoUpdate");
-			Directory.CreateDirectory(web);
-			Start("cp", "-r \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_MelleLin/bin/ClientAutoUpdate/Debug") + "\" \"" + app + "\"", "/", "").WaitForExit();
+			string root, app, web = NewUpdater(out root, out app);
 			File.WriteAllText(Path.Combine(web, "a.txt"), "new a");
 			foreach (string name in new[] { "a.txt", "z.txt" })
 			{
 				File.WriteAllText(Path.Combine(app, name), "old " + name);
 				File.SetLastWriteTime(Path.Combine(app, name), new DateTime(2020, 1, 1));
 			}
+			File.WriteAllLines(Path.Combine(app, "AutoUpdate.ini"), new[] { "1.0", "2.0", Path.Combine(app, "client.sh"), Url + "a.txt", Time, Url + "z.txt", Time });
+
+			Assert.False(RunUpdater(root, app, Path.Combine(app, "a.txt.temp")));
+			Assert.Equal("old a.txt", File.ReadAllText(Path.Combine(app, "a.txt")));
+			Assert.Equal("old z.txt", File.ReadAllText(Path.Combine(app, "z.txt")));
+			Assert.False(File.Exists(Path.Combine(app, "started")));
+			Directory.Delete(root, true);
+		}
+
+		const string Url = "http://updates.example/EduClient/AutoUpdate/", Time = "2025-06-01 10:00:00";
+
+		/// <summary>A copy of the built updater in a new folder, with a client script that marks its start;
+		/// returns the web server's folder for the update files.</summary>
+		static string NewUpdater(out string root, out string app)
+		{
+			root = Path.Combine(Path.GetTempPath(), "updater-" + Guid.NewGuid().ToString("N"));
+			app = Path.Combine(root, "app");
+			string web = Path.Combine(root, "web", "http:", "updates.example", "EduClient", "AutoUpdate");
+			Directory.CreateDirectory(web);
+			Start("cp", "-r \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../002_MelleLin/bin/ClientAutoUpdate/Debug") + "\" \"" + app + "\"", "/", "").WaitForExit();
 			File.WriteAllText(Path.Combine(app, "client.sh"), "#!/bin/sh\ntouch \"" + app + "/started\"\n");
 			Start("chmod", "+x client.sh", app, "").WaitForExit();
-			const string url = "http://updates.example/EduClient/AutoUpdate/", time = "2025-06-01 10:00:00";
-			File.WriteAllLines(Path.Combine(app, "AutoUpdate.ini"), new[] { "1.0", "2.0", Path.Combine(app, "client.sh"), url + "a.txt", time, url + "z.txt", time });
+			return web;
+		}
 
+		/// <summary>Runs the updater against the web folder; whether it closed by itself (within a minute, or
+		/// within 5 s of the file <paramref name="seen"/> showing up).</summary>
+		static bool RunUpdater(string root, string app, string seen)
+		{
 			int port = Loopback.FreePort();
 			using (Process server = Start("/usr/bin/python3", "-m http.server " + port + " --bind 127.0.0.1", Path.Combine(root, "web"), ""))
 			{
 				Loopback.WaitForListener(port);
 				Process updater = Start("mono", "ClientAutoUpdate.exe", app, "http://127.0.0.1:" + port);
-				for (int i = 0; i < 600 && !File.Exists(Path.Combine(app, "a.txt.temp")); i++)
+				for (int i = 0; seen != null && i < 600 && !File.Exists(seen); i++)
 					System.Threading.Thread.Sleep(100);
-				bool closed = updater.WaitForExit(5000);
+				bool closed = updater.WaitForExit(seen == null ? 60000 : 5000);
 				if (!closed) updater.Kill();
 				server.Kill();
-				Assert.False(closed);
+				return closed;
 			}
-			Assert.Equal("old a.txt", File.ReadAllText(Path.Combine(app, "a.txt")));
-			Assert.Equal("old z.txt", File.ReadAllText(Path.Combine(app, "z.txt")));
-			Assert.False(File.Exists(Path.Combine(app, "started")));
-			Directory.Delete(root, true);
 		}
 	}
 }
