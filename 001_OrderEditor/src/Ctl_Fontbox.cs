@@ -162,10 +162,10 @@ namespace OrderEditor
         {
             if (OnFontChange != null)
             {
-                var ds = OnFontChange.GetInvocationList();
-                foreach (var i in ds)
+                var handlers = OnFontChange.GetInvocationList();
+                foreach (var handler in handlers)
                 {
-                    i.DynamicInvoke(_selectedFont);
+                    handler.DynamicInvoke(_selectedFont);
                 }
             }
         }

@@ -262,8 +262,8 @@ namespace OrderEditor
 
         private void _tsmiColor_Click(object sender, EventArgs e)
         {   
-            ToolStripMenuItem sender_sender = sender as ToolStripMenuItem;
-            Color newColor = sender_sender.BackColor;
+            ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
+            Color newColor = menuItem.BackColor;
 
             if (_prPaper.SelectedObjects.Count > 0)
             {
@@ -281,10 +281,10 @@ namespace OrderEditor
             }
             else
             {
-                _prPaper.BackColor = sender_sender.BackColor;
+                _prPaper.BackColor = menuItem.BackColor;
                 if (_data != null)
                 {
-                    _data._bgColor = sender_sender.BackColor;
+                    _data._bgColor = menuItem.BackColor;
 
                     foreach (BaseAttribute item in _prPaper.Objects)
                     {
@@ -327,8 +327,8 @@ namespace OrderEditor
         {
             String labelText = _lblSubOrderName.Text;
             _pbModal.Visible = _lblNote.Visible = _tbNote.Visible = labelText != Res.NewSubOrder;
-            bool b = labelText.StartsWith("iComRing") || labelText.StartsWith("APPR") || labelText.StartsWith("PPPR");
-            _tsPRDesigner.Visible = _prPaper.Visible = b;
+            bool hasPaper = labelText.StartsWith("iComRing") || labelText.StartsWith("APPR") || labelText.StartsWith("PPPR");
+            _tsPRDesigner.Visible = _prPaper.Visible = hasPaper;
         }
 
         private void _tsbPrint_Click(object sender, EventArgs e)
@@ -349,15 +349,15 @@ namespace OrderEditor
             doc.BeginPrint += new PrintEventHandler(doc_BeginPrint);
             doc.PrintPage += new PrintPageEventHandler(doc_PrintPage);
             doc.DocumentName = pageCount.ToString();
-            PrintDialog form = new PrintDialog();
-            form.Document = doc;
-            form.PrinterSettings.MinimumPage = 0;
-            form.PrinterSettings.MaximumPage = 999999999;
-            form.PrinterSettings.FromPage = pageCount > 0 ? 1 : 0;
-            form.PrinterSettings.ToPage = pageCount;
-            form.AllowPrintToFile = false;
-            form.AllowSomePages = true;
-            if (form.ShowDialog() == DialogResult.OK)
+            PrintDialog dialog = new PrintDialog();
+            dialog.Document = doc;
+            dialog.PrinterSettings.MinimumPage = 0;
+            dialog.PrinterSettings.MaximumPage = 999999999;
+            dialog.PrinterSettings.FromPage = pageCount > 0 ? 1 : 0;
+            dialog.PrinterSettings.ToPage = pageCount;
+            dialog.AllowPrintToFile = false;
+            dialog.AllowSomePages = true;
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                 doc.Print();
             }

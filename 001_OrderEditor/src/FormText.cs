@@ -102,7 +102,7 @@ namespace OrderEditor
             }
         }
 
-        private void txt_Text_TextChanged(object sender, EventArgs e)
+        private void _tbText_TextChanged(object sender, EventArgs e)
         {
             // _bnOK carries DialogResult.OK, so disabling it while the text is empty stops the
             // dialog from being accepted through that button with no content.
@@ -171,7 +171,7 @@ namespace OrderEditor
             resources.ApplyResources(this._tbText, "_tbText");
             this._tbText.BackgroundImage = null;
             this._tbText.Name = "_tbText";
-            this._tbText.TextChanged += new System.EventHandler(this.txt_Text_TextChanged);
+            this._tbText.TextChanged += new System.EventHandler(this._tbText_TextChanged);
             this._tbText.ForeColorChanged += new System.EventHandler(this._tbText_ForeColorChanged);
             // 
             // lbl_Text

@@ -69,8 +69,8 @@ namespace OrderEditor {
 
         public static string IncreaseOne(string pigeonIDNum, PigeonIDType idType) {
             if (PigeonIDType.IDTYPE_0_9 == idType) {
-                int max = int.Parse(pigeonIDNum) + 1;
-                return max.ToString("d" + pigeonIDNum.Length);
+                int next = int.Parse(pigeonIDNum) + 1;
+                return next.ToString("d" + pigeonIDNum.Length);
             }
             else if (PigeonIDType.IDTYPE_A_Z == idType) {
                 char[] chars = pigeonIDNum.ToCharArray();
