@@ -207,7 +207,7 @@ namespace OrderEditor
             form.Location = this.PointToScreen(new Point(this.Left, this.Top));
             if (form.ShowDialog() == DialogResult.OK)
             {
-                BaseAttribute newItem = form.TextAttribute as BaseAttribute;
+                BaseAttribute newItem = form.TextAttribute;
                 ReCalcBoundsForNewItem(newItem);
 
                 _prPaper.Objects.Add(newItem);
@@ -252,7 +252,7 @@ namespace OrderEditor
             form.Location = this.PointToScreen(new Point(this.Left, this.Top));
             if (form.ShowDialog() == DialogResult.OK)
             {
-                BaseAttribute newItem = form.NumberAttribute as BaseAttribute;
+                BaseAttribute newItem = form.NumberAttribute;
                 ReCalcBoundsForNewItem(newItem);
 
                 _prPaper.Objects.Add(newItem);
@@ -271,11 +271,11 @@ namespace OrderEditor
                 {
                     if (item.Selected && item.Type == AttributeType.Text)
                     {
-                        (item as TextAttribute).Color = newColor;
+                        item.Color = newColor;
                     }
                     else if (item.Selected && item.Type == AttributeType.Number)
                     {
-                        (item as NumberAttribute).Color = newColor;
+                        item.Color = newColor;
                     }
                 }
             }
@@ -433,7 +433,7 @@ namespace OrderEditor
             {
                 e.Graphics.TranslateTransform(e.PageBounds.Width / 2.0f, e.PageBounds.Height / 2.0f);
                 e.Graphics.RotateTransform(-90.0f);
-                e.Graphics.TranslateTransform(-(float)e.PageBounds.Height / 2.0f, -(float)e.PageBounds.Width / 2.0f);
+                e.Graphics.TranslateTransform(-e.PageBounds.Height / 2.0f, -e.PageBounds.Width / 2.0f);
             }
             e.Graphics.DrawRectangle(Pens.Black,
                 (float)(rcInnerBorder.Left * scaleRate),
@@ -492,7 +492,7 @@ namespace OrderEditor
             {
                 e.Graphics.TranslateTransform(e.PageBounds.Height / 2.0f, e.PageBounds.Width / 2.0f);
                 e.Graphics.RotateTransform(90.0f);
-                e.Graphics.TranslateTransform(-(float)e.PageBounds.Width / 2.0f, -(float)e.PageBounds.Height / 2.0f);
+                e.Graphics.TranslateTransform(-e.PageBounds.Width / 2.0f, -e.PageBounds.Height / 2.0f);
             }
         }
 
