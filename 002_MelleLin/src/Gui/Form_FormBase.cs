@@ -336,11 +336,11 @@ namespace MelleLin.Gui
 			this.DrawText(g);
 			if(!isDialog)
 			{
-				this.DrawMinButton1(g);
+				this.DrawMinButtonNormal(g);
 				if(this.MaximizeBox)
-					this.DrawMaxButton1(g);
+					this.DrawMaxButtonNormal(g);
 			}
-			this.DrawCloseButton1(g);
+			this.DrawCloseButtonNormal(g);
             gx.DrawImage(bitmap, 0, 0);
 			g.Dispose();
 			bitmap.Dispose();
@@ -356,7 +356,7 @@ namespace MelleLin.Gui
 			g.DrawString(this.Text,new Font("tohoma",9),brush,new PointF( 26,6), StringFormat.GenericDefault);
 		}
 				
-		private void DrawMinButton1(Graphics g)
+		private void DrawMinButtonNormal(Graphics g)
 		{									
 			Brush brush =new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-57,6 , 16, 16 ); 									
@@ -372,7 +372,7 @@ namespace MelleLin.Gui
 			g.DrawLine( pen, new Point ( Width - 53, 17 ), new Point( Width-46,17 ) );
 		}
 		
-		private void DrawMinButton2(Graphics g)
+		private void DrawMinButtonHover(Graphics g)
 		{									
 			Brush brush =new SolidBrush( Color.FromArgb(128,144,168) ) ;
 			g.FillRectangle( brush , this.Width-57, 6 , 16, 16 ); 				
@@ -387,7 +387,7 @@ namespace MelleLin.Gui
             else pen = new Pen(Color.Silver, 3);
 			g.DrawLine( pen, new Point ( Width - 53, 17 ), new Point( Width-46,17 ) );
 		}
-		private void DrawMaxButton1(Graphics g)
+		private void DrawMaxButtonNormal(Graphics g)
 		{				
 			Brush brush =new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-40,6, 16, 16 ); 						
@@ -415,7 +415,7 @@ namespace MelleLin.Gui
 			}	
 		}
 		
-		private void DrawMaxButton2(Graphics g)
+		private void DrawMaxButtonHover(Graphics g)
 		{				
 			Brush brush =new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-40,6, 16, 16 ); 						
@@ -443,7 +443,7 @@ namespace MelleLin.Gui
 			}	
 		}
 				
-		private void DrawCloseButton1(Graphics g)
+		private void DrawCloseButtonNormal(Graphics g)
 		{
 			Brush brush = new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-23,6, 16, 16 ); 						
@@ -458,7 +458,7 @@ namespace MelleLin.Gui
 			g.DrawLine( pen, new Point( Width-11,9 ), new Point( Width-20,18) );
 		}
 	
-		private void DrawCloseButton2(Graphics g)
+		private void DrawCloseButtonHover(Graphics g)
 		{
 			Brush brush = new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-23,6 , 16, 16 ); 						
@@ -587,28 +587,28 @@ namespace MelleLin.Gui
 			if(e.X > this.Width - 23
 				&& e.X < this.Width - 7 && e.Y > 7 && e.Y < 20)
 			{
-				this.DrawCloseButton2(g);
+				this.DrawCloseButtonHover(g);
 			}
 			else
 			{
-				this.DrawCloseButton1(g);
+				this.DrawCloseButtonNormal(g);
 				if (isDialog) return;
 				if(e.X > this.Width - 57
 					&& e.X < this.Width - 41 && e.Y > 7 && e.Y < 22)
 				{												
-					this.DrawMinButton2( g );
+					this.DrawMinButtonHover( g );
 				}
 				else
 				{										
-					this.DrawMinButton1( g );
+					this.DrawMinButtonNormal( g );
 					if(e.X > this.Width - 40
 						&& e.X < this.Width - 24 && e.Y > 7 && e.Y < 22)
 					{												
-						this.DrawMaxButton2(g);
+						this.DrawMaxButtonHover(g);
 					}
 					else
 					{						
-						this.DrawMaxButton1(g);
+						this.DrawMaxButtonNormal(g);
 					}
 				}
 			}
