@@ -194,7 +194,7 @@ namespace MelleLin.Gui
 		{  
 			base.OnMouseMove (e);
 			if( e.X > this.Width - 70 && e.Y < 25 )
-				CgBt( e );
+				HotTrackTitleButtons( e );
 			if( isMax ) return;
 			CursorResizeForm( e, this ); //改变窗体大小
 			if( e.Button == MouseButtons.Left && e.Y > 0 && e.Y< 30 && e.X < this.Width - 70  && e.Y <= 20)
@@ -582,7 +582,7 @@ namespace MelleLin.Gui
 			this.menuMove.Enabled	  = false;
 		}
 	   
-		private void CgBt( MouseEventArgs e )
+		private void HotTrackTitleButtons( MouseEventArgs e )
 		{			
 			if(e.X > this.Width - 23
 				&& e.X < this.Width - 7 && e.Y > 7 && e.Y < 20)
