@@ -24,17 +24,17 @@ namespace MelleLin.Gui
 		//viewSource{		
 		private System.ComponentModel.IContainer      components = null;
 		private Point           location = new Point(0, 0);
-		private Point           p= new Point(0, 0);
+		private Point           grabPoint= new Point(0, 0);
 		private Size		    size = new Size(600,400);
 		private bool            isMax=false;
-		private bool            cursor=false;
+		private bool            isMouseDown=false;
 		private Graphics	    g=null;
 		private bool            IsDiaLog = false;
         private Color DeskTop = Color.FromArgb(122, 150, 223);                 //桌面颜色
         private Color Caption = Color.FromArgb(216, 228, 248);                //标题栏外面一圈框颜色
 		#region   右键弹出菜单	
 		private System.Windows.Forms.ContextMenu ControlMenu;
-		private System.Windows.Forms.MenuItem menuItem6;
+		private System.Windows.Forms.MenuItem menuSeparator;
 		private System.Windows.Forms.MenuItem menuRestore;
 		private System.Windows.Forms.MenuItem menuMove;
 		private System.Windows.Forms.MenuItem menuSize;
@@ -116,12 +116,12 @@ namespace MelleLin.Gui
                         RectangleF r;
                         if (region != (IntPtr)1)
                         {
-                            Region y = Region.FromHrgn(region);
+                            Region rgn = Region.FromHrgn(region);
                             Graphics gNc = this.CreateGraphics();
-                            r = y.GetBounds(gNc);
+                            r = rgn.GetBounds(gNc);
                             PaintNonClientArea(gNc, r);
                             gNc.Dispose();
-                            y.Dispose();
+                            rgn.Dispose();
                         }
                         else {
                             Graphics gNc = this.CreateGraphics();
@@ -198,7 +198,7 @@ namespace MelleLin.Gui
 			if( isMax ) return;
 			CursorResizeForm( e, this ); //改变窗体大小
 			if( e.Button == MouseButtons.Left && e.Y > 0 && e.Y< 30 && e.X < this.Width - 70  && e.Y <= 20)
-				this.Location = new Point( Control.MousePosition.X - p.X , Control.MousePosition.Y - p.Y );
+				this.Location = new Point( Control.MousePosition.X - grabPoint.X , Control.MousePosition.Y - grabPoint.Y );
 			else 	return;			
 		}
 
@@ -207,9 +207,9 @@ namespace MelleLin.Gui
 			base.OnMouseDown (e);
 			if (isDialog) return;
 
-            this.cursor = true;
+            this.isMouseDown = true;
 		
-            p = new Point(e.X, e.Y);
+            grabPoint = new Point(e.X, e.Y);
 
 			if(e.Button == MouseButtons.Right && e.X > 0 && e.X < this.Width - 70 && e.Y > 0 && e.Y < 22)
 			{ 
@@ -223,7 +223,7 @@ namespace MelleLin.Gui
 		{
 			base.OnMouseUp (e);
 			if(!(e.Button == MouseButtons.Left)) return;
-            cursor = false;
+            isMouseDown = false;
 			if(e.X > this.Width-24 && e.X < this.Width-6 && e.Y > 7 && e.Y < 20 ) this.Close();			
 			if (isDialog) return;
 			if(e.X > this.Width-57 && e.X < this.Width-48 && e.Y > 7 && e.Y < 20 )
@@ -482,7 +482,7 @@ namespace MelleLin.Gui
             this.menuSize = new System.Windows.Forms.MenuItem();
             this.menuMin = new System.Windows.Forms.MenuItem();
             this.menuMax = new System.Windows.Forms.MenuItem();
-            this.menuItem6 = new System.Windows.Forms.MenuItem();
+            this.menuSeparator = new System.Windows.Forms.MenuItem();
             this.menuClose = new System.Windows.Forms.MenuItem();
             this.SuspendLayout();
             // 
@@ -494,7 +494,7 @@ namespace MelleLin.Gui
             this.menuSize,
             this.menuMin,
             this.menuMax,
-            this.menuItem6,
+            this.menuSeparator,
             this.menuClose});
             // 
             // menuRestore
@@ -527,10 +527,10 @@ namespace MelleLin.Gui
             this.menuMax.Text = "最大化(&X)";
             this.menuMax.Click += new System.EventHandler(this.menuMax_Click);
             // 
-            // menuItem6
+            // menuSeparator
             // 
-            this.menuItem6.Index = 5;
-            this.menuItem6.Text = "-";
+            this.menuSeparator.Index = 5;
+            this.menuSeparator.Text = "-";
             // 
             // menuClose
             // 
@@ -629,7 +629,7 @@ namespace MelleLin.Gui
 				if ( e.X > 0 && e.X < 6 && control.Cursor != System.Windows.Forms.Cursors.SizeNESW)
 				control.Cursor = System.Windows.Forms.Cursors.SizeWE;
 			else 
-				if( !cursor) 
+				if( !isMouseDown) 
 				control.Cursor = System.Windows.Forms.Cursors.Default;
 			
 			if(e.Button == MouseButtons.Left)
