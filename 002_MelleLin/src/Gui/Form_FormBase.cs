@@ -286,7 +286,7 @@ namespace MelleLin.Gui
 		private void PainWindow( Graphics gx)
 		{			
 			Bitmap bitmap = new Bitmap(this.Width,this.Height);
-			Graphics g    = Graphics.FromImage( (System.Drawing.Image) bitmap );
+			Graphics g    = Graphics.FromImage( bitmap );
 
 			Pen p  		  = new Pen(Color.FromArgb(133,150,202),1);
 			g.DrawLine(p, new Point( 0          , 0 ) , new Point( 0		   , this.Height)           );

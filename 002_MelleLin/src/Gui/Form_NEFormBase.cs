@@ -209,7 +209,7 @@ namespace MelleLin.Gui
             // UserPaint, Opaque and AllPaintingInWmPaint make OnPaint the only painter
             // (OnPaintBackground is empty below), and ResizeRedraw repaints the whole window on
             // resize so the centred caption tab and the border are redrawn at the new size.
-            SetStyle((ControlStyles)(ControlStyles.UserPaint | ControlStyles.Opaque | ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint), true);
+            SetStyle(ControlStyles.UserPaint | ControlStyles.Opaque | ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint, true);
             // Maximising fills the primary screen's working area, so the taskbar stays uncovered;
             // the value is captured once, here in the constructor.
             MaximizedBounds = Screen.PrimaryScreen.WorkingArea;
