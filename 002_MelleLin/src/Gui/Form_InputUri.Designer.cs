@@ -117,7 +117,7 @@ namespace MelleLin.Gui
             this._bnBrowseLocal.Size = new System.Drawing.Size(116, 23);
             this._bnBrowseLocal.TabIndex = 6;
             this._bnBrowseLocal.Text = "浏览我的电脑";
-            this._bnBrowseLocal.Click += new System.EventHandler(this._bnBrowse_Click);
+            this._bnBrowseLocal.Click += new System.EventHandler(this._bnBrowseLocal_Click);
             // 
             // label2
             // 

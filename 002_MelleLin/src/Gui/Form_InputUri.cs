@@ -30,7 +30,7 @@ namespace MelleLin.Gui
             Close();
         }
 
-        private void _bnBrowse_Click(object sender, EventArgs e)
+        private void _bnBrowseLocal_Click(object sender, EventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.Filter = LocalBrowseFileFilterString;

@@ -46,7 +46,7 @@ namespace MelleLin.Gui
 			this.Text = "查看图片";
 			this.TopMost = true;
 			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-			this.Click += new System.EventHandler(this.Form_ShowImage_Click);
+			this.Click += new System.EventHandler(this.Form_ZoomIn_Click);
 			((System.ComponentModel.ISupportInitialize)(this._pbImage)).EndInit();
 			this.ResumeLayout(false);
 

@@ -19,7 +19,7 @@ namespace MelleLin.Gui
 
 
 
-		private void Form_ShowImage_Click(object sender, EventArgs e)
+		private void Form_ZoomIn_Click(object sender, EventArgs e)
 		{
 			Close();
 		}
