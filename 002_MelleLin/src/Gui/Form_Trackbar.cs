@@ -32,10 +32,10 @@ namespace MelleLin.Gui
         }
 
 
-        private void ctl_Trackbar_ValueChanged(int width)
+        private void ctl_Trackbar_ValueChanged(int value)
         {
             if (ValueSelected != null)
-                ValueSelected(width);
+                ValueSelected(value);
         }
     }
 }
