@@ -24,17 +24,17 @@ namespace MelleLin.Gui
 		//viewSource{		
 		private System.ComponentModel.IContainer      components = null;
 		private Point           location = new Point(0, 0);
-		private Point           p= new Point(0, 0);
+		private Point           grabPoint= new Point(0, 0);
 		private Size		    size = new Size(600,400);
 		private bool            isMax=false;
-		private bool            cursor=false;
+		private bool            isMouseDown=false;
 		private Graphics	    g=null;
 		private bool            IsDiaLog = false;
         private Color DeskTop = Color.FromArgb(122, 150, 223);                 //桌面颜色
         private Color Caption = Color.FromArgb(216, 228, 248);                //标题栏外面一圈框颜色
 		#region   右键弹出菜单	
 		private System.Windows.Forms.ContextMenu ControlMenu;
-		private System.Windows.Forms.MenuItem menuItem6;
+		private System.Windows.Forms.MenuItem menuSeparator;
 		private System.Windows.Forms.MenuItem menuRestore;
 		private System.Windows.Forms.MenuItem menuMove;
 		private System.Windows.Forms.MenuItem menuSize;
@@ -116,12 +116,12 @@ namespace MelleLin.Gui
                         RectangleF r;
                         if (region != (IntPtr)1)
                         {
-                            Region y = Region.FromHrgn(region);
+                            Region rgn = Region.FromHrgn(region);
                             Graphics gNc = this.CreateGraphics();
-                            r = y.GetBounds(gNc);
+                            r = rgn.GetBounds(gNc);
                             PaintNonClientArea(gNc, r);
                             gNc.Dispose();
-                            y.Dispose();
+                            rgn.Dispose();
                         }
                         else {
                             Graphics gNc = this.CreateGraphics();
@@ -194,11 +194,11 @@ namespace MelleLin.Gui
 		{  
 			base.OnMouseMove (e);
 			if( e.X > this.Width - 70 && e.Y < 25 )
-				CgBt( e );
+				HotTrackTitleButtons( e );
 			if( isMax ) return;
 			CursorResizeForm( e, this ); //改变窗体大小
 			if( e.Button == MouseButtons.Left && e.Y > 0 && e.Y< 30 && e.X < this.Width - 70  && e.Y <= 20)
-				this.Location = new Point( Control.MousePosition.X - p.X , Control.MousePosition.Y - p.Y );
+				this.Location = new Point( Control.MousePosition.X - grabPoint.X , Control.MousePosition.Y - grabPoint.Y );
 			else 	return;			
 		}
 
@@ -207,9 +207,9 @@ namespace MelleLin.Gui
 			base.OnMouseDown (e);
 			if (isDialog) return;
 
-            this.cursor = true;
+            this.isMouseDown = true;
 		
-            p = new Point(e.X, e.Y);
+            grabPoint = new Point(e.X, e.Y);
 
 			if(e.Button == MouseButtons.Right && e.X > 0 && e.X < this.Width - 70 && e.Y > 0 && e.Y < 22)
 			{ 
@@ -223,7 +223,7 @@ namespace MelleLin.Gui
 		{
 			base.OnMouseUp (e);
 			if(!(e.Button == MouseButtons.Left)) return;
-            cursor = false;
+            isMouseDown = false;
 			if(e.X > this.Width-24 && e.X < this.Width-6 && e.Y > 7 && e.Y < 20 ) this.Close();			
 			if (isDialog) return;
 			if(e.X > this.Width-57 && e.X < this.Width-48 && e.Y > 7 && e.Y < 20 )
@@ -286,7 +286,7 @@ namespace MelleLin.Gui
 		private void PainWindow( Graphics gx)
 		{			
 			Bitmap bitmap = new Bitmap(this.Width,this.Height);
-			Graphics g    = Graphics.FromImage( (System.Drawing.Image) bitmap );
+			Graphics g    = Graphics.FromImage( bitmap );
 
 			Pen p  		  = new Pen(Color.FromArgb(133,150,202),1);
 			g.DrawLine(p, new Point( 0          , 0 ) , new Point( 0		   , this.Height)           );
@@ -336,11 +336,11 @@ namespace MelleLin.Gui
 			this.DrawText(g);
 			if(!isDialog)
 			{
-				this.DrawMinButton1(g);
+				this.DrawMinButtonNormal(g);
 				if(this.MaximizeBox)
-					this.DrawMaxButton1(g);
+					this.DrawMaxButtonNormal(g);
 			}
-			this.DrawCloseButton1(g);
+			this.DrawCloseButtonNormal(g);
             gx.DrawImage(bitmap, 0, 0);
 			g.Dispose();
 			bitmap.Dispose();
@@ -356,7 +356,7 @@ namespace MelleLin.Gui
 			g.DrawString(this.Text,new Font("tohoma",9),brush,new PointF( 26,6), StringFormat.GenericDefault);
 		}
 				
-		private void DrawMinButton1(Graphics g)
+		private void DrawMinButtonNormal(Graphics g)
 		{									
 			Brush brush =new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-57,6 , 16, 16 ); 									
@@ -372,7 +372,7 @@ namespace MelleLin.Gui
 			g.DrawLine( pen, new Point ( Width - 53, 17 ), new Point( Width-46,17 ) );
 		}
 		
-		private void DrawMinButton2(Graphics g)
+		private void DrawMinButtonHover(Graphics g)
 		{									
 			Brush brush =new SolidBrush( Color.FromArgb(128,144,168) ) ;
 			g.FillRectangle( brush , this.Width-57, 6 , 16, 16 ); 				
@@ -387,7 +387,7 @@ namespace MelleLin.Gui
             else pen = new Pen(Color.Silver, 3);
 			g.DrawLine( pen, new Point ( Width - 53, 17 ), new Point( Width-46,17 ) );
 		}
-		private void DrawMaxButton1(Graphics g)
+		private void DrawMaxButtonNormal(Graphics g)
 		{				
 			Brush brush =new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-40,6, 16, 16 ); 						
@@ -415,7 +415,7 @@ namespace MelleLin.Gui
 			}	
 		}
 		
-		private void DrawMaxButton2(Graphics g)
+		private void DrawMaxButtonHover(Graphics g)
 		{				
 			Brush brush =new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-40,6, 16, 16 ); 						
@@ -443,7 +443,7 @@ namespace MelleLin.Gui
 			}	
 		}
 				
-		private void DrawCloseButton1(Graphics g)
+		private void DrawCloseButtonNormal(Graphics g)
 		{
 			Brush brush = new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-23,6, 16, 16 ); 						
@@ -458,7 +458,7 @@ namespace MelleLin.Gui
 			g.DrawLine( pen, new Point( Width-11,9 ), new Point( Width-20,18) );
 		}
 	
-		private void DrawCloseButton2(Graphics g)
+		private void DrawCloseButtonHover(Graphics g)
 		{
 			Brush brush = new SolidBrush(Color.FromArgb(128,144,168));
 			g.FillRectangle( brush , this.Width-23,6 , 16, 16 ); 						
@@ -482,7 +482,7 @@ namespace MelleLin.Gui
             this.menuSize = new System.Windows.Forms.MenuItem();
             this.menuMin = new System.Windows.Forms.MenuItem();
             this.menuMax = new System.Windows.Forms.MenuItem();
-            this.menuItem6 = new System.Windows.Forms.MenuItem();
+            this.menuSeparator = new System.Windows.Forms.MenuItem();
             this.menuClose = new System.Windows.Forms.MenuItem();
             this.SuspendLayout();
             // 
@@ -494,7 +494,7 @@ namespace MelleLin.Gui
             this.menuSize,
             this.menuMin,
             this.menuMax,
-            this.menuItem6,
+            this.menuSeparator,
             this.menuClose});
             // 
             // menuRestore
@@ -527,10 +527,10 @@ namespace MelleLin.Gui
             this.menuMax.Text = "最大化(&X)";
             this.menuMax.Click += new System.EventHandler(this.menuMax_Click);
             // 
-            // menuItem6
+            // menuSeparator
             // 
-            this.menuItem6.Index = 5;
-            this.menuItem6.Text = "-";
+            this.menuSeparator.Index = 5;
+            this.menuSeparator.Text = "-";
             // 
             // menuClose
             // 
@@ -582,33 +582,33 @@ namespace MelleLin.Gui
 			this.menuMove.Enabled	  = false;
 		}
 	   
-		private void CgBt( MouseEventArgs e )
+		private void HotTrackTitleButtons( MouseEventArgs e )
 		{			
 			if(e.X > this.Width - 23
 				&& e.X < this.Width - 7 && e.Y > 7 && e.Y < 20)
 			{
-				this.DrawCloseButton2(g);
+				this.DrawCloseButtonHover(g);
 			}
 			else
 			{
-				this.DrawCloseButton1(g);
+				this.DrawCloseButtonNormal(g);
 				if (isDialog) return;
 				if(e.X > this.Width - 57
 					&& e.X < this.Width - 41 && e.Y > 7 && e.Y < 22)
 				{												
-					this.DrawMinButton2( g );
+					this.DrawMinButtonHover( g );
 				}
 				else
 				{										
-					this.DrawMinButton1( g );
+					this.DrawMinButtonNormal( g );
 					if(e.X > this.Width - 40
 						&& e.X < this.Width - 24 && e.Y > 7 && e.Y < 22)
 					{												
-						this.DrawMaxButton2(g);
+						this.DrawMaxButtonHover(g);
 					}
 					else
 					{						
-						this.DrawMaxButton1(g);
+						this.DrawMaxButtonNormal(g);
 					}
 				}
 			}
@@ -629,7 +629,7 @@ namespace MelleLin.Gui
 				if ( e.X > 0 && e.X < 6 && control.Cursor != System.Windows.Forms.Cursors.SizeNESW)
 				control.Cursor = System.Windows.Forms.Cursors.SizeWE;
 			else 
-				if( !cursor) 
+				if( !isMouseDown) 
 				control.Cursor = System.Windows.Forms.Cursors.Default;
 			
 			if(e.Button == MouseButtons.Left)
