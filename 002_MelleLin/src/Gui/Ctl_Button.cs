@@ -96,14 +96,14 @@ namespace MelleLin.Gui
 			Graphics g = e.Graphics;
 			Color bgTop, bgBottom, textColor;
 			int deltaTextX, deltaTextY;
-			bool drawRedTopLeftBorder;
+			bool drawThickBorder;
 			if (Enabled==false)
 			{
 				bgTop = Color_ButtonBG_Top_Disabled;
 				bgBottom = Color_ButtonBG_Bottom_Disabled;
 				textColor = Color_ButtonText_Disabled;
 				deltaTextX = deltaTextY = 1;
-				drawRedTopLeftBorder = false;
+				drawThickBorder = false;
 			}
 			else
 			{
@@ -115,7 +115,7 @@ namespace MelleLin.Gui
 						bgBottom = Color_ButtonBG_Bottom_Pushed;
 						textColor = Color_ButtonText_Pushed;
 						deltaTextX = deltaTextY =2;
-						drawRedTopLeftBorder = true;
+						drawThickBorder = true;
 					}
 					else
 					{
@@ -123,7 +123,7 @@ namespace MelleLin.Gui
 						bgBottom = Color_ButtonBG_Bottom_Hover;
 						textColor = Color_ButtonText_Hover;
 						deltaTextX=deltaTextY=1;
-						drawRedTopLeftBorder = true;
+						drawThickBorder = true;
 					}
 				}
 				else
@@ -132,7 +132,7 @@ namespace MelleLin.Gui
 					bgBottom = Color_ButtonBG_Bottom_Normal;
 					textColor = Color_ButtonText_Normal;
 					deltaTextX=deltaTextY=1;
-					drawRedTopLeftBorder = false;
+					drawThickBorder = false;
 				}
 			}
 			using (LinearGradientBrush brush = new LinearGradientBrush(ClientRectangle, bgTop, bgBottom, 90.0F))
@@ -143,7 +143,7 @@ namespace MelleLin.Gui
 			{
 				ControlPaintEx.DrawStringCenter(g, Text, ClientRectangle, brush, Font, deltaTextX, deltaTextY);
 			}
-			ControlPaintEx.DrawControlBorder(g, ClientRectangle, drawRedTopLeftBorder?4:2);
+			ControlPaintEx.DrawControlBorder(g, ClientRectangle, drawThickBorder?4:2);
 			if (ContainsFocus)
 			{
 				using(Pen pen = new Pen(Color.Gold, 3))
