@@ -47,24 +47,24 @@ namespace MelleLin.Gui
         public static void AffectColorsBySeed(Color seed)
         {
             Color c = seed;
-            FormBorder_Focused = FormCaptionBG_Focused_Top = ChangeColorRadomly(ref c, 0);
+            FormBorder_Focused = FormCaptionBG_Focused_Top = ShiftColorAndLightness(ref c, 0);
             c = seed;
-            FormBorder_Focused_Shadow = FormBorder_UnFocused = FormBorder_UnFocused_Shadow = FormCaptionBG_Focused_Bottom = ChangeColorRadomly(ref c, -2);
+            FormBorder_Focused_Shadow = FormBorder_UnFocused = FormBorder_UnFocused_Shadow = FormCaptionBG_Focused_Bottom = ShiftColorAndLightness(ref c, -2);
             c = seed;
-            FormClientBG_Top = ChangeColorRadomly(ref c, 3);
+            FormClientBG_Top = ShiftColorAndLightness(ref c, 3);
             c = seed;
-            FormClientBG_Bottom = ChangeColorRadomly(ref c, 2);
+            FormClientBG_Bottom = ShiftColorAndLightness(ref c, 2);
             FormCaptionBG_UnFocused_Top = Color.FromArgb(200, FormCaptionBG_Focused_Top);
             FormCaptionBG_UnFocused_Bottom = Color.FromArgb(200, FormCaptionBG_Focused_Bottom);
             if (OnColorSettingChanged != null) OnColorSettingChanged(seed);
         }
 
-        private static Color ChangeColorRadomly(ref Color seed, int lightnessChangement)
+        private static Color ShiftColorAndLightness(ref Color seed, int lightnessChangement)
         {
-            int value = 10;
-            int r = seed.R + value > 255 ? seed.R - value : seed.R + value;
-            int g = seed.G + value > 255 ? seed.G - value : seed.G + value;
-            int b = seed.B + value > 255 ? seed.B - value : seed.B + value;
+            int shift = 10;
+            int r = seed.R + shift > 255 ? seed.R - shift : seed.R + shift;
+            int g = seed.G + shift > 255 ? seed.G - shift : seed.G + shift;
+            int b = seed.B + shift > 255 ? seed.B - shift : seed.B + shift;
 
             seed = Color.FromArgb(r, g, b);
             if (lightnessChangement > 0)
