@@ -24,8 +24,7 @@ namespace MelleLin.Gui
         protected override void OnMouseHover(EventArgs e)
         {
             base.OnMouseHover(e);
-            Font f = new Font(Font.FontFamily, Font.Size, FontStyle.Underline);
-            Font = f;
+            Font = new Font(Font.FontFamily, Font.Size, FontStyle.Underline);
 
             Invalidate();
         }
@@ -34,8 +33,7 @@ namespace MelleLin.Gui
             base.OnMouseLeave(e);
             // Leaving sets the style to Regular, so any bold or italic the font had before
             // hovering is dropped.
-            Font f = new Font(Font.FontFamily, Font.Size, FontStyle.Regular);
-            Font = f;
+            Font = new Font(Font.FontFamily, Font.Size, FontStyle.Regular);
 
             Invalidate();
         }
