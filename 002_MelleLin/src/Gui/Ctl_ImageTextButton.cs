@@ -66,7 +66,7 @@ namespace MelleLin.Gui
 				{
 					throw new NotImplementedException();
 				}
-				pevent.Graphics.DrawString(Text, Font, brush, (RectangleF)rect);
+				pevent.Graphics.DrawString(Text, Font, brush, rect);
 			}
 		}
 		protected override void Dispose( bool disposing )

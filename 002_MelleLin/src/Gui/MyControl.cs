@@ -17,7 +17,7 @@ namespace MelleLin.Gui
 			if ( this.GetType().ToString() == "System.Windows.Forms.Label")
 			{
 				e.Graphics.DrawString( this.Text , this.Font , new SolidBrush( this.ForeColor ), 
-					(PointF) this.Location, StringFormat.GenericDefault );    
+					this.Location, StringFormat.GenericDefault );    
 					
 			}				
 			else
