@@ -129,7 +129,7 @@ namespace MelleLin.Gui
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
-            if (e.KeyChar == ' ' || e.KeyChar == (char)13)
+            if (e.KeyChar == ' ' || e.KeyChar == '\r')
                 this.PerformClick();
         }
     }
