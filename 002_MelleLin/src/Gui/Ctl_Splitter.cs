@@ -114,9 +114,9 @@ namespace MelleLin.Gui
                 {
                     C1.Width = 0;
                     this.Left = this.C1.Left;
-                    int c2NewLeft = C2.Left - this.Right;
+                    int c2Growth = C2.Left - this.Right;
                     C2.Left = this.Right;
-                    C2.Width += c2NewLeft;
+                    C2.Width += c2Growth;
 
                     this.Status = Ctl_SplitterStatus.Min;
                 }
@@ -138,8 +138,8 @@ namespace MelleLin.Gui
                     C2.Left = C2.Right;
                     C2.Width = 0;
                     this.Left = C2.Left - this.Width;
-                    int c1NewWidth = this.Left - C1.Right;
-                    C1.Width += c1NewWidth;
+                    int c1Growth = this.Left - C1.Right;
+                    C1.Width += c1Growth;
 
                     this.Status = Ctl_SplitterStatus.Max;
                 }
