@@ -106,12 +106,12 @@ namespace MelleLin.Gui
             {
                 // Alpha falls linearly with distance: for gradientSize 4 the rings get 255, 191,
                 // 127 and 63, so the outermost ring never reaches full transparency.
-                int transparency = (int)(255.0 - 255.0 * (((double)i) / ((double)gradientSize)));
+                int alpha = (int)(255.0 - 255.0 * (((double)i) / ((double)gradientSize)));
                 Rectangle rcTemp = rect;
                 // rcTemp restarts from rect on every pass, so ring i lies exactly i pixels outside
                 // rect on every side rather than growing cumulatively.
                 rcTemp.Inflate(i, i);
-                using (Pen p = new Pen(Color.FromArgb(transparency, linecolor)))
+                using (Pen p = new Pen(Color.FromArgb(alpha, linecolor)))
                 {
                     g.DrawRectangle(p, rcTemp);
                 }
