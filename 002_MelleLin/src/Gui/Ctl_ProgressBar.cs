@@ -67,10 +67,10 @@ namespace MelleLin.Gui
         public Ctl_ProgressBar()
         {
             this.SetStyle(ControlStyles.ResizeRedraw, true);
-            this.SizeChanged += new EventHandler(NEProgressBar_SizeChanged);
+            this.SizeChanged += new EventHandler(Ctl_ProgressBar_SizeChanged);
         }
 
-        private void NEProgressBar_SizeChanged(object sender, EventArgs e)
+        private void Ctl_ProgressBar_SizeChanged(object sender, EventArgs e)
         {
         }
 
