@@ -98,7 +98,7 @@ namespace MelleLin.Gui
         /// <summary>
         /// 文件夹鼠标移动高度
         /// </summary>
-        private int _height = ResMgr.GetImage("SideBarExtent1.bmp").Height;
+        private int _itemHeight = ResMgr.GetImage("SideBarExtent1.bmp").Height;
 
 
         private List<FatherItem> _fatherList = new List<FatherItem>();
@@ -343,11 +343,11 @@ namespace MelleLin.Gui
                 if(_fatherList[i].name == fatherName)
                 {
                     if(i >0)
-                        top = IncreaseHeight(fatherName);
+                        top = CalcFatherTop(fatherName);
 
-                    return new Rectangle(0,top,this.Width,_height);
+                    return new Rectangle(0,top,this.Width,_itemHeight);
                 }
-                top = top + _height;
+                top = top + _itemHeight;
             }
 
             return Rectangle.Empty;
@@ -357,7 +357,7 @@ namespace MelleLin.Gui
         private Rectangle CalcChildrenBounds(string fatherName,string childrenName)
         {
             int top = 0;
-            int down = 0;
+            int shownChildrenAbove = 0;
             for(int i = 0; i < _fatherList.Count; i ++)
             {
                 if(i > 0)
@@ -365,7 +365,7 @@ namespace MelleLin.Gui
                     //判断如果前一个父项已被展开，加上前一个父项的所有子项个数
                     if(_fatherList[i-1].isOutspread)
                     {
-                        down += _fatherList[i-1]._childrenList.Count;
+                        shownChildrenAbove += _fatherList[i-1]._childrenList.Count;
                     }
                 }
 
@@ -377,8 +377,8 @@ namespace MelleLin.Gui
                         
                         if (_fatherList[i]._childrenList[j].Name == childrenName)
                         {
-                            top = (i+1) * _height +j * _height + down * _height ;                        
-                            return new Rectangle(0, top, this.Width, _height);
+                            top = (i+1) * _itemHeight +j * _itemHeight + shownChildrenAbove * _itemHeight ;                        
+                            return new Rectangle(0, top, this.Width, _itemHeight);
                         }
                     }
                 }
@@ -388,23 +388,23 @@ namespace MelleLin.Gui
 
         }
 
-        private int IncreaseHeight(string fatherName)
+        private int CalcFatherTop(string fatherName)
         {
             int top = 0;
-            int down = 0;
+            int shownChildrenAbove = 0;
             for(int i = 0; i < _fatherList.Count; i ++)
             {
                 if(i > 0)
                 {
                     if(_fatherList[i-1].isOutspread)
                     {
-                        down += _fatherList[i-1]._childrenList.Count ;
+                        shownChildrenAbove += _fatherList[i-1]._childrenList.Count ;
                     }
                 }
 
                 if(_fatherList[i].name == fatherName)
                 {
-                    return top = _height * (down+i);
+                    return top = _itemHeight * (shownChildrenAbove+i);
                 }
             }
 
@@ -434,13 +434,13 @@ namespace MelleLin.Gui
         /// </summary>
         private Size CalcScrollInfo()
         {
-            int value = _fatherList.Count * _height;
+            int totalHeight = _fatherList.Count * _itemHeight;
             for(int i=0; i <_fatherList.Count; i ++)
             {
                 if(_fatherList[i].isOutspread)
-                    value += _fatherList[i]._childrenList.Count  * _height;
+                    totalHeight += _fatherList[i]._childrenList.Count  * _itemHeight;
             }
-            return new Size(1, value);
+            return new Size(1, totalHeight);
 
             
         }
