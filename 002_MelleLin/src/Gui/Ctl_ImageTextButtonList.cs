@@ -292,10 +292,10 @@ public class Ctl_ImageTextButtonList : ScrollableControl ,ICtl_ImageTextButtonLi
         /// </summary>
         public void BringItemToFront(string key)
         {
-            Ctl_ImageTextButton v = Find(key);
-            if (v != null)
+            Ctl_ImageTextButton bn = Find(key);
+            if (bn != null)
             {
-                Controls.SetChildIndex(v, 0);
+                Controls.SetChildIndex(bn, 0);
             }
         }
         public void BringItemToFront(Control item)

@@ -149,9 +149,9 @@ namespace MelleLin.Gui
 
                 if (text != null)
                 {
-                    int i = this.SelectionStart;
+                    int start = this.SelectionStart;
                     this.SelectedText = text;   //只替换选中部分，保留其余文字的颜色、字体、缩进和图片
-                    this.SelectionStart = i + text.Length;
+                    this.SelectionStart = start + text.Length;
                 }
             }
         }
