@@ -68,7 +68,7 @@ namespace MelleLin.Misc
 
         void _timer4Play_Elapsed(object sender)
         {
-            if (_lastPlayedBlockIndex >= (long)_audioData.Count - 1)
+            if (_lastPlayedBlockIndex >= _audioData.Count - 1)
             {
                 StopPlay();
                 return;

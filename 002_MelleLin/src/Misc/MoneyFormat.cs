@@ -173,17 +173,17 @@ namespace MelleLin.Misc
 
                     if (lenUnit == 0)
                     {
-                        NumberString = Convert.ToString(NumberString + " " + sHundred).Trim();
+                        NumberString = (NumberString + " " + sHundred).Trim();
                     }
                     else
                     {
-                        NumberString = Convert.ToString(NumberString + " " + sHundred + " " + Unit[lenUnit - 1]).Trim();
+                        NumberString = (NumberString + " " + sHundred + " " + Unit[lenUnit - 1]).Trim();
                     }
                     // A text that begins with And has those three letters cut off, so the words
                     // never open with the joining And.
                     if (Left(NumberString, 3) == Unit[7])
                     {
-                        NumberString = Convert.ToString(Right(NumberString, Len(NumberString) - 3)).Trim();
+                        NumberString = Right(NumberString, Len(NumberString) - 3).Trim();
                     }
                     if (sInt == Len(sInt).ToString())
                     {
@@ -263,7 +263,7 @@ namespace MelleLin.Misc
                         iValue = Convert.ToInt32(HundredString);
                         if (iValue != 0)
                         {
-                            callnum = StrNO[iValue - 1].ToString();
+                            callnum = StrNO[iValue - 1];
                         }
                         break;
                     case 2:
@@ -272,17 +272,17 @@ namespace MelleLin.Misc
                         {
                             if (iValue < 20)
                             {
-                                callnum = StrNO[iValue - 1].ToString();
+                                callnum = StrNO[iValue - 1];
                             }
                             else
                             {
                                 if (Convert.ToInt32(Right(HundredString, 1)) == 0)
                                 {
-                                    callnum = StrTens[Convert.ToInt32(iValue / 10) - 1].ToString();
+                                    callnum = StrTens[iValue / 10 - 1];
                                 }
                                 else
                                 {
-                                    callnum = Convert.ToString(StrTens[Convert.ToInt32(iValue / 10) - 1] + "-" + StrNO[Convert.ToInt32(Right(HundredString, 1)) - 1]);
+                                    callnum = StrTens[iValue / 10 - 1] + "-" + StrNO[Convert.ToInt32(Right(HundredString, 1)) - 1];
                                 }
 
 
@@ -297,14 +297,14 @@ namespace MelleLin.Misc
                             string sTemp3 = DecodeHundred(Right(HundredString, 2));
                             if (sTemp3 != "")
                             {
-                                callnum = Convert.ToString(sTemp1 + " " + sTemp2 + " " + Unit[7] + " " + sTemp3);
+                                callnum = sTemp1 + " " + sTemp2 + " " + Unit[7] + " " + sTemp3;
                             }
                             else
-                                callnum = Convert.ToString(sTemp1 + " " + sTemp2);
+                                callnum = sTemp1 + " " + sTemp2;
                         }
                         else
                         {
-                            callnum = DecodeHundred(Right(HundredString, 2)).ToString();
+                            callnum = DecodeHundred(Right(HundredString, 2));
                         }
                         break;
                 }
