@@ -62,8 +62,7 @@ namespace MelleLin.Misc
         public static string ToString(object[] s)
         {
             // s must not be null, because the List constructor throws on a null array.
-            List<object> ss = new List<object>(s);
-            return ToString(ss);
+            return ToString(new List<object>(s));
         }
 
         /// <summary>
@@ -433,9 +432,7 @@ namespace MelleLin.Misc
             // ";5;2;7;" gives {5:2}. A repeated key or a non-numeric piece throws.
             for (int i = 0; i < item.Length - 1; i += 2)
             {
-                string a = item[i];
-                string b = item[i + 1];
-                retVal.Add(long.Parse(a), int.Parse(b));
+                retVal.Add(long.Parse(item[i]), int.Parse(item[i + 1]));
             }
             return retVal;
         }

@@ -422,33 +422,29 @@ namespace MelleLin.Misc
             //------------End整数格式转换---------------------------
             string integral = "";//最终转换结构为integral
 
-            string temp_Integrate = "";
-            temp_Integrate = DecodeThousand_For_ToChineseMoneyMachine(strList[0]);
+            integral = DecodeThousand_For_ToChineseMoneyMachine(strList[0]);
             // Groups are joined from the lowest upwards, each higher group followed by ArrUnit2[2
             // - i], which is 万 for i = 1 and 亿 for i = 2; twelve digits make at most three groups.
             // For 123456.78 this gives 壹拾贰万叁千肆百伍拾陆, then 元 and 柒角捌分.
             for (int i = 1; i < strList.Count; i++)
             {
-                temp_Integrate = DecodeThousand_For_ToChineseMoneyMachine(strList[i]) + ArrUnit2[2 - i] + temp_Integrate;
+                integral = DecodeThousand_For_ToChineseMoneyMachine(strList[i]) + ArrUnit2[2 - i] + integral;
             }
-            integral = temp_Integrate;
 
 
 
-            string temp_fractional = "";
-            string tFractional = "";
+            string fractional = "";
             //strNumberBack = 109 需要对应  壹角 贰分 玖厘
             for (int i = 0; i < strNumberBack.Length; i++)
             {
                 // Each fraction digit gets 角, 分 or 厘 in turn, matching the three-digit limit set
                 // above.
-                temp_fractional = temp_fractional + ArrMoney2[int.Parse(strNumberBack.Substring(i, 1))] + ArrXUnit2[i];
+                fractional = fractional + ArrMoney2[int.Parse(strNumberBack.Substring(i, 1))] + ArrXUnit2[i];
             }
-            tFractional = temp_fractional;
 
             // Zero digits keep their units here, for example 零百 or 零元; ToChineseMoney removes them
             // afterwards.
-            return integral + ArrUnit2[5] + tFractional;
+            return integral + ArrUnit2[5] + fractional;
 
         }
 
@@ -534,16 +530,15 @@ namespace MelleLin.Misc
 
 
             string temp1 = yidanhou + wan + yuan;
-            string temp2 = sJiaoFenLi;
             if (temp1 != "")
                 temp1 += "元";
 
             // A 零 is put between 元 and the fraction whenever both parts exist, so 1234.5 comes out
             // as 壹千贰百叁拾肆元零伍角; the final loop squeezes runs such as 零零零 to one 零.
-            if (temp1 != "" && temp2 != "")
-                temp2 = "零" + temp2;
+            if (temp1 != "" && sJiaoFenLi != "")
+                sJiaoFenLi = "零" + sJiaoFenLi;
 
-            string result = temp1 + temp2;
+            string result = temp1 + sJiaoFenLi;
 
             while (result.Contains("零零"))
                 result = result.Replace("零零", "零");
@@ -569,8 +564,7 @@ namespace MelleLin.Misc
 
             if (value.Length <= 4 && value.Length >= 2)
             {
-                string temp1 = ArrMoney2[int.Parse(value.Substring(0, 1))] + ArrUnit2[6 - value.Length];
-                result = result + temp1;
+                result = result + ArrMoney2[int.Parse(value.Substring(0, 1))] + ArrUnit2[6 - value.Length];
                 return result + DecodeThousand_For_ToChineseMoneyMachine(value.Remove(0, 1));
             }
             else if (value.Length == 1)

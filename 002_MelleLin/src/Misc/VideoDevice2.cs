@@ -52,7 +52,7 @@ namespace MelleLin.Misc
         /// <param name="hwnd2DrawVideo"></param>
         private static void InitVideoDirectDraw(IntPtr hwnd2DrawVideo)
         {
-            bool result = InitMyDirectDraw(hwnd2DrawVideo, VideoEncode, s_PicSize.Width, s_PicSize.Height);
+            InitMyDirectDraw(hwnd2DrawVideo, VideoEncode, s_PicSize.Width, s_PicSize.Height);
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace MelleLin.Misc
 
             _onVideoCaptureFromDll = new VideoCaptureFromDllEventHandler(OnVideoProc);
 
-            bool result = StartVideoCapture(VideoEncode, hwnd2DrawSrcVideo, cltRect, s_PicSize.Width, s_PicSize.Height, BytesPerDeviceCapResult,
+            StartVideoCapture(VideoEncode, hwnd2DrawSrcVideo, cltRect, s_PicSize.Width, s_PicSize.Height, BytesPerDeviceCapResult,
                 _onVideoCaptureFromDll);
         }
 
