@@ -35,11 +35,11 @@ namespace MelleLin.Misc
             }
             else
             {
-                double proportionX = (double)(pointToCheck.Y - linePoint1.Y) / (linePoint2.Y - linePoint1.Y);
-                double proportionY = (double)(pointToCheck.X - linePoint1.X) / (linePoint2.X - linePoint1.X);
-                if (proportionX == proportionY)
+                double proportionY = (double)(pointToCheck.Y - linePoint1.Y) / (linePoint2.Y - linePoint1.Y);
+                double proportionX = (double)(pointToCheck.X - linePoint1.X) / (linePoint2.X - linePoint1.X);
+                if (proportionY == proportionX)
                 {
-                    if (proportionX >= 0 && proportionX <= 1)
+                    if (proportionY >= 0 && proportionY <= 1)
                     {
                         return true;
                     }
@@ -70,9 +70,9 @@ namespace MelleLin.Misc
             }
             else
             {
-                double proportionX = (double)(pointToCheck.Y - linePoint1.Y) / (linePoint2.Y - linePoint1.Y);
-                double proportionY = (double)(pointToCheck.X - linePoint1.X) / (linePoint2.X - linePoint1.X);
-                if (proportionX < 0 || proportionX > 1 || proportionY < 0 || proportionY > 1)
+                double proportionY = (double)(pointToCheck.Y - linePoint1.Y) / (linePoint2.Y - linePoint1.Y);
+                double proportionX = (double)(pointToCheck.X - linePoint1.X) / (linePoint2.X - linePoint1.X);
+                if (proportionY < 0 || proportionY > 1 || proportionX < 0 || proportionX > 1)
                 {
                     return false;
                 }
