@@ -427,12 +427,12 @@ namespace MelleLin.Misc
         {
             var retVal = new Dictionary<long, int>();
             if (String.IsNullOrEmpty(s)) return retVal;
-            string[] item = s.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] pieces = s.Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
             // Pieces are taken as key, value pairs, and an odd trailing piece is ignored, so
             // ";5;2;7;" gives {5:2}. A repeated key or a non-numeric piece throws.
-            for (int i = 0; i < item.Length - 1; i += 2)
+            for (int i = 0; i < pieces.Length - 1; i += 2)
             {
-                retVal.Add(long.Parse(item[i]), int.Parse(item[i + 1]));
+                retVal.Add(long.Parse(pieces[i]), int.Parse(pieces[i + 1]));
             }
             return retVal;
         }

@@ -22,16 +22,16 @@ namespace MelleLin.Misc
                 if (Cursor.Current == null) return null;
                 // Starts from a Cursor built on the current cursor's handle, then uses reflection
                 // to overwrite its non-public handle field with the handle loaded from the file.
-                Cursor c = new Cursor(Cursor.Current.Handle);
+                Cursor cursor = new Cursor(Cursor.Current.Handle);
                 IntPtr hCursor = Win32APIs.LoadCursorFromFile(fileName);
-                c.GetType().InvokeMember(
+                cursor.GetType().InvokeMember(
                    "handle",
                    System.Reflection.BindingFlags.SetField | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance,
                    null,
-                   c,
+                   cursor,
                    new object[] { hCursor });
-                _loadedCursors[fileName] = c;
-                return c;
+                _loadedCursors[fileName] = cursor;
+                return cursor;
             }
         }
         private static Dictionary<string, Cursor> _loadedCursors = new Dictionary<string, Cursor>();

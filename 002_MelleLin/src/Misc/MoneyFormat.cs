@@ -292,15 +292,15 @@ namespace MelleLin.Misc
                     case 3:
                         if (Convert.ToInt32(Left(HundredString, 1)) != 0)
                         {
-                            string sTemp1 = StrNO[Convert.ToInt32(Left(HundredString, 1)) - 1];
-                            string sTemp2 = Unit[3];
-                            string sTemp3 = DecodeHundred(Right(HundredString, 2));
-                            if (sTemp3 != "")
+                            string sHundredsDigit = StrNO[Convert.ToInt32(Left(HundredString, 1)) - 1];
+                            string sHundredWord = Unit[3];
+                            string sTensAndUnits = DecodeHundred(Right(HundredString, 2));
+                            if (sTensAndUnits != "")
                             {
-                                callnum = sTemp1 + " " + sTemp2 + " " + Unit[7] + " " + sTemp3;
+                                callnum = sHundredsDigit + " " + sHundredWord + " " + Unit[7] + " " + sTensAndUnits;
                             }
                             else
-                                callnum = sTemp1 + " " + sTemp2;
+                                callnum = sHundredsDigit + " " + sHundredWord;
                         }
                         else
                         {
@@ -529,16 +529,16 @@ namespace MelleLin.Misc
 
 
 
-            string temp1 = yidanhou + wan + yuan;
-            if (temp1 != "")
-                temp1 += "元";
+            string integral = yidanhou + wan + yuan;
+            if (integral != "")
+                integral += "元";
 
             // A 零 is put between 元 and the fraction whenever both parts exist, so 1234.5 comes out
             // as 壹千贰百叁拾肆元零伍角; the final loop squeezes runs such as 零零零 to one 零.
-            if (temp1 != "" && sJiaoFenLi != "")
+            if (integral != "" && sJiaoFenLi != "")
                 sJiaoFenLi = "零" + sJiaoFenLi;
 
-            string result = temp1 + sJiaoFenLi;
+            string result = integral + sJiaoFenLi;
 
             while (result.Contains("零零"))
                 result = result.Replace("零零", "零");

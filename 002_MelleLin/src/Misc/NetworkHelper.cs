@@ -28,26 +28,26 @@ namespace MelleLin.Misc
 			{
 				NCB ncb = new NCB();
 				ncb.ncb_command = (byte)NCBCONST.NCBENUM;
-				int iSizeLana = Marshal.SizeOf(typeof(LANA_ENUM));
-				ncb.ncb_buffer = Marshal.AllocHGlobal(iSizeLana);
-				ncb.ncb_length = (ushort)iSizeLana;
+				int iBufferSize = Marshal.SizeOf(typeof(LANA_ENUM));
+				ncb.ncb_buffer = Marshal.AllocHGlobal(iBufferSize);
+				ncb.ncb_length = (ushort)iBufferSize;
 				char nReturn = Netbios(ref ncb);
-				LANA_ENUM lena = (LANA_ENUM)Marshal.PtrToStructure(ncb.ncb_buffer, typeof(LANA_ENUM));
+				LANA_ENUM lanaEnum = (LANA_ENUM)Marshal.PtrToStructure(ncb.ncb_buffer, typeof(LANA_ENUM));
 				Marshal.FreeHGlobal(ncb.ncb_buffer);
 				if(nReturn!=(char)NCBCONST.NRC_GOODRET) return "";
-				for (int i=0; i<lena.length; i++)
+				for (int i=0; i<lanaEnum.length; i++)
 				{
 					ncb.ncb_command   = (byte)NCBCONST.NCBRESET;
-					ncb.ncb_lana_num   = lena.lana[i];
+					ncb.ncb_lana_num   = lanaEnum.lana[i];
 					nReturn = Netbios(ref ncb);
 					if(nReturn!=(char)NCBCONST.NRC_GOODRET) return "";
 					//获取Mac地址
 					ncb.ncb_command   = (byte)NCBCONST.NCBASTAT;
-					ncb.ncb_lana_num   = lena.lana[i];
+					ncb.ncb_lana_num   = lanaEnum.lana[i];
 					ncb.ncb_callname[0] = (byte)'*';
-					iSizeLana = Marshal.SizeOf(typeof(ADAPTER_STATUS)) + Marshal.SizeOf(typeof(NAME_BUFFER)) * (int)NCBCONST.NUM_NAMEBUF;
-					ncb.ncb_buffer = Marshal.AllocHGlobal(iSizeLana);
-					ncb.ncb_length = (ushort)iSizeLana;
+					iBufferSize = Marshal.SizeOf(typeof(ADAPTER_STATUS)) + Marshal.SizeOf(typeof(NAME_BUFFER)) * (int)NCBCONST.NUM_NAMEBUF;
+					ncb.ncb_buffer = Marshal.AllocHGlobal(iBufferSize);
+					ncb.ncb_length = (ushort)iBufferSize;
 					nReturn = Netbios(ref ncb);
 					ASTAT adapter = new ASTAT();
 					adapter.adapt = (ADAPTER_STATUS)Marshal.PtrToStructure(ncb.ncb_buffer, typeof(ADAPTER_STATUS));

@@ -151,9 +151,9 @@ namespace MelleLin.Misc
 			param.Add(localSaveFullPath);
 			param.Add(autoExitUploadThreadSiceReachFileEnd);
 
-			System.Threading.Thread thread0 = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(DownloadFileThreadFunc));
+			System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(DownloadFileThreadFunc));
 
-			thread0.Start(param);
+			thread.Start(param);
 		}
 		private static void DownloadFileThreadFunc(object arg)
 		{
@@ -220,9 +220,9 @@ namespace MelleLin.Misc
 			param.Add(serverSaveFullPath);
 			param.Add(autoExitUploadThreadSiceReachFileEnd);
 
-			System.Threading.Thread thread0 = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(UploadFileThreadFunc));
+			System.Threading.Thread thread = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(UploadFileThreadFunc));
 
-			thread0.Start(param);
+			thread.Start(param);
 		}
 		private static void UploadFileThreadFunc(object arg)
 		{
