@@ -17,7 +17,7 @@ namespace MelleLin.Misc
         /// Only the starting capacity of the output buffer in Compress; the MemoryStream grows
         /// beyond it as needed.
         /// </summary>
-        private const int MaxByteLength = 65536;
+        private const int InitialCapacity = 65536;
 
         /// <summary> 
         /// 压缩GZip 
@@ -28,7 +28,7 @@ namespace MelleLin.Misc
             byte[] compressedData; 
 
 
-            using (MemoryStream resultStream = new MemoryStream(MaxByteLength)) 
+            using (MemoryStream resultStream = new MemoryStream(InitialCapacity)) 
             { 
                 //创建压缩对象 
                 using (GZipStream gzStream = new GZipStream(resultStream, CompressionMode.Compress, true)) 
