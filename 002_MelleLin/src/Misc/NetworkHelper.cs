@@ -108,20 +108,20 @@ namespace MelleLin.Misc
 		struct ASTAT
 		{
 			public ADAPTER_STATUS adapt;
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst=30)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst=(int)NCBCONST.NUM_NAMEBUF)]
 			public NAME_BUFFER[] NameBuff;
 		}
 		[StructLayout(LayoutKind.Sequential)]
 		struct LANA_ENUM
 		{
 			public byte length;              // Number of valid entries in lana[]
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst=254)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst=(int)NCBCONST.MAX_LANA)]
 			public byte[] lana;              // Array of LAN adapter numbers
 		}
 		[StructLayout(LayoutKind.Sequential)]
 		struct NAME_BUFFER
 		{
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst=16)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst=(int)NCBCONST.NCBNAMSZ)]
 			public byte[] name;
 			public byte name_num;
 			public byte name_flags;
@@ -135,9 +135,9 @@ namespace MelleLin.Misc
 			public byte ncb_num;
 			public IntPtr ncb_buffer;   /* 指向消息缓冲区的指针 */
 			public ushort ncb_length;   /* 缓冲区长度 */
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst=16)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst=(int)NCBCONST.NCBNAMSZ)]
 			public byte[] ncb_callname; /* 被呼叫的名字或发送方名字*/
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst=16)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst=(int)NCBCONST.NCBNAMSZ)]
 			public byte[] ncb_name;     /* 本地名字*/
 			public byte ncb_rto;        /* 接收超时时间 (500ms的单位)*/
 			public byte ncb_sto;        /* 发送超时时间 (500ms的单位)*/
