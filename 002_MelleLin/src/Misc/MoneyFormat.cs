@@ -173,17 +173,17 @@ namespace MelleLin.Misc
 
                     if (lenUnit == 0)
                     {
-                        NumberString = Convert.ToString(NumberString + " " + sHundred).Trim();
+                        NumberString = (NumberString + " " + sHundred).Trim();
                     }
                     else
                     {
-                        NumberString = Convert.ToString(NumberString + " " + sHundred + " " + Unit[lenUnit - 1]).Trim();
+                        NumberString = (NumberString + " " + sHundred + " " + Unit[lenUnit - 1]).Trim();
                     }
                     // A text that begins with And has those three letters cut off, so the words
                     // never open with the joining And.
                     if (Left(NumberString, 3) == Unit[7])
                     {
-                        NumberString = Convert.ToString(Right(NumberString, Len(NumberString) - 3)).Trim();
+                        NumberString = Right(NumberString, Len(NumberString) - 3).Trim();
                     }
                     if (sInt == Len(sInt).ToString())
                     {
@@ -263,7 +263,7 @@ namespace MelleLin.Misc
                         iValue = Convert.ToInt32(HundredString);
                         if (iValue != 0)
                         {
-                            callnum = StrNO[iValue - 1].ToString();
+                            callnum = StrNO[iValue - 1];
                         }
                         break;
                     case 2:
@@ -272,17 +272,17 @@ namespace MelleLin.Misc
                         {
                             if (iValue < 20)
                             {
-                                callnum = StrNO[iValue - 1].ToString();
+                                callnum = StrNO[iValue - 1];
                             }
                             else
                             {
                                 if (Convert.ToInt32(Right(HundredString, 1)) == 0)
                                 {
-                                    callnum = StrTens[Convert.ToInt32(iValue / 10) - 1].ToString();
+                                    callnum = StrTens[iValue / 10 - 1];
                                 }
                                 else
                                 {
-                                    callnum = Convert.ToString(StrTens[Convert.ToInt32(iValue / 10) - 1] + "-" + StrNO[Convert.ToInt32(Right(HundredString, 1)) - 1]);
+                                    callnum = StrTens[iValue / 10 - 1] + "-" + StrNO[Convert.ToInt32(Right(HundredString, 1)) - 1];
                                 }
 
 
@@ -292,19 +292,19 @@ namespace MelleLin.Misc
                     case 3:
                         if (Convert.ToInt32(Left(HundredString, 1)) != 0)
                         {
-                            string sTemp1 = StrNO[Convert.ToInt32(Left(HundredString, 1)) - 1];
-                            string sTemp2 = Unit[3];
-                            string sTemp3 = DecodeHundred(Right(HundredString, 2));
-                            if (sTemp3 != "")
+                            string sHundredsDigit = StrNO[Convert.ToInt32(Left(HundredString, 1)) - 1];
+                            string sHundredWord = Unit[3];
+                            string sTensAndUnits = DecodeHundred(Right(HundredString, 2));
+                            if (sTensAndUnits != "")
                             {
-                                callnum = Convert.ToString(sTemp1 + " " + sTemp2 + " " + Unit[7] + " " + sTemp3);
+                                callnum = sHundredsDigit + " " + sHundredWord + " " + Unit[7] + " " + sTensAndUnits;
                             }
                             else
-                                callnum = Convert.ToString(sTemp1 + " " + sTemp2);
+                                callnum = sHundredsDigit + " " + sHundredWord;
                         }
                         else
                         {
-                            callnum = DecodeHundred(Right(HundredString, 2)).ToString();
+                            callnum = DecodeHundred(Right(HundredString, 2));
                         }
                         break;
                 }
@@ -422,33 +422,29 @@ namespace MelleLin.Misc
             //------------End整数格式转换---------------------------
             string integral = "";//最终转换结构为integral
 
-            string temp_Integrate = "";
-            temp_Integrate = DecodeThousand_For_ToChineseMoneyMachine(strList[0]);
+            integral = DecodeThousand_For_ToChineseMoneyMachine(strList[0]);
             // Groups are joined from the lowest upwards, each higher group followed by ArrUnit2[2
             // - i], which is 万 for i = 1 and 亿 for i = 2; twelve digits make at most three groups.
             // For 123456.78 this gives 壹拾贰万叁千肆百伍拾陆, then 元 and 柒角捌分.
             for (int i = 1; i < strList.Count; i++)
             {
-                temp_Integrate = DecodeThousand_For_ToChineseMoneyMachine(strList[i]) + ArrUnit2[2 - i] + temp_Integrate;
+                integral = DecodeThousand_For_ToChineseMoneyMachine(strList[i]) + ArrUnit2[2 - i] + integral;
             }
-            integral = temp_Integrate;
 
 
 
-            string temp_fractional = "";
-            string tFractional = "";
+            string fractional = "";
             //strNumberBack = 109 需要对应  壹角 贰分 玖厘
             for (int i = 0; i < strNumberBack.Length; i++)
             {
                 // Each fraction digit gets 角, 分 or 厘 in turn, matching the three-digit limit set
                 // above.
-                temp_fractional = temp_fractional + ArrMoney2[int.Parse(strNumberBack.Substring(i, 1))] + ArrXUnit2[i];
+                fractional = fractional + ArrMoney2[int.Parse(strNumberBack.Substring(i, 1))] + ArrXUnit2[i];
             }
-            tFractional = temp_fractional;
 
             // Zero digits keep their units here, for example 零百 or 零元; ToChineseMoney removes them
             // afterwards.
-            return integral + ArrUnit2[5] + tFractional;
+            return integral + ArrUnit2[5] + fractional;
 
         }
 
@@ -533,17 +529,16 @@ namespace MelleLin.Misc
 
 
 
-            string temp1 = yidanhou + wan + yuan;
-            string temp2 = sJiaoFenLi;
-            if (temp1 != "")
-                temp1 += "元";
+            string integral = yidanhou + wan + yuan;
+            if (integral != "")
+                integral += "元";
 
             // A 零 is put between 元 and the fraction whenever both parts exist, so 1234.5 comes out
             // as 壹千贰百叁拾肆元零伍角; the final loop squeezes runs such as 零零零 to one 零.
-            if (temp1 != "" && temp2 != "")
-                temp2 = "零" + temp2;
+            if (integral != "" && sJiaoFenLi != "")
+                sJiaoFenLi = "零" + sJiaoFenLi;
 
-            string result = temp1 + temp2;
+            string result = integral + sJiaoFenLi;
 
             while (result.Contains("零零"))
                 result = result.Replace("零零", "零");
@@ -569,8 +564,7 @@ namespace MelleLin.Misc
 
             if (value.Length <= 4 && value.Length >= 2)
             {
-                string temp1 = ArrMoney2[int.Parse(value.Substring(0, 1))] + ArrUnit2[6 - value.Length];
-                result = result + temp1;
+                result = result + ArrMoney2[int.Parse(value.Substring(0, 1))] + ArrUnit2[6 - value.Length];
                 return result + DecodeThousand_For_ToChineseMoneyMachine(value.Remove(0, 1));
             }
             else if (value.Length == 1)
