@@ -20,16 +20,16 @@ namespace MelleLin.Data
 
         public PeerPoint(IPEndPointExList ipports)
         {
-            string str = ipports[0].WAN.Address.ToString();
-            string str2 = ipports[0].LAN.Address.ToString();
-            string str3 = "";
-            string str4 = "";
-            foreach (IPEndPointEx nex in ipports)
+            string wanIP = ipports[0].WAN.Address.ToString();
+            string lanIP = ipports[0].LAN.Address.ToString();
+            string wanPorts = "";
+            string lanPorts = "";
+            foreach (IPEndPointEx ipport in ipports)
             {
-                str3 = str3 + nex.WAN.Port.ToString() + ";";
-                str4 = str4 + nex.LAN.Port.ToString() + ";";
+                wanPorts = wanPorts + ipport.WAN.Port.ToString() + ";";
+                lanPorts = lanPorts + ipport.LAN.Port.ToString() + ";";
             }
-            this._peerName = string.Format("{0}-{1}-{2}-{3}", new object[] { str, str3, str2, str4 });
+            this._peerName = string.Format("{0}-{1}-{2}-{3}", new object[] { wanIP, wanPorts, lanIP, lanPorts });
         }
 
         public override string ToString()
@@ -54,20 +54,20 @@ namespace MelleLin.Data
             get
             {
                 IPEndPointExList list = new IPEndPointExList();
-                string[] strArray = this._peerName.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
-                IPAddress address = IPAddress.Parse(strArray[0]);
-                int[] numArray = ConvertEx.ToIntList(strArray[1]).ToArray();
-                IPAddress address2 = IPAddress.Parse(strArray[2]);
-                int[] numArray2 = ConvertEx.ToIntList(strArray[3]).ToArray();
-                if (numArray.Length != numArray2.Length)
+                string[] parts = this._peerName.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
+                IPAddress wanAddress = IPAddress.Parse(parts[0]);
+                int[] wanPorts = ConvertEx.ToIntList(parts[1]).ToArray();
+                IPAddress lanAddress = IPAddress.Parse(parts[2]);
+                int[] lanPorts = ConvertEx.ToIntList(parts[3]).ToArray();
+                if (wanPorts.Length != lanPorts.Length)
                 {
                     return null;
                 }
-                for (int i = 0; i < numArray.Length; i++)
+                for (int i = 0; i < wanPorts.Length; i++)
                 {
                     IPEndPointEx item = new IPEndPointEx {
-                        WAN = new System.Net.IPEndPoint(address, numArray[i]),
-                        LAN = new System.Net.IPEndPoint(address2, numArray2[i])
+                        WAN = new System.Net.IPEndPoint(wanAddress, wanPorts[i]),
+                        LAN = new System.Net.IPEndPoint(lanAddress, lanPorts[i])
                     };
                     list.Add(item);
                 }
@@ -99,16 +99,16 @@ namespace MelleLin.Data
         {
             get
             {
-                string str = "";
-                foreach (IPEndPointEx nex in this.Ipports)
+                string ports = "";
+                foreach (IPEndPointEx ipport in this.Ipports)
                 {
-                    str = str + nex.LAN.Port.ToString() + ";";
+                    ports = ports + ipport.LAN.Port.ToString() + ";";
                 }
-                if (str.Length > 0)
+                if (ports.Length > 0)
                 {
-                    str = str.Remove(str.Length - 1);
+                    ports = ports.Remove(ports.Length - 1);
                 }
-                return str;
+                return ports;
             }
         }
 
@@ -128,16 +128,16 @@ namespace MelleLin.Data
         {
             get
             {
-                string str = "";
-                foreach (IPEndPointEx nex in this.Ipports)
+                string ports = "";
+                foreach (IPEndPointEx ipport in this.Ipports)
                 {
-                    str = str + nex.WAN.Port.ToString() + ";";
+                    ports = ports + ipport.WAN.Port.ToString() + ";";
                 }
-                if (str.Length > 0)
+                if (ports.Length > 0)
                 {
-                    str = str.Remove(str.Length - 1);
+                    ports = ports.Remove(ports.Length - 1);
                 }
-                return str;
+                return ports;
             }
         }
     }

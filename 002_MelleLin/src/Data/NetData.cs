@@ -37,10 +37,10 @@ namespace MelleLin.Data
 
         public bool MatchKeyword(string[] keywords)
         {
-            string str = this.ToString_CourseList();
-            foreach (string str2 in keywords)
+            string text = this.ToString_CourseList();
+            foreach (string keyword in keywords)
             {
-                if (!str.Contains(str2))
+                if (!text.Contains(keyword))
                 {
                     return false;
                 }
@@ -138,9 +138,9 @@ namespace MelleLin.Data
 
         public bool HasManagerBeInClassroom()
         {
-            foreach (long num in this.Managers)
+            foreach (long managerID in this.Managers)
             {
-                if ((this.CurrentMembers != null) && this.CurrentMembers.Contains(num))
+                if ((this.CurrentMembers != null) && this.CurrentMembers.Contains(managerID))
                 {
                     return true;
                 }
@@ -160,9 +160,9 @@ namespace MelleLin.Data
 
         public bool MatchKeyword(string[] keywords)
         {
-            foreach (string str in keywords)
+            foreach (string keyword in keywords)
             {
-                if (!this.MatchKeyword(str))
+                if (!this.MatchKeyword(keyword))
                 {
                     return false;
                 }
