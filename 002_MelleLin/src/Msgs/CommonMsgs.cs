@@ -235,12 +235,12 @@ namespace MelleLin.Msgs
 			int count = package.ReadInt();
 			for (int i = 0; i < count; i++)
 			{
-				Classroom cc = new Classroom();
-				cc.ReadFromNetworkPackage(package);
+				Classroom classroom = new Classroom();
+				classroom.ReadFromNetworkPackage(package);
 				// Keys are rebuilt from each decoded ClassroomId, so a sender entry like {7: room
 				// whose ClassroomId is 9} arrives as {9: room}, and two classrooms with the same
 				// ID make Add throw ArgumentException.
-				Classrooms.Add(cc.ClassroomId, cc);
+				Classrooms.Add(classroom.ClassroomId, classroom);
 			}
 		}
 
@@ -250,8 +250,8 @@ namespace MelleLin.Msgs
 			package.WriteInt(Classrooms.Count);
 			// Dictionary enumeration order sets the write order; the reader does not depend on it
 			// because it keys by ID.
-			foreach (var v in Classrooms)
-				v.Value.WriteToNetworkPackage(package);
+			foreach (var pair in Classrooms)
+				pair.Value.WriteToNetworkPackage(package);
 			return package;
 		}
 	}

@@ -27,13 +27,13 @@ namespace MelleLin.Msgs
 
         public override string ToString()
         {
-            string str = base.ToString();
-            string str2 = "   ";
-            foreach (long num in this.P2PGroupMembers)
+            string header = base.ToString();
+            string members = "   ";
+            foreach (long memberID in this.P2PGroupMembers)
             {
-                str2 = str2 + num.ToString() + " ";
+                members = members + memberID.ToString() + " ";
             }
-            return (str + "\r\n   消息" + "内容" + str2);
+            return (header + "\r\n   消息" + "内容" + members);
         }
     }
 
@@ -60,13 +60,13 @@ namespace MelleLin.Msgs
 
         public override string ToString()
         {
-            string str = base.ToString();
-            string str2 = "";
+            string header = base.ToString();
+            string members = "";
             foreach (IPEndPoint point in this.P2PGroupMembers)
             {
-                str2 = str2 + "   IPEndPoint:" + point;
+                members = members + "   IPEndPoint:" + point;
             }
-            return (str + "\r\n   消息" + "内容" + str2);
+            return (header + "\r\n   消息" + "内容" + members);
         }
     }
 }

@@ -32,10 +32,10 @@ namespace MelleLin.Msgs
 
         public override MelleLin.Data.NetworkPackage ToNetworkPackage()
         {
-            NetworkPackage pg = base.ToNetworkPackage();
-            pg.WriteLongArray( AccountIDSendTo);
-            pg.WriteBytes(PicData);
-            return pg;
+            NetworkPackage package = base.ToNetworkPackage();
+            package.WriteLongArray( AccountIDSendTo);
+            package.WriteBytes(PicData);
+            return package;
         }
     }
 }

@@ -30,12 +30,12 @@ namespace MelleLin.Msgs
 
         public override string ToString()
         {
-            string str = base.ToString();
+            string text = base.ToString();
             if (base.IPPortFrom != null)
             {
-                str = str + "\r\n   消息内容" + base.IPPortFrom.ToString();
+                text = text + "\r\n   消息内容" + base.IPPortFrom.ToString();
             }
-            return str;
+            return text;
         }
     }
 
@@ -62,10 +62,9 @@ namespace MelleLin.Msgs
 
         public override string ToString()
         {
-            string str = base.ToString();
-            string str2 = "";
-            str2 = str2 + " IPEndPoint " + this.FeedbackPeerName;
-            return (str + "\r\n   消息" + "内容" + str2);
+            string header = base.ToString();
+            string content = " IPEndPoint " + this.FeedbackPeerName;
+            return (header + "\r\n   消息" + "内容" + content);
         }
     }
 }

@@ -28,9 +28,9 @@ namespace MelleLin.Msgs
 
         public override string ToString()
         {
-            string str = base.ToString();
-            string str2 = "ReceivedMsgIDs：" + ConvertEx.ToString(this.ReceivedMsgIDs);
-            return (str + "\r\n   消息" + "内容" + str2);
+            string header = base.ToString();
+            string content = "ReceivedMsgIDs：" + ConvertEx.ToString(this.ReceivedMsgIDs);
+            return (header + "\r\n   消息" + "内容" + content);
         }
     }
 }
