@@ -13,8 +13,8 @@ namespace MelleLin.Msgs
 	{
 		public IPEndPoint 				IPPortFrom;
 		public IPEndPoint 				IPPortTo;
-		public readonly long 			MsgID 	= -9223372036854775808;
-		static long 		 			s_IDGen = -9223372036854775808;
+		public readonly long 			MsgID 	= long.MinValue;
+		static long 		 			s_IDGen = long.MinValue;
 		public readonly MsgName 		MsgName = MsgName.Unknown;
 
 		public string					Error;
