@@ -37,10 +37,10 @@ namespace MelleLin.Data
         /// </summary>
         public void ReadFromNetworkPackage(NetworkPackage package)
         {
-            Grade = package.ReadString(); ;
-            Subject = package.ReadString(); ;
-            Chapter = package.ReadString(); ;
-            KnowledgePoint = package.ReadString(); ;
+            Grade = package.ReadString();
+            Subject = package.ReadString();
+            Chapter = package.ReadString();
+            KnowledgePoint = package.ReadString();
         }
 
         #endregion

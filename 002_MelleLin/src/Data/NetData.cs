@@ -74,8 +74,7 @@ namespace MelleLin.Data
 
         public string ToString_ManageCourse()
         {
-            string str = " ";
-            return (this.CourseID.ToString() + str + str + this.Name);
+            return (this.CourseID.ToString() + "  " + this.Name);
         }
 
         public void WriteToNetworkPackage(NetworkPackage package)

@@ -210,8 +210,7 @@ namespace MelleLin.Msgs
 		/// </summary>
 		public override NetworkPackage ToNetworkPackage()
 		{
-			NetworkPackage package = base.ToNetworkPackage();
-			return package;
+			return base.ToNetworkPackage();
 		}
 	}
 

@@ -73,21 +73,19 @@ namespace MelleLin.Msgs
 
 		public bool IsNetControlMsg()
 		{
-			bool ret = MsgName == MsgName.UdpHello ||
+			return MsgName == MsgName.UdpHello ||
 				 MsgName == MsgName.UdpReceivedFeedback;
-			return ret;
 		}
 
 
 		public bool IsValidMsg()
 		{
-			bool ret = (MsgName != MsgName.Unknown);
-			return ret;
+			return (MsgName != MsgName.Unknown);
 		}
 		public override string ToString()
 		{
 			string s1 = "消息ID:" + MsgID.ToString();
-			string s2= " " + MsgName.ToString(); ;
+			string s2= " " + MsgName.ToString();
 			string s3= " From:" + (IPPortFrom != null ? IPPortFrom.ToString() : "");
 			string s4 = " To:" + (IPPortTo != null ? IPPortTo.ToString() : "");
 			// Serializes the whole message, derived fields included, only to report its size.
