@@ -84,13 +84,13 @@ namespace MelleLin.Msgs
 		}
 		public override string ToString()
 		{
-			string s1 = "消息ID:" + MsgID.ToString();
-			string s2= " " + MsgName.ToString();
-			string s3= " From:" + (IPPortFrom != null ? IPPortFrom.ToString() : "");
-			string s4 = " To:" + (IPPortTo != null ? IPPortTo.ToString() : "");
+			string idText = "消息ID:" + MsgID.ToString();
+			string nameText= " " + MsgName.ToString();
+			string fromText= " From:" + (IPPortFrom != null ? IPPortFrom.ToString() : "");
+			string toText = " To:" + (IPPortTo != null ? IPPortTo.ToString() : "");
 			// Serializes the whole message, derived fields included, only to report its size.
-			string s5 = " (" + ToNetworkPackage().Data.Length.ToString() + "bytes)";
-			return s1 + s2 + s3 + s4 + s5;
+			string sizeText = " (" + ToNetworkPackage().Data.Length.ToString() + "bytes)";
+			return idText + nameText + fromText + toText + sizeText;
 
 		}
 	}
