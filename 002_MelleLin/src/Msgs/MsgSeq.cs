@@ -9,7 +9,7 @@ namespace MelleLin.Msgs
 
         public MsgSeq(MsgName name, System.Net.IPEndPoint to, string error) : base(name, to, error)
         {
-            this.NetworkPackageID = this.GenAudioPackageID();
+            this.NetworkPackageID = this.GenNetworkPackageID();
         }
 
         public MsgSeq(NetworkPackage package) : base(package)
@@ -24,11 +24,11 @@ namespace MelleLin.Msgs
             return package;
         }
 
-        public long GenAudioPackageID()
+        public long GenNetworkPackageID()
         {
-            long num = s_NetworkPakcageIDGen;
+            long id = s_NetworkPakcageIDGen;
             s_NetworkPakcageIDGen = (s_NetworkPakcageIDGen == long.MaxValue) ? long.MinValue : (s_NetworkPakcageIDGen + 1L);
-            return num;
+            return id;
         }
     }
 }
