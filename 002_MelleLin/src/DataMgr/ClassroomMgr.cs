@@ -23,14 +23,14 @@ namespace MelleLin.DataMgr
                 return new Dictionary<long, Data.Classroom>(_classrooms);
         }
 
-        public static void Set(Data.Classroom course)
+        public static void Set(Data.Classroom classroom)
         {
-            _classrooms[course.ClassroomId] = course;
+            _classrooms[classroom.ClassroomId] = classroom;
         }
 
-        public static void Set(List<Data.Classroom> courses) 
+        public static void Set(List<Data.Classroom> classrooms) 
         {
-            foreach (Data.Classroom it in courses)
+            foreach (Data.Classroom it in classrooms)
             {
                 _classrooms[it.ClassroomId] = it;
             }
@@ -69,15 +69,15 @@ namespace MelleLin.DataMgr
             return classrooms;
         }
 
-        public static bool Get(long courseID, out Data.Classroom course)
+        public static bool Get(long classroomID, out Data.Classroom classroom)
         {
-            Data.Classroom tmpCourse = Get(courseID);
-            if (tmpCourse == null)
+            Data.Classroom found = Get(classroomID);
+            if (found == null)
             {
-                course = null;
+                classroom = null;
                 return false;
             }
-            course = tmpCourse;
+            classroom = found;
             return true;
         }
 
