@@ -123,9 +123,9 @@ namespace MelleLin.DataMgr
 
         public static IPEndPoint GetPeerNameFromAccountID(long accountID)
         {
-            User a = GetAccountInfo(accountID);
-            if (a != null)
-                return a.IPEndPoint;
+            User user = GetAccountInfo(accountID);
+            if (user != null)
+                return user.IPEndPoint;
             else
                 return null;
         }
@@ -194,14 +194,14 @@ namespace MelleLin.DataMgr
         {
             try
             {
-                NetworkPackage temp = new NetworkPackage();
-                temp.WriteInt(_items.Count);
+                NetworkPackage package = new NetworkPackage();
+                package.WriteInt(_items.Count);
                 foreach (var item in _items.Values)
                 {
                     item.OnlineStatus = OnlineStatus.Logout;
-                    item.WriteToNetworkPackage(temp);
+                    item.WriteToNetworkPackage(package);
                 }
-                File.WriteAllBytes(_fileFullName, temp.Data);
+                File.WriteAllBytes(_fileFullName, package.Data);
             }
             catch (System.Exception e)
             {

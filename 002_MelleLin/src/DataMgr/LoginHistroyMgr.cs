@@ -44,9 +44,9 @@ namespace MelleLin.DataMgr
 
             try
             {
-                NetworkPackage temp = new NetworkPackage(File.ReadAllBytes(_filePath));
-                temp.Decrypt();
-                temp.Read(out _loginSuccessAccountHistroy);
+                NetworkPackage package = new NetworkPackage(File.ReadAllBytes(_filePath));
+                package.Decrypt();
+                package.Read(out _loginSuccessAccountHistroy);
             }
             catch (Exception e)
             {
@@ -58,10 +58,10 @@ namespace MelleLin.DataMgr
         {
             try
             {
-                NetworkPackage temp = new NetworkPackage();
-                temp.Write(_loginSuccessAccountHistroy);
-                temp.Encrypt();
-                File.WriteAllBytes(_filePath, temp.Data);
+                NetworkPackage package = new NetworkPackage();
+                package.Write(_loginSuccessAccountHistroy);
+                package.Encrypt();
+                File.WriteAllBytes(_filePath, package.Data);
             }
             catch (Exception e)
             {
