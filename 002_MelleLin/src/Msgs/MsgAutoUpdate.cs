@@ -54,10 +54,10 @@ namespace MelleLin.Msgs
     {
         public readonly List<string> FileNames;
 
-        public MFileShare_DownloadFile(List<string> fileName, IPEndPoint to)
+        public MFileShare_DownloadFile(List<string> fileNames, IPEndPoint to)
             : base(MsgName.FileShare_DownloadFile, to)
         {
-            this.FileNames = fileName;
+            this.FileNames = fileNames;
         }
         public MFileShare_DownloadFile(NetworkPackage package)
             : base(package)
