@@ -30,9 +30,9 @@ namespace MelleLin.DataMgr
 
         public static void Set(List<Data.Classroom> classrooms) 
         {
-            foreach (Data.Classroom it in classrooms)
+            foreach (Data.Classroom classroom in classrooms)
             {
-                _classrooms[it.ClassroomId] = it;
+                _classrooms[classroom.ClassroomId] = classroom;
             }
         }
 
@@ -88,8 +88,8 @@ namespace MelleLin.DataMgr
 
         public static void DestroyClassroom(List<long> classroomIDs)
         {
-            foreach (long it in classroomIDs)
-                DestroyClassroom(it);
+            foreach (long classroomID in classroomIDs)
+                DestroyClassroom(classroomID);
         }
 
         public static Dictionary<long, IPEndPoint> GetMemberPeerNameExceptMyself(long classroomID) 
@@ -104,19 +104,19 @@ namespace MelleLin.DataMgr
             if (Get(classroomID, out classroom))
             {
                 List<long> members = classroom.CurrentMembers;
-                foreach (long it in members)
+                foreach (long memberID in members)
                 {
-                    if (it != accountExcepted) 
+                    if (memberID != accountExcepted) 
                     {
-                        Data.User user = AccountMgr.GetAccountInfo(it);
+                        Data.User user = AccountMgr.GetAccountInfo(memberID);
                         if (user != null)
                         {
-                            memberPeers[it] = user.IPEndPoint;
+                            memberPeers[memberID] = user.IPEndPoint;
                         }
                         else 
                         {
                             //user不在前端的数据管理器manager里面
-                            memberPeers[it] = null;
+                            memberPeers[memberID] = null;
                         }
                     }
                 }
