@@ -37,10 +37,10 @@ namespace MelleLin.Data
 
         public bool MatchKeyword(string[] keywords)
         {
-            string str = this.ToString_CourseList();
-            foreach (string str2 in keywords)
+            string text = this.ToString_CourseList();
+            foreach (string keyword in keywords)
             {
-                if (!str.Contains(str2))
+                if (!text.Contains(keyword))
                 {
                     return false;
                 }
@@ -74,8 +74,7 @@ namespace MelleLin.Data
 
         public string ToString_ManageCourse()
         {
-            string str = " ";
-            return (this.CourseID.ToString() + str + str + this.Name);
+            return (this.CourseID.ToString() + "  " + this.Name);
         }
 
         public void WriteToNetworkPackage(NetworkPackage package)
@@ -138,9 +137,9 @@ namespace MelleLin.Data
 
         public bool HasManagerBeInClassroom()
         {
-            foreach (long num in this.Managers)
+            foreach (long managerID in this.Managers)
             {
-                if ((this.CurrentMembers != null) && this.CurrentMembers.Contains(num))
+                if ((this.CurrentMembers != null) && this.CurrentMembers.Contains(managerID))
                 {
                     return true;
                 }
@@ -160,9 +159,9 @@ namespace MelleLin.Data
 
         public bool MatchKeyword(string[] keywords)
         {
-            foreach (string str in keywords)
+            foreach (string keyword in keywords)
             {
-                if (!this.MatchKeyword(str))
+                if (!this.MatchKeyword(keyword))
                 {
                     return false;
                 }

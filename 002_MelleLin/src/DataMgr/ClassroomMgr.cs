@@ -23,16 +23,16 @@ namespace MelleLin.DataMgr
                 return new Dictionary<long, Data.Classroom>(_classrooms);
         }
 
-        public static void Set(Data.Classroom course)
+        public static void Set(Data.Classroom classroom)
         {
-            _classrooms[course.ClassroomId] = course;
+            _classrooms[classroom.ClassroomId] = classroom;
         }
 
-        public static void Set(List<Data.Classroom> courses) 
+        public static void Set(List<Data.Classroom> classrooms) 
         {
-            foreach (Data.Classroom it in courses)
+            foreach (Data.Classroom classroom in classrooms)
             {
-                _classrooms[it.ClassroomId] = it;
+                _classrooms[classroom.ClassroomId] = classroom;
             }
         }
 
@@ -69,15 +69,15 @@ namespace MelleLin.DataMgr
             return classrooms;
         }
 
-        public static bool Get(long courseID, out Data.Classroom course)
+        public static bool Get(long classroomID, out Data.Classroom classroom)
         {
-            Data.Classroom tmpCourse = Get(courseID);
-            if (tmpCourse == null)
+            Data.Classroom found = Get(classroomID);
+            if (found == null)
             {
-                course = null;
+                classroom = null;
                 return false;
             }
-            course = tmpCourse;
+            classroom = found;
             return true;
         }
 
@@ -88,8 +88,8 @@ namespace MelleLin.DataMgr
 
         public static void DestroyClassroom(List<long> classroomIDs)
         {
-            foreach (long it in classroomIDs)
-                DestroyClassroom(it);
+            foreach (long classroomID in classroomIDs)
+                DestroyClassroom(classroomID);
         }
 
         public static Dictionary<long, IPEndPoint> GetMemberPeerNameExceptMyself(long classroomID) 
@@ -104,19 +104,19 @@ namespace MelleLin.DataMgr
             if (Get(classroomID, out classroom))
             {
                 List<long> members = classroom.CurrentMembers;
-                foreach (long it in members)
+                foreach (long memberID in members)
                 {
-                    if (it != accountExcepted) 
+                    if (memberID != accountExcepted) 
                     {
-                        Data.User user = AccountMgr.GetAccountInfo(it);
+                        Data.User user = AccountMgr.GetAccountInfo(memberID);
                         if (user != null)
                         {
-                            memberPeers[it] = user.IPEndPoint;
+                            memberPeers[memberID] = user.IPEndPoint;
                         }
                         else 
                         {
                             //user不在前端的数据管理器manager里面
-                            memberPeers[it] = null;
+                            memberPeers[memberID] = null;
                         }
                     }
                 }

@@ -13,8 +13,8 @@ namespace MelleLin.Msgs
 	{
 		public IPEndPoint 				IPPortFrom;
 		public IPEndPoint 				IPPortTo;
-		public readonly long 			MsgID 	= -9223372036854775808;
-		static long 		 			s_IDGen = -9223372036854775808;
+		public readonly long 			MsgID 	= long.MinValue;
+		static long 		 			s_IDGen = long.MinValue;
 		public readonly MsgName 		MsgName = MsgName.Unknown;
 
 		public string					Error;
@@ -73,26 +73,24 @@ namespace MelleLin.Msgs
 
 		public bool IsNetControlMsg()
 		{
-			bool ret = MsgName == MsgName.UdpHello ||
+			return MsgName == MsgName.UdpHello ||
 				 MsgName == MsgName.UdpReceivedFeedback;
-			return ret;
 		}
 
 
 		public bool IsValidMsg()
 		{
-			bool ret = (MsgName != MsgName.Unknown);
-			return ret;
+			return (MsgName != MsgName.Unknown);
 		}
 		public override string ToString()
 		{
-			string s1 = "消息ID:" + MsgID.ToString();
-			string s2= " " + MsgName.ToString(); ;
-			string s3= " From:" + (IPPortFrom != null ? IPPortFrom.ToString() : "");
-			string s4 = " To:" + (IPPortTo != null ? IPPortTo.ToString() : "");
+			string idText = "消息ID:" + MsgID.ToString();
+			string nameText= " " + MsgName.ToString();
+			string fromText= " From:" + (IPPortFrom != null ? IPPortFrom.ToString() : "");
+			string toText = " To:" + (IPPortTo != null ? IPPortTo.ToString() : "");
 			// Serializes the whole message, derived fields included, only to report its size.
-			string s5 = " (" + ToNetworkPackage().Data.Length.ToString() + "bytes)";
-			return s1 + s2 + s3 + s4 + s5;
+			string sizeText = " (" + ToNetworkPackage().Data.Length.ToString() + "bytes)";
+			return idText + nameText + fromText + toText + sizeText;
 
 		}
 	}
