@@ -19,9 +19,9 @@ namespace MelleLin.DBService
                     }
                     else
                     {
-                        string toBeCheck = (kvPair.Value is string) ? "'" : "";
+                        string quote = (kvPair.Value is string) ? "'" : "";
                         object literal = (kvPair.Value is string) ? ((string)kvPair.Value).Replace("'", "''") : kvPair.Value;
-                        whereSubSentence += (kvPair.Key + "=" + toBeCheck + literal + toBeCheck.ToString() + " AND ");
+                        whereSubSentence += (kvPair.Key + "=" + quote + literal + quote + " AND ");
                     }
                 }
 
@@ -87,8 +87,8 @@ namespace MelleLin.DBService
         {
             get
             {
-                string sqlBase1 = "SELECT {0} FROM {1}";
-                string sqlBase2 = "SELECT {0} FROM {1} WHERE {2}";
+                string selectFormat = "SELECT {0} FROM {1}";
+                string selectWhereFormat = "SELECT {0} FROM {1} WHERE {2}";
                 string columns = "";
                 string whereCondition = "";
 
@@ -124,9 +124,9 @@ namespace MelleLin.DBService
                 }
 
                 if(_conditionColumns.Count > 0)
-                    return string.Format(sqlBase2, columns, _tableName, whereCondition);
+                    return string.Format(selectWhereFormat, columns, _tableName, whereCondition);
                 else
-                    return string.Format(sqlBase1, columns, _tableName);
+                    return string.Format(selectFormat, columns, _tableName);
             }
         }
 
@@ -369,8 +369,8 @@ namespace MelleLin.DBService
         {
             get
             {
-                string sqlBase1 = "UPDATE {0} SET {1} WHERE {2}";
-                string sqlBase2 = "UPDATE {0} SET {1}";
+                string updateWhereFormat = "UPDATE {0} SET {1} WHERE {2}";
+                string updateFormat = "UPDATE {0} SET {1}";
 
                 string tableName = _tableName;
                 string updateSetPart = "";
@@ -422,9 +422,9 @@ namespace MelleLin.DBService
 
 
                 if (_conditionColumns.Count > 0)
-                    return string.Format(sqlBase1, tableName, updateSetPart, whereCondition);
+                    return string.Format(updateWhereFormat, tableName, updateSetPart, whereCondition);
                 else //危险，更新所有字段
-                    return string.Format(sqlBase2, tableName, updateSetPart);
+                    return string.Format(updateFormat, tableName, updateSetPart);
             }
 
         }
