@@ -372,16 +372,12 @@ namespace MelleLin.DBService
                 string updateWhereFormat = "UPDATE {0} SET {1} WHERE {2}";
                 string updateFormat = "UPDATE {0} SET {1}";
 
-                string tableName = _tableName;
                 string updateSetPart = "";
                 string whereCondition = "";
 
-                KeyValuePair<string, object> kvPair;
                 int paramIndex = 0;
-                foreach (var pair in _datas)
+                foreach (var kvPair in _datas)
                 {
-                    kvPair = pair;
-
                     updateSetPart += (kvPair.Key + "=");
 
 
@@ -402,10 +398,8 @@ namespace MelleLin.DBService
                     updateSetPart = updateSetPart.Remove(updateSetPart.Length - 2);
 
                 paramIndex = 0;
-                foreach (var pair in _conditionColumns)
+                foreach (var kvPair in _conditionColumns)
                 {
-                    kvPair = pair;
-
                     if (kvPair.Value == null)
                     {
                         whereCondition += (kvPair.Key + " IS NULL AND ");
@@ -422,9 +416,9 @@ namespace MelleLin.DBService
 
 
                 if (_conditionColumns.Count > 0)
-                    return string.Format(updateWhereFormat, tableName, updateSetPart, whereCondition);
+                    return string.Format(updateWhereFormat, _tableName, updateSetPart, whereCondition);
                 else //危险，更新所有字段
-                    return string.Format(updateFormat, tableName, updateSetPart);
+                    return string.Format(updateFormat, _tableName, updateSetPart);
             }
 
         }

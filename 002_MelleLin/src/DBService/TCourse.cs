@@ -160,7 +160,7 @@ namespace MelleLin.DBService
 
         private static Course CourseInfoFromDataRow(DataRow r)
         {
-            Course course = new Course(0L) {
+            return new Course(0L) {
                 CourseID = ConvertEx.ToLong(r[c_CourseID]),
                 CreatorID = ConvertEx.ToLong(r[c_UserID]),
                 Name = Convert.ToString(r[c_Name]),
@@ -177,7 +177,6 @@ namespace MelleLin.DBService
                 State = ConvertEx.ToChar(r[c_State]),
                 CousewareURLs = ConvertEx.ToStringList(r[c_CoursewareURL].ToString())
             };
-            return course;
         }
 
         public static readonly string c_ClassroomId = "ClassroomId";

@@ -44,9 +44,7 @@ namespace MelleLin.DBService
             ib.VALUE_ADD(c_To, to);
             ib.VALUE_ADD(c_Content, content);
 
-            long newUserID = ib.Run();
-
-            return newUserID;
+            return ib.Run();
         }
 
         public static Dictionary<long, LeaveWordData> GetLeaveWordsForSpecialAccount(long account)

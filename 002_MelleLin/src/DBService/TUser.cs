@@ -474,8 +474,7 @@ namespace MelleLin.DBService
             q.VALUE_ADD(c_Coins, info.Coins);
 
             q.WHERE_ADD(c_AccountID, info.Account);
-            int nRow = q.Run();
-            if (nRow > 0)
+            if (q.Run() > 0)
                 return true;
             return false;
         }
@@ -509,7 +508,7 @@ namespace MelleLin.DBService
             i.VALUE_ADD(c_State, 0);
             i.VALUE_ADD(c_IPEndPoint, "");
             i.WHERE_ADD(c_AccountID, accountID);
-            var countAffectedRows = i.Run();
+            i.Run();
         }
 
         public static void SetLogout(IPEndPoint ipport)
@@ -522,7 +521,7 @@ namespace MelleLin.DBService
             i.VALUE_ADD(c_State, 0);
             i.VALUE_ADD(c_IPEndPoint, "");
             i.WHERE_ADD(c_IPEndPoint, ipport.ToString());
-            var countAffectedRows = i.Run();
+            i.Run();
         }
 
         public static void SetAllLogout()
@@ -533,7 +532,7 @@ namespace MelleLin.DBService
             i.VALUE_ADD(c_State, 0);
             i.VALUE_ADD(c_IPEndPoint, "");
 
-            int nRow = i.Run();
+            i.Run();
         }
 
         public static void SetLogin(long accountID, IPEndPoint ipport)
@@ -546,7 +545,7 @@ namespace MelleLin.DBService
             i.WHERE_ADD(c_AccountID, accountID);
             
 
-            int nRow = i.Run();
+            i.Run();
         }
 
         /// <summary>
@@ -669,7 +668,6 @@ namespace MelleLin.DBService
         /// <returns></returns>
         private static string GenerateNewPassword()
         {
-            string strTmp;
             byte[] bytes = new byte[8];
             using (var rng = new RNGCryptoServiceProvider())
             {
@@ -677,9 +675,7 @@ namespace MelleLin.DBService
             }
 
             //12位数字
-            strTmp = (BitConverter.ToUInt64(bytes, 0) % 1000000000000).ToString("D12");
-
-            return strTmp;
+            return (BitConverter.ToUInt64(bytes, 0) % 1000000000000).ToString("D12");
         }
 
         private static void OnSendCompletedCallback(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
