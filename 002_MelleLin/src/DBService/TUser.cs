@@ -375,7 +375,7 @@ namespace MelleLin.DBService
         
             s.TableName = TableName;
             s.SELECT_ADD(c_IPEndPoint);
-            s.WHERE_ADD(c_State, (short)1);
+            s.WHERE_ADD(c_State, (short)OnlineStatus.Login);
 
             DataTable dtRet = s.Run();
             List<IPEndPoint> retArray = new List<IPEndPoint>();
@@ -505,7 +505,7 @@ namespace MelleLin.DBService
             var i = new UpdateStringBuilder();
             i.TableName = TableName;
 
-            i.VALUE_ADD(c_State, 0);
+            i.VALUE_ADD(c_State, (int)OnlineStatus.Logout);
             i.VALUE_ADD(c_IPEndPoint, "");
             i.WHERE_ADD(c_AccountID, accountID);
             i.Run();
@@ -518,7 +518,7 @@ namespace MelleLin.DBService
             var i = new UpdateStringBuilder();
             i.TableName = TableName;
 
-            i.VALUE_ADD(c_State, 0);
+            i.VALUE_ADD(c_State, (int)OnlineStatus.Logout);
             i.VALUE_ADD(c_IPEndPoint, "");
             i.WHERE_ADD(c_IPEndPoint, ipport.ToString());
             i.Run();
@@ -529,7 +529,7 @@ namespace MelleLin.DBService
             var i = new UpdateStringBuilder();
             i.TableName = TableName;
 
-            i.VALUE_ADD(c_State, 0);
+            i.VALUE_ADD(c_State, (int)OnlineStatus.Logout);
             i.VALUE_ADD(c_IPEndPoint, "");
 
             i.Run();
@@ -540,7 +540,7 @@ namespace MelleLin.DBService
             var i = new UpdateStringBuilder();
             i.TableName = TableName;
 
-            i.VALUE_ADD(c_State, 1);
+            i.VALUE_ADD(c_State, (int)OnlineStatus.Login);
             i.VALUE_ADD(c_IPEndPoint, ipport.ToString());
             i.WHERE_ADD(c_AccountID, accountID);
             
