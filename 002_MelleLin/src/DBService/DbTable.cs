@@ -4,7 +4,7 @@ namespace MelleLin.DBService
     using System.Data;
     using System.Data.SqlClient;
 
-    internal static class T
+    internal static class DbTable
     {
         public static int ClearTable(string tableName)
         {
@@ -29,18 +29,18 @@ namespace MelleLin.DBService
         public static bool SetDbTableData(string sqlstring, ref string newid)
         {
             SqlCommand command = new SqlCommand();
-            SqlCommand command2 = new SqlCommand();
+            SqlCommand identityCommand = new SqlCommand();
             command.Connection = DBCon.Con;
-            command2.Connection = DBCon.Con;
+            identityCommand.Connection = DBCon.Con;
             command.CommandText = sqlstring;
-            command2.CommandText = "select @@identity ";
+            identityCommand.CommandText = "select @@identity ";
             l_Sqltrans = DBCon.Con.BeginTransaction(IsolationLevel.ReadCommitted);
             command.Transaction = l_Sqltrans;
-            command2.Transaction = l_Sqltrans;
+            identityCommand.Transaction = l_Sqltrans;
             try
             {
                 command.ExecuteNonQuery();
-                SqlDataReader reader = command2.ExecuteReader();
+                SqlDataReader reader = identityCommand.ExecuteReader();
                 if (reader.HasRows)
                 {
                     reader.Read();
