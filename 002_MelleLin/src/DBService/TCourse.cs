@@ -43,10 +43,10 @@ namespace MelleLin.DBService
             List<long> list = new List<long>();
             foreach (Course course in courses)
             {
-                long item = AddCourse(course);
-                if (item > 0L)
+                long courseID = AddCourse(course);
+                if (courseID > 0L)
                 {
-                    list.Add(item);
+                    list.Add(courseID);
                 }
             }
             return list;
@@ -58,12 +58,12 @@ namespace MelleLin.DBService
 
         public static bool DestroyCourses(List<long> coursesIDs)
         {
-            foreach (long num in coursesIDs)
+            foreach (long courseID in coursesIDs)
             {
                 DeleteStringBuilder builder = new DeleteStringBuilder {
                     TableName = TableName
                 };
-                builder.WHERE_ADD(c_CourseID, num);
+                builder.WHERE_ADD(c_CourseID, courseID);
                 builder.Run();
             }
             return true;
@@ -71,12 +71,12 @@ namespace MelleLin.DBService
 
         public static void DestroyCoursesOfClassroom(List<long> classroomIDs)
         {
-            foreach (long num in classroomIDs)
+            foreach (long classroomID in classroomIDs)
             {
                 DeleteStringBuilder builder = new DeleteStringBuilder {
                     TableName = TableName
                 };
-                builder.WHERE_ADD(c_ClassroomId, num);
+                builder.WHERE_ADD(c_ClassroomId, classroomID);
                 builder.Run();
             }
         }
@@ -126,10 +126,10 @@ namespace MelleLin.DBService
             DataTable table = builder.Run();
             foreach (DataRow row in table.Rows)
             {
-                Course item = CourseInfoFromDataRow(row);
-                if (item != null)
+                Course course = CourseInfoFromDataRow(row);
+                if (course != null)
                 {
-                    list.Add(item);
+                    list.Add(course);
                 }
             }
             return list;
@@ -193,11 +193,11 @@ namespace MelleLin.DBService
         {
             List<Course> list = new List<Course>();
             Dictionary<long, Course> allCoursesDetails = GetAllCoursesDetails();
-            foreach (long num in allCoursesDetails.Keys)
+            foreach (long courseID in allCoursesDetails.Keys)
             {
-                if (allCoursesDetails[num].MatchKeyword(keywords.ToArray()))
+                if (allCoursesDetails[courseID].MatchKeyword(keywords.ToArray()))
                 {
-                    list.Add(allCoursesDetails[num]);
+                    list.Add(allCoursesDetails[courseID]);
                 }
             }
             return list;
