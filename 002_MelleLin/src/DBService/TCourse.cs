@@ -87,7 +87,7 @@ namespace MelleLin.DBService
             SelectStringBuilder builder = new SelectStringBuilder {
                 TableName = TableName
             };
-            builder.SELECT_ADD(new string[] { "*" });
+            builder.SELECT_ADD("*");
             DataTable table = builder.Run();
             foreach (DataRow row in table.Rows)
             {
@@ -105,7 +105,7 @@ namespace MelleLin.DBService
             SelectStringBuilder builder = new SelectStringBuilder {
                 TableName = TableName
             };
-            builder.SELECT_ADD(new string[] { "*" });
+            builder.SELECT_ADD("*");
             builder.WHERE_ADD(c_CourseID, courseID);
             DataTable table = builder.Run();
             if (table.Rows.Count > 0)
@@ -121,7 +121,7 @@ namespace MelleLin.DBService
             SelectStringBuilder builder = new SelectStringBuilder {
                 TableName = TableName
             };
-            builder.SELECT_ADD(new string[] { "*" });
+            builder.SELECT_ADD("*");
             builder.WHERE_ADD(c_ClassroomId, classroomID);
             DataTable table = builder.Run();
             foreach (DataRow row in table.Rows)
