@@ -619,10 +619,10 @@ namespace MelleLin.DBService
                 string subject = "示例课堂密码找回成功！";
                 string strBodyOfEmail="尊敬的用户：\r\n    您帐户ID是："+account.Account.ToString()+"\r\n    新的密码是：" + strNewPassword + "\r\n    点击这里进入网站 http://www.school.example\r\n    点击这里下载软件 http://www.school.example/Download.aspx";
 
-                string cName = "示例课堂客服中心";
-                string cCemail = "service@school.example";
+                string fromName = "示例课堂客服中心";
+                string fromEmail = "service@school.example";
                 
-                var fromAdd = new MailAddress(cCemail, cName, Encoding.UTF8);
+                var fromAdd = new MailAddress(fromEmail, fromName, Encoding.UTF8);
                 var toAdd = new MailAddress(strToEmailAdress);
                 var mailMsg = new MailMessage(fromAdd, toAdd);
                 mailMsg.Subject = subject;
