@@ -1,6 +1,7 @@
 using MelleLin.Net;
 using MelleLin.Misc;
 using MelleLin.Msgs;
+using MelleLin.Data;
 using System.Windows.Forms;
 using MelleLin.DBService;
 
@@ -13,7 +14,7 @@ namespace MelleLin.Server
         {
 
             // 启动监听
-            Network.GetSingleton().ListenPort(9000, true);
+            Network.GetSingleton().ListenPort(Ipports.Server.Port, true);
 
             using (new DBConLiftTime())
             {
