@@ -13,16 +13,15 @@ namespace MelleLin.Server
                 OnMsg_Notify(msg);
         }
 
-        private void OnMsg_Notify(Msg m)
+        private void OnMsg_Notify(Msg msg)
         {
-            MSystemBroadcast msg = m as MSystemBroadcast;
+            MSystemBroadcast m = msg as MSystemBroadcast;
 
-            foreach (long id in msg.AccountIDSentTo)
+            foreach (long id in m.AccountIDSentTo)
             {
                 if (TUser.GetUserOnlineStatus(id) == OnlineStatus.Login)
                 {
-                    MSystemBroadcast m2 = new MSystemBroadcast(msg.AccountIDSentTo, msg.BroadcastMsg, TUser.GetIPEndPoint(id));
-                    Network.GetSingleton().Send(m2);
+                    Network.GetSingleton().Send(new MSystemBroadcast(m.AccountIDSentTo, m.BroadcastMsg, TUser.GetIPEndPoint(id)));
                 }
             }
         }
