@@ -15,10 +15,10 @@ namespace MelleLin.Server
         private static readonly string NewVersionInfoFile = Setting("NewVersionInfoFile", "D:\\Files\\Web\\EduClient\\AutoUpdate.ini");
         private static readonly string AutoUpdateBaseURL = ConfigurationManager.AppSettings["AutoUpdateBaseURL"] ?? "http://www.eduportal.example/EduClient/AutoUpdate";
 
-        private static string Setting(string name, string value)
+        private static string Setting(string name, string defaultPath)
         {
             string s = ConfigurationManager.AppSettings[name];
-            return s == null ? value : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, s);
+            return s == null ? defaultPath : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, s);
         }
 
         protected override void OnNetMsg(Network net, Msg msg)
@@ -45,9 +45,9 @@ namespace MelleLin.Server
                 string[] files = Directory.GetFiles(AutoUpdateFolder, "*.*", SearchOption.AllDirectories);
                 foreach (string f in files)
                 {
-                    string f1 = f.Replace(AutoUpdateFolder, AutoUpdateBaseURL);
-                    f1 = f1.Replace("\\", "/");
-                    updateFileList[f1] = File.GetLastWriteTime(f);
+                    string url = f.Replace(AutoUpdateFolder, AutoUpdateBaseURL);
+                    url = url.Replace("\\", "/");
+                    updateFileList[url] = File.GetLastWriteTime(f);
                 }
             }
 
