@@ -52,7 +52,7 @@ namespace MelleLin.Server
                     OnMsg_Video(msg);
                     break;
                 case MsgName.Class_JoinOrQuit:
-                    OnMsg_ClassrJoinOrQuit(msg);
+                    OnMsg_ClassJoinOrQuit(msg);
                     break;
                 case MsgName.Course_GetCourseTable:
                     OnMsg_GetCourseTable(msg);
@@ -79,7 +79,7 @@ namespace MelleLin.Server
 
         Dictionary<long/*班级ID*/, List<IPEndPoint>/*班级人员Peer*/> _classroomCurrentMemberPeers = new Dictionary<long, List<IPEndPoint>>();
 
-        void OnMsg_ClassrJoinOrQuit(Msg msg)
+        void OnMsg_ClassJoinOrQuit(Msg msg)
         {
             MClass_JoinOrQuit m = msg as MClass_JoinOrQuit;
             if (m.JoinOrQuit)
@@ -146,10 +146,10 @@ namespace MelleLin.Server
             //没有机构就创建一个个人的
             if (ins.Count <= 0)
             {
-                Institude ins2 = new Institude();
-                ins2.InstitudeName = u.ToString_AccountName() + "的学院";
-                ins2.Creator = u.Account;
-                ins2.InstitudeId = TInstitude.Create(ins2);
+                Institude personal = new Institude();
+                personal.InstitudeName = u.ToString_AccountName() + "的学院";
+                personal.Creator = u.Account;
+                personal.InstitudeId = TInstitude.Create(personal);
             }
 
             //以第一个机构作为缺省机构
@@ -174,8 +174,8 @@ namespace MelleLin.Server
                 List<Classroom> list = new List<Classroom>();
                 list.Add(m.Classroom);
 
-                List<IPEndPoint> lst = TUser.GetOnlineAccountIPEndPoint();
-                foreach (IPEndPoint ip in lst)
+                List<IPEndPoint> onlinePeers = TUser.GetOnlineAccountIPEndPoint();
+                foreach (IPEndPoint ip in onlinePeers)
                     Network.GetSingleton().Send(new MClassroom_GetClassroomResult(list, ip));
             }
             else
