@@ -191,7 +191,7 @@ namespace MelleLin.Server
             InitializeComponent();
             _trayMenu = new ContextMenuStrip();
             _trayMenu.Items.Add("Exit");
-            _trayMenu.Items[0].Click += new EventHandler(MainForm_Click);
+            _trayMenu.Items[0].Click += new EventHandler(_trayMenuExit_Click);
             _trayIcon = new NotifyIcon();
             _trayIcon.Icon = ResMgr.GetIcon("Icon.ico");
             _trayIcon.Text = "NE服务器(新版本)";
@@ -199,10 +199,10 @@ namespace MelleLin.Server
             _trayIcon.ShowBalloonTip(5, "提示", "NE服务器已经启动……", ToolTipIcon.Info);
             _trayIcon.ContextMenuStrip = _trayMenu;
             _trayIcon.MouseClick += new MouseEventHandler(_trayIcon_MouseClick);
-            int first = 150;
-            this._lvMsgs.Columns.Add("时间", first);
-            this._lvMsgs.Columns.Add("接收", (this.Width - first) / 2);
-            this._lvMsgs.Columns.Add("发送", (this.Width - first) / 2);
+            int timeColumnWidth = 150;
+            this._lvMsgs.Columns.Add("时间", timeColumnWidth);
+            this._lvMsgs.Columns.Add("接收", (this.Width - timeColumnWidth) / 2);
+            this._lvMsgs.Columns.Add("发送", (this.Width - timeColumnWidth) / 2);
 
             Rectangle rect = Screen.PrimaryScreen.WorkingArea;
             this.Location = new Point(rect.Left - this.Width, rect.Bottom - this.Height);
@@ -218,12 +218,12 @@ namespace MelleLin.Server
                 == System.Windows.Forms.MouseButtons.Left)
             {
                 Rectangle rect = Screen.PrimaryScreen.WorkingArea;
-                Point one = new Point(rect.Left - this.Width, rect.Bottom - this.Height);
-                Point two = new Point(rect.Left, rect.Bottom - this.Height);
-                if (this.Location == one)
-                    this.Location = two;
+                Point offScreen = new Point(rect.Left - this.Width, rect.Bottom - this.Height);
+                Point onScreen = new Point(rect.Left, rect.Bottom - this.Height);
+                if (this.Location == offScreen)
+                    this.Location = onScreen;
                 else
-                    this.Location = one;
+                    this.Location = offScreen;
             }
             else if (e.Button != System.Windows.Forms.MouseButtons.Right)
             {
@@ -231,7 +231,7 @@ namespace MelleLin.Server
             }
         }
 
-        private void MainForm_Click(Object sender, EventArgs e)
+        private void _trayMenuExit_Click(Object sender, EventArgs e)
         {
             this.Close();
         }
