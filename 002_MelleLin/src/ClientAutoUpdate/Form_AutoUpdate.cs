@@ -179,16 +179,16 @@ namespace MelleLin.ClientAutoUpdate
 
                 for (int i = 3; i + 1 < iniContents.Length; i = i + 2)
                 {
-                    string from = iniContents[i];
-                    string to = iniContents[i + 1];
+                    string url = iniContents[i];
+                    string lastWriteTime = iniContents[i + 1];
 
                     // http://...    ==   StartupPath\...
-                    string localPath = Application.StartupPath + from.Substring(UrlHeader.Length);
+                    string localPath = Application.StartupPath + url.Substring(UrlHeader.Length);
 
-                    if (!File.Exists(localPath) || File.GetLastWriteTime(localPath) < DateTime.Parse(to))
+                    if (!File.Exists(localPath) || File.GetLastWriteTime(localPath) < DateTime.Parse(lastWriteTime))
                     {
-                        fileSrcToDest.Add(from, localPath);
-                        destFileLastWriteTime.Add(localPath, DateTime.Parse(to));
+                        fileSrcToDest.Add(url, localPath);
+                        destFileLastWriteTime.Add(localPath, DateTime.Parse(lastWriteTime));
                     }
                 }
             }
