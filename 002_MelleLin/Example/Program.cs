@@ -44,11 +44,11 @@ namespace MelleLin.Example
                 reg.Name = "Pat Pupil";
                 reg.Email = email;
                 reg.Password = password;
-                MRegisterResult r = Ask<MRegisterResult>(net, new MRegister(reg));
-                if (r == null) return 1;
-                Console.WriteLine(r.Success ? "registered as account " + r.NewAccount : "register refused: " + r.Error);
+                MRegisterResult registration = Ask<MRegisterResult>(net, new MRegister(reg));
+                if (registration == null) return 1;
+                Console.WriteLine(registration.Success ? "registered as account " + registration.NewAccount : "register refused: " + registration.Error);
 
-                MLoginResult login = Ask<MLoginResult>(net, new MLogin(r.Success ? r.NewAccount.ToString() : email, password, OnlineStatus.Login));
+                MLoginResult login = Ask<MLoginResult>(net, new MLogin(registration.Success ? registration.NewAccount.ToString() : email, password, OnlineStatus.Login));
                 if (login == null) return 1;
                 Console.WriteLine(login.Success ? "logged in as " + login.AccountInfo : "login refused: " + login.Error);
                 if (!login.Success) return 1;
