@@ -21,10 +21,10 @@ namespace System.Data.SqlClient
 
 		public SqlConnection(string connectionString)
 		{
-			SqliteConnectionStringBuilder b = new SqliteConnectionStringBuilder(connectionString);
-			_file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, b.DataSource);
-			b.DataSource = _file;
-			Inner = new SqliteConnection(b.ConnectionString);
+			SqliteConnectionStringBuilder builder = new SqliteConnectionStringBuilder(connectionString);
+			_file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, builder.DataSource);
+			builder.DataSource = _file;
+			Inner = new SqliteConnection(builder.ConnectionString);
 		}
 
 		public void Open()
@@ -120,8 +120,8 @@ namespace System.Data.SqlClient
 
 		public int Fill(DataTable dt)
 		{
-			using (SqliteDataAdapter a = new SqliteDataAdapter(SelectCommand.Inner))
-				return a.Fill(dt);
+			using (SqliteDataAdapter adapter = new SqliteDataAdapter(SelectCommand.Inner))
+				return adapter.Fill(dt);
 		}
 
 		public void Dispose() { SelectCommand.Dispose(); }
