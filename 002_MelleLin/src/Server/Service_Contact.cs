@@ -39,8 +39,8 @@ namespace MelleLin.Server
         private void OnMsg_SearchContact(Msg msg)
         {
             MSearchContact curMsg = (MSearchContact)msg;
-            List<User> li = TUser.Search(curMsg.SearchKeys);
-            foreach (User u in li)
+            List<User> found = TUser.Search(curMsg.SearchKeys);
+            foreach (User u in found)
             {
                 Network.GetSingleton().Send(new MSearchContactResult(curMsg.RequireID, u, msg.IPPortFrom));
             }
@@ -65,8 +65,8 @@ namespace MelleLin.Server
                 {
                     Network.GetSingleton().Send(new MGetAccountInfoResult(info, ipport));
 
-                    List<long> li = new List<long>(new long[] { curMsg.AccountID });
-                    Network.GetSingleton().Send(new MAddContactResult(id, li, null, ipport));
+                    List<long> addedBy = new List<long>(new long[] { curMsg.AccountID });
+                    Network.GetSingleton().Send(new MAddContactResult(id, addedBy, null, ipport));
                 }
             }
         }
