@@ -13,9 +13,9 @@ namespace MelleLin.Server
         {
             if (msg.MsgName == MsgName.Network_BuildP2PGroupCS)
             {
-                MBuildP2PGroupCS mm = msg as MBuildP2PGroupCS;
+                MBuildP2PGroupCS m = msg as MBuildP2PGroupCS;
                 List<IPEndPoint> ipportP2PGroupMembers;
-                TUser.GetIPEndPoint(mm.P2PGroupMembers, out ipportP2PGroupMembers);
+                TUser.GetIPEndPoint(m.P2PGroupMembers, out ipportP2PGroupMembers);
                 foreach (IPEndPoint ipportP2PGroupMember in ipportP2PGroupMembers)
                     net.Send(new Msgs.MBuildP2PGroupSC(ipportP2PGroupMembers, ipportP2PGroupMember));
             }
