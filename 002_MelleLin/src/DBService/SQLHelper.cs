@@ -202,7 +202,7 @@ namespace MelleLin.DBService
         {
             get
             {
-                string sqlBase = "INSERT INTO {0} ({1}) VALUES ({2}) SELECT @@IDENTITY";
+                string insertFormat = "INSERT INTO {0} ({1}) VALUES ({2}) SELECT @@IDENTITY";
                 string colPart = "";
                 string valuePart = "";
 
@@ -229,7 +229,7 @@ namespace MelleLin.DBService
                 if (valuePart.EndsWith(","))
                     valuePart = valuePart.Remove(valuePart.Length - 1);
 
-                return string.Format(sqlBase, _tableName, colPart, valuePart);
+                return string.Format(insertFormat, _tableName, colPart, valuePart);
             }
         }
 
