@@ -19,9 +19,9 @@ namespace MelleLin.DBService
                     }
                     else
                     {
-                        string toBeCheck = (kvPair.Value is string) ? "'" : "";
+                        string quote = (kvPair.Value is string) ? "'" : "";
                         object literal = (kvPair.Value is string) ? ((string)kvPair.Value).Replace("'", "''") : kvPair.Value;
-                        whereSubSentence += (kvPair.Key + "=" + toBeCheck + literal + toBeCheck.ToString() + " AND ");
+                        whereSubSentence += (kvPair.Key + "=" + quote + literal + quote + " AND ");
                     }
                 }
 
@@ -87,8 +87,8 @@ namespace MelleLin.DBService
         {
             get
             {
-                string sqlBase1 = "SELECT {0} FROM {1}";
-                string sqlBase2 = "SELECT {0} FROM {1} WHERE {2}";
+                string selectFormat = "SELECT {0} FROM {1}";
+                string selectWhereFormat = "SELECT {0} FROM {1} WHERE {2}";
                 string columns = "";
                 string whereCondition = "";
 
@@ -124,9 +124,9 @@ namespace MelleLin.DBService
                 }
 
                 if(_conditionColumns.Count > 0)
-                    return string.Format(sqlBase2, columns, _tableName, whereCondition);
+                    return string.Format(selectWhereFormat, columns, _tableName, whereCondition);
                 else
-                    return string.Format(sqlBase1, columns, _tableName);
+                    return string.Format(selectFormat, columns, _tableName);
             }
         }
 
@@ -202,7 +202,7 @@ namespace MelleLin.DBService
         {
             get
             {
-                string sqlBase = "INSERT INTO {0} ({1}) VALUES ({2}) SELECT @@IDENTITY";
+                string insertFormat = "INSERT INTO {0} ({1}) VALUES ({2}) SELECT @@IDENTITY";
                 string colPart = "";
                 string valuePart = "";
 
@@ -229,7 +229,7 @@ namespace MelleLin.DBService
                 if (valuePart.EndsWith(","))
                     valuePart = valuePart.Remove(valuePart.Length - 1);
 
-                return string.Format(sqlBase, _tableName, colPart, valuePart);
+                return string.Format(insertFormat, _tableName, colPart, valuePart);
             }
         }
 
@@ -369,19 +369,15 @@ namespace MelleLin.DBService
         {
             get
             {
-                string sqlBase1 = "UPDATE {0} SET {1} WHERE {2}";
-                string sqlBase2 = "UPDATE {0} SET {1}";
+                string updateWhereFormat = "UPDATE {0} SET {1} WHERE {2}";
+                string updateFormat = "UPDATE {0} SET {1}";
 
-                string tableName = _tableName;
                 string updateSetPart = "";
                 string whereCondition = "";
 
-                KeyValuePair<string, object> kvPair;
                 int paramIndex = 0;
-                foreach (var pair in _datas)
+                foreach (var kvPair in _datas)
                 {
-                    kvPair = pair;
-
                     updateSetPart += (kvPair.Key + "=");
 
 
@@ -402,10 +398,8 @@ namespace MelleLin.DBService
                     updateSetPart = updateSetPart.Remove(updateSetPart.Length - 2);
 
                 paramIndex = 0;
-                foreach (var pair in _conditionColumns)
+                foreach (var kvPair in _conditionColumns)
                 {
-                    kvPair = pair;
-
                     if (kvPair.Value == null)
                     {
                         whereCondition += (kvPair.Key + " IS NULL AND ");
@@ -422,9 +416,9 @@ namespace MelleLin.DBService
 
 
                 if (_conditionColumns.Count > 0)
-                    return string.Format(sqlBase1, tableName, updateSetPart, whereCondition);
+                    return string.Format(updateWhereFormat, _tableName, updateSetPart, whereCondition);
                 else //危险，更新所有字段
-                    return string.Format(sqlBase2, tableName, updateSetPart);
+                    return string.Format(updateFormat, _tableName, updateSetPart);
             }
 
         }

@@ -43,10 +43,10 @@ namespace MelleLin.DBService
             List<long> list = new List<long>();
             foreach (Course course in courses)
             {
-                long item = AddCourse(course);
-                if (item > 0L)
+                long courseID = AddCourse(course);
+                if (courseID > 0L)
                 {
-                    list.Add(item);
+                    list.Add(courseID);
                 }
             }
             return list;
@@ -58,12 +58,12 @@ namespace MelleLin.DBService
 
         public static bool DestroyCourses(List<long> coursesIDs)
         {
-            foreach (long num in coursesIDs)
+            foreach (long courseID in coursesIDs)
             {
                 DeleteStringBuilder builder = new DeleteStringBuilder {
                     TableName = TableName
                 };
-                builder.WHERE_ADD(c_CourseID, num);
+                builder.WHERE_ADD(c_CourseID, courseID);
                 builder.Run();
             }
             return true;
@@ -71,12 +71,12 @@ namespace MelleLin.DBService
 
         public static void DestroyCoursesOfClassroom(List<long> classroomIDs)
         {
-            foreach (long num in classroomIDs)
+            foreach (long classroomID in classroomIDs)
             {
                 DeleteStringBuilder builder = new DeleteStringBuilder {
                     TableName = TableName
                 };
-                builder.WHERE_ADD(c_ClassroomId, num);
+                builder.WHERE_ADD(c_ClassroomId, classroomID);
                 builder.Run();
             }
         }
@@ -87,7 +87,7 @@ namespace MelleLin.DBService
             SelectStringBuilder builder = new SelectStringBuilder {
                 TableName = TableName
             };
-            builder.SELECT_ADD(new string[] { "*" });
+            builder.SELECT_ADD("*");
             DataTable table = builder.Run();
             foreach (DataRow row in table.Rows)
             {
@@ -105,7 +105,7 @@ namespace MelleLin.DBService
             SelectStringBuilder builder = new SelectStringBuilder {
                 TableName = TableName
             };
-            builder.SELECT_ADD(new string[] { "*" });
+            builder.SELECT_ADD("*");
             builder.WHERE_ADD(c_CourseID, courseID);
             DataTable table = builder.Run();
             if (table.Rows.Count > 0)
@@ -121,15 +121,15 @@ namespace MelleLin.DBService
             SelectStringBuilder builder = new SelectStringBuilder {
                 TableName = TableName
             };
-            builder.SELECT_ADD(new string[] { "*" });
+            builder.SELECT_ADD("*");
             builder.WHERE_ADD(c_ClassroomId, classroomID);
             DataTable table = builder.Run();
             foreach (DataRow row in table.Rows)
             {
-                Course item = CourseInfoFromDataRow(row);
-                if (item != null)
+                Course course = CourseInfoFromDataRow(row);
+                if (course != null)
                 {
-                    list.Add(item);
+                    list.Add(course);
                 }
             }
             return list;
@@ -160,7 +160,7 @@ namespace MelleLin.DBService
 
         private static Course CourseInfoFromDataRow(DataRow r)
         {
-            Course course = new Course(0L) {
+            return new Course(0L) {
                 CourseID = ConvertEx.ToLong(r[c_CourseID]),
                 CreatorID = ConvertEx.ToLong(r[c_UserID]),
                 Name = Convert.ToString(r[c_Name]),
@@ -177,7 +177,6 @@ namespace MelleLin.DBService
                 State = ConvertEx.ToChar(r[c_State]),
                 CousewareURLs = ConvertEx.ToStringList(r[c_CoursewareURL].ToString())
             };
-            return course;
         }
 
         public static readonly string c_ClassroomId = "ClassroomId";
@@ -194,11 +193,11 @@ namespace MelleLin.DBService
         {
             List<Course> list = new List<Course>();
             Dictionary<long, Course> allCoursesDetails = GetAllCoursesDetails();
-            foreach (long num in allCoursesDetails.Keys)
+            foreach (long courseID in allCoursesDetails.Keys)
             {
-                if (allCoursesDetails[num].MatchKeyword(keywords.ToArray()))
+                if (allCoursesDetails[courseID].MatchKeyword(keywords.ToArray()))
                 {
-                    list.Add(allCoursesDetails[num]);
+                    list.Add(allCoursesDetails[courseID]);
                 }
             }
             return list;

@@ -375,7 +375,7 @@ namespace MelleLin.DBService
         
             s.TableName = TableName;
             s.SELECT_ADD(c_IPEndPoint);
-            s.WHERE_ADD(c_State, (short)1);
+            s.WHERE_ADD(c_State, (short)OnlineStatus.Login);
 
             DataTable dtRet = s.Run();
             List<IPEndPoint> retArray = new List<IPEndPoint>();
@@ -474,8 +474,7 @@ namespace MelleLin.DBService
             q.VALUE_ADD(c_Coins, info.Coins);
 
             q.WHERE_ADD(c_AccountID, info.Account);
-            int nRow = q.Run();
-            if (nRow > 0)
+            if (q.Run() > 0)
                 return true;
             return false;
         }
@@ -506,10 +505,10 @@ namespace MelleLin.DBService
             var i = new UpdateStringBuilder();
             i.TableName = TableName;
 
-            i.VALUE_ADD(c_State, 0);
+            i.VALUE_ADD(c_State, (int)OnlineStatus.Logout);
             i.VALUE_ADD(c_IPEndPoint, "");
             i.WHERE_ADD(c_AccountID, accountID);
-            var countAffectedRows = i.Run();
+            i.Run();
         }
 
         public static void SetLogout(IPEndPoint ipport)
@@ -519,10 +518,10 @@ namespace MelleLin.DBService
             var i = new UpdateStringBuilder();
             i.TableName = TableName;
 
-            i.VALUE_ADD(c_State, 0);
+            i.VALUE_ADD(c_State, (int)OnlineStatus.Logout);
             i.VALUE_ADD(c_IPEndPoint, "");
             i.WHERE_ADD(c_IPEndPoint, ipport.ToString());
-            var countAffectedRows = i.Run();
+            i.Run();
         }
 
         public static void SetAllLogout()
@@ -530,10 +529,10 @@ namespace MelleLin.DBService
             var i = new UpdateStringBuilder();
             i.TableName = TableName;
 
-            i.VALUE_ADD(c_State, 0);
+            i.VALUE_ADD(c_State, (int)OnlineStatus.Logout);
             i.VALUE_ADD(c_IPEndPoint, "");
 
-            int nRow = i.Run();
+            i.Run();
         }
 
         public static void SetLogin(long accountID, IPEndPoint ipport)
@@ -541,12 +540,12 @@ namespace MelleLin.DBService
             var i = new UpdateStringBuilder();
             i.TableName = TableName;
 
-            i.VALUE_ADD(c_State, 1);
+            i.VALUE_ADD(c_State, (int)OnlineStatus.Login);
             i.VALUE_ADD(c_IPEndPoint, ipport.ToString());
             i.WHERE_ADD(c_AccountID, accountID);
             
 
-            int nRow = i.Run();
+            i.Run();
         }
 
         /// <summary>
@@ -620,10 +619,10 @@ namespace MelleLin.DBService
                 string subject = "示例课堂密码找回成功！";
                 string strBodyOfEmail="尊敬的用户：\r\n    您帐户ID是："+account.Account.ToString()+"\r\n    新的密码是：" + strNewPassword + "\r\n    点击这里进入网站 http://www.school.example\r\n    点击这里下载软件 http://www.school.example/Download.aspx";
 
-                string cName = "示例课堂客服中心";
-                string cCemail = "service@school.example";
+                string fromName = "示例课堂客服中心";
+                string fromEmail = "service@school.example";
                 
-                var fromAdd = new MailAddress(cCemail, cName, Encoding.UTF8);
+                var fromAdd = new MailAddress(fromEmail, fromName, Encoding.UTF8);
                 var toAdd = new MailAddress(strToEmailAdress);
                 var mailMsg = new MailMessage(fromAdd, toAdd);
                 mailMsg.Subject = subject;
@@ -669,7 +668,6 @@ namespace MelleLin.DBService
         /// <returns></returns>
         private static string GenerateNewPassword()
         {
-            string strTmp;
             byte[] bytes = new byte[8];
             using (var rng = new RNGCryptoServiceProvider())
             {
@@ -677,9 +675,7 @@ namespace MelleLin.DBService
             }
 
             //12位数字
-            strTmp = (BitConverter.ToUInt64(bytes, 0) % 1000000000000).ToString("D12");
-
-            return strTmp;
+            return (BitConverter.ToUInt64(bytes, 0) % 1000000000000).ToString("D12");
         }
 
         private static void OnSendCompletedCallback(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
