@@ -23,7 +23,7 @@ namespace MelleLin.DBService
         /// </summary>
         private static SmtpClient _smtp = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["SmtpHost"], int.Parse(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"]));
         /// <summary>
-        /// 邮件发送容器是否空闲
+        /// 邮件发送容器是否正忙
         /// </summary>
         private static bool _isSmtpBusy=false;
 
